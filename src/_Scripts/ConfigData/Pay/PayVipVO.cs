@@ -1,0 +1,4 @@
+public class PayVipVO : IPayVO
+{
+
+}
