@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using CmdFls;
+using static CmdFls;
 
 
 //扯毛 提示带毛 提示带坎

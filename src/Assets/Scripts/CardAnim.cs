@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Models;
 
 public class CardAnim : MonoBehaviour {
 	public UISprite sprite;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CmdBaofang;
+using static CmdBaofang;
 public class FlsRule0 : MonoBehaviour {
     public int m_Code;
     private int m_KindID = 300;
@@ -252,8 +252,8 @@ public class FlsRule0 : MonoBehaviour {
         GamePlayer myInfo = RoomManager.Instance.GetPlayer(DataManager.Instance.UserData.userID);
         switch (myInfo.cbUserStatus)
         {
-            case (byte)UserStatus.US_FREE:
-            case (byte)UserStatus.US_SIT:
+            case (byte)CmdGlobal.US_FREE:
+            case (byte)CmdGlobal.US_SIT:
                 SendCreateRoomCmd();
                 break;
         }

@@ -247,7 +247,7 @@ public class SettingPanelManager : MonoBehaviour
     void DisGameEvent(GameObject go)
     {
         SoundManager.Instance.PlayButtonSound();
-        MessageEvent.Instance.SendMessage(Message_Key.Game_Event_OnClick_Dissmision, null);
+        MessageEvent.Instance.SendMessage(NotiConst.Game_Event_OnClick_Dissmision, null);
         NGUITools.Destroy(GameObject.Find("SettingPanel(Clone)"));
     }
 

@@ -47,7 +47,7 @@ public class UpdateVersion1 : MonoBehaviour
     void CallBackDontUpdate(GameObject bt)
     {
         UIManage.Instance.HidePanel(this.gameObject);
-        MessageEvent.Instance.SendMessage(Message_Key.Common_Event_Check_VerSion, null);
+        MessageEvent.Instance.SendMessage(NotiConst.Common_Event_Check_VerSion, null);
     }
 
     public void HideSelf()

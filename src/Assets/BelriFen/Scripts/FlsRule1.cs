@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Const;
-using CmdBaofang;
-using Message;
+using static CmdBaofang;
+using static Message;
 
-using Model;
 
 public class FlsRule1 : MonoBehaviour
 {
@@ -146,8 +144,8 @@ public class FlsRule1 : MonoBehaviour
 
         switch (myself.cbUserStatus)
         {
-            case (byte)enUserStatus.US_NULL:
-            case (byte)enUserStatus.US_FREE:
+            case (byte)CmdGlobal.US_NULL:
+            case (byte)CmdGlobal.US_FREE:
             {
                 SendCreateRoomCmd();
                 break;

@@ -20,7 +20,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 	[SerializeField]private UILabel m_Score;					//分数
 	[SerializeField]private UILabel m_CangNumber;   			//岩州长牌碰杠吃插的位置
 	[SerializeField]private Transform m_OperateAnimLocation;    //岩州长牌动画出现的位置
-	[SerializeField]private Timer m_Timer;						//计时器
+	[SerializeField]private TimeFireLine m_Timer;						//计时器
 	
 	private int m_Number;   			//0表示自己，1下家，2对家，3上家
 	private uint m_UserID;  			//0没有人，>0表示userid
@@ -54,15 +54,15 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 	private byte[] m_CardsData = new byte[ 3 ];
 	
 	private string[] m_Messages = new string[]{
-		Command.Game_User_Status,Command.MDM_GR_USER_SUB_GR_USER_SCORE,Command.Game_Event_Game_End,
-        Command.Game_Event_Game_Ready,Command.Game_Event_Game_Start_Play,
-		Command.Game_Event_Game_Start_Cang, Command.Game_Event_Game_Cang_Info,Command.Game_Event_Game_Scene,
-		Command.Game_Event_Ready_Click ,Command.Game_Event_ChangeTable,Command.Common_Event_DownLoadFace_Finish,
-		Command.MDM_GF_GAME_SUB_S_SEND_USER_SCORE,Command.Game_Event_User_Back,Command.Game_Event_User_Leave,	
-		Command.Game_Event_UpDate_Hu_Count, Command.Game_Event_Status_UpData_Hu_Count,
-		Command.Game_Event_UpDate_SanShiHu_Count,Command.Common_Event_Get_RoomdID_Cang_Icon_True,Command.Game_Event_Change_Current_Action_User,
-		Command.Game_Event_Game_Hu_Result,Command.Game_Event_Game_Show_HuTag,Command.Game_Event_Game_Hu_Result_Notify,
-		Command.Game_Event_Game_User_Trustee
+		NotiConst.Game_User_Status,NotiConst.MDM_GR_USER_SUB_GR_USER_SCORE,NotiConst.Game_Event_Game_End,
+        NotiConst.Game_Event_Game_Ready,NotiConst.Game_Event_Game_Start_Play,
+		NotiConst.Game_Event_Game_Start_Cang, NotiConst.Game_Event_Game_Cang_Info,NotiConst.Game_Event_Game_Scene,
+		NotiConst.Game_Event_Ready_Click ,NotiConst.Game_Event_ChangeTable,NotiConst.Common_Event_DownLoadFace_Finish,
+		NotiConst.MDM_GF_GAME_SUB_S_SEND_USER_SCORE,NotiConst.Game_Event_User_Back,NotiConst.Game_Event_User_Leave,	
+		NotiConst.Game_Event_UpDate_Hu_Count, NotiConst.Game_Event_Status_UpData_Hu_Count,
+		NotiConst.Game_Event_UpDate_SanShiHu_Count,NotiConst.Common_Event_Get_RoomdID_Cang_Icon_True,NotiConst.Game_Event_Change_Current_Action_User,
+		NotiConst.Game_Event_Game_Hu_Result,NotiConst.Game_Event_Game_Show_HuTag,NotiConst.Game_Event_Game_Hu_Result_Notify,
+		NotiConst.Game_Event_Game_User_Trustee
 	};
 	
     public int Number
@@ -90,7 +90,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 		
 		UIEventListener.Get(m_HeadImg).onClick = delegate(GameObject go)
 		{
-			MessageEvent.Instance.SendMessage(Command.Game_Event_HeadImg_Click,m_UserID);
+			MessageEvent.Instance.SendMessage(NotiConst.Game_Event_HeadImg_Click,m_UserID);
 		};
 		if(ui_HuCard != null)
 			UIEventListener.Get(ui_HuCard).onClick = OnBtnHuCardClick;
@@ -168,28 +168,28 @@ public class GamePlayerView : MonoBehaviour,DFICommand
     {
         switch (message.Name)
         {
-		case Command.Game_User_Status:
+		case NotiConst.Game_User_Status:
 			CMD_GR_UserStatus status = (CMD_GR_UserStatus)message.Body;
-			if(status.dwUserID == UserID && status.cbUserStatus == (byte)enUserState.US_OFFLINE)
+			if(status.dwUserID == UserID && status.cbUserStatus == (byte)CmdGlobal.US_OFFLINE)
 			{
 				SetUserOffline(true);
 			}
-			else if(status.dwUserID == UserID && status.cbUserStatus != (byte)enUserState.US_OFFLINE)
+			else if(status.dwUserID == UserID && status.cbUserStatus != (byte)CmdGlobal.US_OFFLINE)
 			{
 				SetUserOffline(false);
 			}
 			OnUserStatus(status);
 			break;
-		case Command.MDM_GR_USER_SUB_GR_USER_SCORE://金币改变
+		case NotiConst.MDM_GR_USER_SUB_GR_USER_SCORE://金币改变
 			break;
-		case Command.Game_Event_Game_Scene:
+		case NotiConst.Game_Event_Game_Scene:
 			OnGameScene(message.Body);
 			break;
-		case Command.Game_Event_Game_End:
+		case NotiConst.Game_Event_Game_End:
 			OnGameEnd((ArrayList)message.Body);
 			GameEndTimeAnimStop();
 			break;
-		case Command.Game_Event_Game_Start_Cang:
+		case NotiConst.Game_Event_Game_Start_Cang:
 			if(Global.CurGameType == GameType.SDRSBG)
 			{
 				CmdHuapaiSBG.CMD_S_GameStartCang kaicang  = (CmdHuapaiSBG.CMD_S_GameStartCang)message.Body;
@@ -207,7 +207,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			}
 			MoveHead();
 			break;	
-		case Command.Game_Event_Game_Start_Play:
+		case NotiConst.Game_Event_Game_Start_Play:
 			if(Global.CurGameType == GameType.FLS)
 			{
 				CmdFls.CMD_S_GameStartPlay playGameFls  = (CmdFls.CMD_S_GameStartPlay)message.Body;
@@ -220,72 +220,72 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			}
 			MoveHead();
 			break;
-		case Command.Game_Event_Game_Cang_Info:
+		case NotiConst.Game_Event_Game_Cang_Info:
 			OnGameCangInfo((CmdHuapai.CMD_CANG_INFO)message.Body);
 			break;
-        case Command.Game_Event_Game_Ready:
+        case NotiConst.Game_Event_Game_Ready:
             OnGameReady();
             break;
-		case Command.Game_Event_Ready_Click:
+		case NotiConst.Game_Event_Ready_Click:
 			if(m_HuTag != null)
 			{
 				m_HuTag.SetActive(false);
 			}
 			OnReadyClick();
 			break;
-		case Command.Game_Event_ChangeTable:
+		case NotiConst.Game_Event_ChangeTable:
 			OnChangeTable();
 			break;
-		case Command.Common_Event_DownLoadFace_Finish:
+		case NotiConst.Common_Event_DownLoadFace_Finish:
 			OnDownLoadFinish((uint)message.Body);
 			break;
-		case Command.MDM_GF_GAME_SUB_S_SEND_USER_SCORE:
+		case NotiConst.MDM_GF_GAME_SUB_S_SEND_USER_SCORE:
 			OnUserScore((byte[])message.Body);
 			break;
-		case Command.Game_Event_User_Back:
+		case NotiConst.Game_Event_User_Back:
 			HideHeadMask((uint)message.Body);
 			break;
-		case Command.Game_Event_User_Leave:
+		case NotiConst.Game_Event_User_Leave:
 			ShowHeadMask((uint)message.Body);
 			break;
-		case Command.Game_Event_UpDate_Hu_Count:
+		case NotiConst.Game_Event_UpDate_Hu_Count:
 			UpDataFLSHuCount((ArrayList)message.Body);
 			break;
-		case Command.Game_Event_Status_UpData_Hu_Count:
+		case NotiConst.Game_Event_Status_UpData_Hu_Count:
 			ArrayList StatusArrayList = (ArrayList)message.Body;
 			GameStatusUpDataHuCount(StatusArrayList);
 			break;
-		case Command.Game_Event_UpDate_SanShiHu_Count:
+		case NotiConst.Game_Event_UpDate_SanShiHu_Count:
 			break;
-		case Command.Common_Event_Get_RoomdID_Cang_Icon_True:
+		case NotiConst.Common_Event_Get_RoomdID_Cang_Icon_True:
 			SetGenIcon();
 			break;
-		case Command.Game_Event_Change_Current_Action_User:
+		case NotiConst.Game_Event_Change_Current_Action_User:
 			int curChair = (int)message.Body;
 			TimeFlash(curChair);
 			break;
-		case Command.Game_Event_Game_Hu_Result:
+		case NotiConst.Game_Event_Game_Hu_Result:
 			CmdHuapai.CMD_S_HuResult huResult = (CmdHuapai.CMD_S_HuResult)message.Body;
 			if(m_Number == GameLogic.GetPlayerNum(huResult.wWinner))
 			{
 				m_HuTag.SetActive(true);
 			}
 			break;
-		case Command.Game_Event_Game_Show_HuTag:
+		case NotiConst.Game_Event_Game_Show_HuTag:
 			int curChair1 = (int)message.Body;
 			if(m_Number == curChair1)
 			{
 				m_HuTag.SetActive(true);
 			}
 			break;
-		case Command.Game_Event_Game_Hu_Result_Notify:
+		case NotiConst.Game_Event_Game_Hu_Result_Notify:
 			CmdFls.CMD_S_HuReusltNotify huResultNotify = (CmdFls.CMD_S_HuReusltNotify)message.Body;
 			if(huResultNotify.lGameScore[(int)GameLogic.GetPlayerChair(m_Number)]>0)
 			{
 				ui_HuCard.SetActive(true);
 			}
 			break;		
-		case Command.Game_Event_Game_User_Trustee:
+		case NotiConst.Game_Event_Game_User_Trustee:
 			bool[] trusteeStatu = (bool[])message.Body;
 			OnUserTrustee(trusteeStatu);
 			break;
@@ -319,7 +319,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 	void OnGameScene(object data)
 	{
 		int gameStatu =m_GameData.GameStatus;
-        if (gameStatu == (int)enGameStatus.GAME_STATUS_PLAY)
+        if (gameStatu == (int)CmdHuapai.GS_HP_PLAY)
         {
            if(Global.CurGameType == GameType.SDRSBG)
 				{
@@ -342,7 +342,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 				}
 				MoveHead();
         }
-		if(gameStatu == (int)enGameStatus.GAME_STATUS_CANG)
+		if(gameStatu == (int)CmdHuapai.GS_HP_CANG)
         {
 			if(Global.CurGameType == GameType.SDRSBG)
 			{
@@ -365,7 +365,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			}
 			MoveHead();
         }
-		if (gameStatu == (int)enGameStatus.GAME_STATUS_FANJING)
+		if (gameStatu == (int)CmdHuapai.GS_HP_FAN_JING)
 		{
 			CmdFls.CMD_S_StatusFanJing fanJingScene = (CmdFls.CMD_S_StatusFanJing)data;
 			SetBankUser((int)fanJingScene.wBankerUser);
@@ -426,9 +426,9 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 		
 		switch(status.cbUserStatus)
 		{
-		case (byte)enUserState.US_SIT:break;
-		case (byte)enUserState.US_NULL:
-		case (byte)enUserState.US_FREE:
+		case (byte)CmdGlobal.US_SIT:break;
+		case (byte)CmdGlobal.US_NULL:
+		case (byte)CmdGlobal.US_FREE:
 			if(status.dwUserID != UserID)
 				return;
 			UserID = 0;
@@ -439,7 +439,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			if(status.dwUserID == DataManager.Instance.UserData.userID && Global.CurGameType == GameType.SDRSDZ && SDZGameTableView.Instance.m_PlayerStatu == 0 && SDZGameTableView.Instance.m_HavePlayed == 0 && DataManager.Instance.GameData.meChairID != 0)
 				Application.LoadLevel("Main");
 			break;
-		case (byte)enUserState.US_READY:
+		case (byte)CmdGlobal.US_READY:
 			if(status.dwUserID != UserID)
 				return;
 			SetReady(true);
@@ -448,7 +448,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 				SetRoomMaster(true);
 			}
 			break;
-		case (byte)enUserState.US_PLAYING:
+		case (byte)CmdGlobal.US_PLAY:
 			if(status.dwUserID != UserID)
 				return;
 			SetReady(false);
@@ -457,7 +457,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 				SetRoomMaster(true);
 			}
 			break;
-		case (byte)enUserState.US_OFFLINE:break;
+		case (byte)CmdGlobal.US_OFFLINE:break;
 		default:break;
 		}
 	}

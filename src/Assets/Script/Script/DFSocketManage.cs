@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Runtime.InteropServices;
 using LitJson;
-using ELTEVIK.DataAccess;
 
 /// <summary>
 /// socket　管理　

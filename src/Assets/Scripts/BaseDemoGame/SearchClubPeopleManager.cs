@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using Models;
 
 public class SearchClubPeopleManager : MonoBehaviour {
 	public GameObject btn_OK;

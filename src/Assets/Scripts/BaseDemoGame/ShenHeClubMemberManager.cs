@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using Models;
 
 public class ShenHeClubMemberManager : MonoBehaviour {
 	public GameObject Grid;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using Models;
 
 public class ShenHeMemberItem : MonoBehaviour {
 	public UILabel lb_Name;
@@ -55,7 +54,7 @@ public class ShenHeMemberItem : MonoBehaviour {
 				sholdClear.GetComponent<ShenHeClubMemberManager>().StartReuqest(1);
 			}
 		    //刷新俱乐部
-			SendUtilsPlatform.SendReqClubList((int)(ClubMainManager.m_KindID));
+			SendUtilsPlatform.SendReqClubList((ushort)(ClubMainManager.m_KindID));
 		}
 		UIManage.Instance.ShowAlert(string.Empty, jd["msg"].ToString(), true,"确定",null);
 	}

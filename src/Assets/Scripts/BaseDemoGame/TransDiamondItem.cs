@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Models;
 
 public class TransDiamondItem : MonoBehaviour {
 	public UILabel lb_Name;

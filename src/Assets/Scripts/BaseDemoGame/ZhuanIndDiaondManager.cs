@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using Models;
 
 public class ZhuanIndDiaondManager : MonoBehaviour {
 	public GameObject Grid;

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Models;
-using GameClient.Config;
-using CryptoHelper;
 
 public class Global
 {
@@ -28,6 +25,13 @@ public class Global
 
 	public static Dictionary<int, string> TryIP = new Dictionary<int, string>();
 	public static bool IsBtnOutCard = false;
+	//开房方式 (RoomOperateManager.m_Type): 创建, 加入, 俱乐部好友房
+	public enum RoomType
+	{
+		Create = 0,
+		Join = 1,
+		Friend = 2,
+	}
 	public enum EnumMainUIGroupState
 	{
 		GameGroup = 0,

@@ -54,7 +54,7 @@ public class OperatePanelView : MonoBehaviour, DFICommand
         NGUITools.Destroy(gameObject);
     }
 
-    public void SetOperateCardGroup(int opCode, byte value, int cardHuaCount, byte LaiZiCount, byte LZReplace, bool isGanTa = false)
+    public void SetOperateCardGroup(int opCode, byte value, int cardHuaCount, byte LaiZiCount = 0, byte LZReplace = 0, bool isGanTa = false)
     {
         if (opCode == GameLogic.WIK_NULL) 
 		{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ELTEVIK.NET;
 using System;
-using CryptoHelper;
 
 public class CMD_GP_LogonByAccounts : StructBase
 {

@@ -101,7 +101,7 @@ public class HuOperatePanelView : MonoBehaviour, DFICommand {
 
 
 			gd.ActionCard = 0;
-			gd.ActionMask = GameLogic.WIK_NULL;
+			gd.ActionMask = (byte)GameLogic.WIK_NULL;
 			gd.ActionResumeUser = 65535; 
 			NGUITools.Destroy(this.gameObject);
 		}

@@ -21,15 +21,15 @@ public class GameRuleViewManager : MonoBehaviour {
                 {
                     tagGameClub club = DataManager.Instance.listGameClub[ClubMainManager.m_KindID][i];
                     myGameClub = club;
-                    if (ClubMainManager.m_KindID == (int)KindId.Id_SanJing)//三青
+                    if (ClubMainManager.m_KindID == (int)GameType.SDR3A)//三青
                     {
                         SetSanJingClubRuleView(club);
                     }
-                    if (ClubMainManager.m_KindID == (int)KindId.Id_WuJing)
+                    if (ClubMainManager.m_KindID == (int)GameType.SDR5A)
                     {
                         SetWuJingClubRuleView(club);
                     }
-                    if (ClubMainManager.m_KindID == (int)KindId.Id_ShuangDaoRen)
+                    if (ClubMainManager.m_KindID == (int)GameType.SDRSBG)
                     {
                         SetSDRClubRuleView(club);
                     }
@@ -53,7 +53,7 @@ public class GameRuleViewManager : MonoBehaviour {
 
     void SetGameRule(ushort index)
     {
-        int[] kindIds = {(int)KindId.Id_SanJing, (int)KindId.Id_WuJing, (int)KindId.Id_ShuangDaoRen};
+        int[] kindIds = {(int)GameType.SDR3A, (int)GameType.SDR5A, (int)GameType.SDRSBG};
         for (int i = 0; i < kindIds.Length; i++)
         {
             if (index == kindIds[i])
@@ -99,7 +99,7 @@ public class GameRuleViewManager : MonoBehaviour {
         GameRuleList.Add(aTree);
         string owner = OwnerType == 0 ? "房主" : "群主";
         string RoundCountStr = RoundCount == (int)RoundNumEnum.Round_Null ? "不设置" : RoundCount + "局";
-        string pStr = (JS == (int)RuleType.Rule_Hu) ? "胡计分" : "坡计分";
+        string pStr = (JS == (int)CmdBaofang.ScoreType.ScoreType_Hu) ? "胡计分" : "坡计分";
         string rule = string.Empty;
         if (bao == 2)
         {
@@ -169,7 +169,7 @@ public class GameRuleViewManager : MonoBehaviour {
                 ",club.dwRules[5]:" + club.dwRules[5]);
         string owner = OwnerType == 0 ? "房主" : "群主";
         string RoundCountStr = RoundCount == (int)RoundNumEnum.Round_Null ? "不设置" : RoundCount + "局";
-        string pStr = (JS == (int)RuleType.Rule_Hu) ? "胡计分" : "坡计分";
+        string pStr = (JS == (int)CmdBaofang.ScoreType.ScoreType_Hu) ? "胡计分" : "坡计分";
         string rule = string.Empty;
         if (Gtt == 2)
         {
@@ -351,17 +351,17 @@ public class GameRuleViewManager : MonoBehaviour {
 
     void BtnChangeRuleOnClick(GameObject btn)
     {
-        if (ClubMainManager.m_KindID == (int)KindId.Id_SanJing)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR3A)
         {
             GameObject go = UIManage.Instance.ShowPrefabs("Prefabs/Club/CreateClub/CreateThreeGoldClub", null);
             go.GetComponent<CreateThreeGoldClub>().SetType(2, GameRuleList);
         }
-        if (ClubMainManager.m_KindID == (int)KindId.Id_WuJing)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR5A)
         {
             GameObject go = UIManage.Instance.ShowPrefabs("Prefabs/Club/CreateClub/CreateFiveGoldClub", null);
             go.GetComponent<CreateFiveGoldClub>().SetType(2, GameRuleList);
         }
-        if (ClubMainManager.m_KindID == (int)KindId.Id_ShuangDaoRen)
+        if (ClubMainManager.m_KindID == (int)GameType.SDRSBG)
         {
             GameObject go = UIManage.Instance.ShowPrefabs ("Prefabs/Club/CreateClub/CreateSDRClub", null);
             go.GetComponent<CreateSDRClub>().SetType(2, GameRuleList);

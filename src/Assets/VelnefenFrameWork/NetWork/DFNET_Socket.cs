@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ELTEVIK.NET;
-using ELTEVIK.DataAccess;
 
 public class SocketCode
 {

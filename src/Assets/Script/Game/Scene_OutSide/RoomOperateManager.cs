@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using CmdBaofang;
+using static CmdBaofang;
 using galbeto;
 using LitJson;
 using UnityEngine;
@@ -152,22 +152,22 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
     #region 事件处理
 
     private string[] m_Messages =
-    {    Message.Socket_Event_OnConnect_Success,
-         Message.Socket_Event_OnConnect_Fail,
+    {    NotiConst.Socket_Event_OnConnect_Success,
+         NotiConst.Socket_Event_OnConnect_Fail,
         
-         Message.BaoFang_Room_Event_CreateRoom,
-         Message.BaoFang_Room_Event_JoinRoom,
+         NotiConst.BaoFang_Room_Event_CreateRoom,
+         NotiConst.BaoFang_Room_Event_JoinRoom,
         
-         Message.MDM_GR_LOGON_SUB_GR_LOGON_SUCCESS,
-         Message.MDM_GR_LOGON_SUB_GR_LOGON_FINISH,
-         Message.MDM_GR_LOGON_SUB_GR_LOGON_ERROR,
-         Message.MDM_GR_STATUS_SUB_GR_TABLE_INFO,
-         Message.MDM_GR_USER_SUB_GR_USER_SCORE,
-         Message.MDM_GR_USER_SUB_GR_SIT_FAILED,
-         Message.MDM_GR_USER_SUB_GP_USER_OGGLINE_INFO_ACK,
-         Message.MDM_GR_USER_SUB_GR_USER_STATUS,
-         Message.Game_Event_USER_OGGLINE_INFO_ACK,
-         Message.MDM_GP_BANK_SUB_GP_USER_SCORE_RETURN,
+         NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_SUCCESS,
+         NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_FINISH,
+         NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_ERROR,
+         NotiConst.MDM_GR_STATUS_SUB_GR_TABLE_INFO,
+         NotiConst.MDM_GR_USER_SUB_GR_USER_SCORE,
+         NotiConst.MDM_GR_USER_SUB_GR_SIT_FAILED,
+         NotiConst.MDM_GR_USER_SUB_GP_USER_OGGLINE_INFO_ACK,
+         NotiConst.MDM_GR_USER_SUB_GR_USER_STATUS,
+         NotiConst.Game_Event_USER_OGGLINE_INFO_ACK,
+         NotiConst.MDM_GP_BANK_SUB_GP_USER_SCORE_RETURN,
     };
 
     public void Execute(Message message)
@@ -175,7 +175,7 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
         Log.Debug("room op :"+message.ToString());
         switch (message.Name)
         {
-            case Message.Socket_Event_OnConnect_Success:
+            case NotiConst.Socket_Event_OnConnect_Success:
                 if ((int)message.Body == SocketCode.GameServer)
                 {
                     if (IsInvoking("ConnectByIP")) CancelInvoke("ConnectByIP");
@@ -194,7 +194,7 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
                     OnConnect();
                 }
                 break;
-            case Message.Socket_Event_OnConnect_Fail:
+            case NotiConst.Socket_Event_OnConnect_Fail:
                 UIManage.Instance.HideLoading();
                 if ((int)message.Body == SocketCode.GameServer)
                 {
@@ -202,34 +202,34 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
                 }
                 break;
 
-            case Message.MDM_GR_LOGON_SUB_GR_LOGON_SUCCESS:
+            case NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_SUCCESS:
                 Debug.LogWarning("---------MDM_GR_LOGON_SUB_GR_LOGON_SUCCESS");
                 break;
-            case Message.MDM_GR_USER_SUB_GR_USER_STATUS:
+            case NotiConst.MDM_GR_USER_SUB_GR_USER_STATUS:
                 OnUserStatus((CMD_GR_UserStatus)message.Body);
                 break;
-            case Message.MDM_GR_LOGON_SUB_GR_LOGON_FINISH:
+            case NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_FINISH:
                 OnLogonFinish();
                 break;
 
-            case Message.MDM_GR_USER_SUB_GR_SIT_FAILED:
+            case NotiConst.MDM_GR_USER_SUB_GR_SIT_FAILED:
                 Log.Debug("坐下失败");
                 UIManage.Instance.ShowAlert(string.Empty, Utility.GetPlatfromEncodingString((byte[])message.Body), true, "确定", null);
                 break;
 
-            case Message.BaoFang_Room_Event_CreateRoom:
+            case NotiConst.BaoFang_Room_Event_CreateRoom:
                 OnCreateRoom((int)message.Body);
                 break;
 
-            case Message.BaoFang_Room_Event_JoinRoom:
+            case NotiConst.BaoFang_Room_Event_JoinRoom:
                 OnJoinRoom((string)message.Body);
                 break;
 
-            case Message.MDM_GR_LOGON_SUB_GR_LOGON_ERROR:
+            case NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_ERROR:
                 OnLoginFail((string)message.Body);
                 break;
 
-            case Message.Game_Event_USER_OGGLINE_INFO_ACK:
+            case NotiConst.Game_Event_USER_OGGLINE_INFO_ACK:
                 CMD_GP_OfflineUser_Ack offlineuser = new CMD_GP_OfflineUser_Ack();
                 offlineuser.Init((byte[])message.Body);
                 OnConnectGame(offlineuser);

@@ -2,11 +2,9 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using Bratelor.Platform;
 using ELTEVIK;
 using ELTEVIK.NET;
-using CmdBaofang;
-using CMD_BASE;
+using static CmdBaofang;
 
 class CmdPlatform
 {

@@ -200,7 +200,7 @@ public class GameEndView : MonoBehaviour, DFICommand {
         }
         else
         {
-            UI_HuCard.Value = (int)cbChiHuCard;
+            UI_HuCard.Value = (byte)cbChiHuCard;
         }
         if (bGoldCard == 0)
         {
@@ -214,7 +214,7 @@ public class GameEndView : MonoBehaviour, DFICommand {
         }
         else
         {
-            UI_JinCard.Value = (int)bGoldCard;
+            UI_JinCard.Value = (byte)bGoldCard;
         }
 
         if (Global.CurGameType == GameType.FLS)

@@ -19,6 +19,8 @@ public class TablePlayer {
 }
 
 public class GameConst {
+    public const int GAME_PLAYER = 3;        //福禄寿玩家人数
+    public const int GAME_PLAYER_FLS = GAME_PLAYER;
     public static readonly string[] CardSpriteName_357 = { "Yi", "Er", "San", "Si", "Wu", "Liu", "Qi", "Ba", "Jiu", "Shi", "Kong",
         "Ji", "Shang", "Da", "Ren", "Tu", "Hua", "Qian", "Ke", "Zhi", "Li", "Zi", "Laizi" };
 

@@ -121,11 +121,11 @@ public class RoomManager : MonoBehaviour, DFICommand
         {
             switch (p.cbUserStatus)
             {
-                case (byte)emUserStatus.US_NULL:
-                case (byte)emUserStatus.US_FREE:
+                case (byte)CmdGlobal.US_NULL:
+                case (byte)CmdGlobal.US_FREE:
                     break;
-                case (byte)emUserStatus.US_SIT:
-                case (byte)emUserStatus.US_PLAY:
+                case (byte)CmdGlobal.US_SIT:
+                case (byte)CmdGlobal.US_PLAY:
                     m_GameData.meChairID = p.wChairID;
                     m_GameData.meTableID = p.wTableID;
                     if (Application.loadedLevelName != "Game" && Application.loadedLevelName != "SDZ")
@@ -164,7 +164,7 @@ public class RoomManager : MonoBehaviour, DFICommand
         {
             Debug.LogWarning("用户进入 id = " + player.dwUserID + ",statu = " + player.cbUserStatus);
             AddPlayer(player);
-            if (player.cbUserStatus != (byte)emUserStatus.US_NULL && player.cbUserStatus != (byte)emUserStatus.US_FREE)
+            if (player.cbUserStatus != (byte)CmdGlobal.US_NULL && player.cbUserStatus != (byte)CmdGlobal.US_FREE)
             {
                 CMD_GR_UserStatus usr = new CMD_GR_UserStatus
                                            {
@@ -215,22 +215,22 @@ public class RoomManager : MonoBehaviour, DFICommand
         }
         switch (status.cbUserStatus)
         {
-            case (byte)emUserStatus.US_NULL:
+            case (byte)CmdGlobal.US_NULL:
                 UserStatusByNull(status);
                 break;
-            case (byte)emUserStatus.US_FREE:
+            case (byte)CmdGlobal.US_FREE:
                 UserStatusByFree(status);
                 break;
-            case (byte)emUserStatus.US_PLAY:
+            case (byte)CmdGlobal.US_PLAY:
                 UserStatusByPlay(status);
                 break;
-            case (byte)emUserStatus.US_READY:
+            case (byte)CmdGlobal.US_READY:
                 UserStatusByReady(status);
                 break;
-            case (byte)emUserStatus.US_SIT:
+            case (byte)CmdGlobal.US_SIT:
                 UserStatusBySit(status);
                 break;
-            case (byte)emUserStatus.US_OFFLINE:
+            case (byte)CmdGlobal.US_OFFLINE:
                 UserStatusByOffline(status);
                 break;
             default:
@@ -461,7 +461,7 @@ public class RoomManager : MonoBehaviour, DFICommand
                     m_RoomTables[p.wTableID].RemovePlayer(p.wChairID);//玩家坐起
                     if (userID == DataManager.Instance.UserData.userID && chairID != 0)
                     {
-                        if (p.cbUserStatus == (byte)emUserStatus.US_FREE || p.cbUserStatus == (byte)emUserStatus.US_NULL)
+                        if (p.cbUserStatus == (byte)CmdGlobal.US_FREE || p.cbUserStatus == (byte)CmdGlobal.US_NULL)
                         {
                             if (BaoFangManager.m_CurRound <= 1)
                             {

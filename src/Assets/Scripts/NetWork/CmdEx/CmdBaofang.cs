@@ -240,6 +240,12 @@ public class CmdBaofang
         }
     }
 
+    //玩家状态 (CMD_GR_UserStatus.cbUserStatus)
+    public enum kUserStatus
+    {
+        kUserStatusOffline = CmdGlobal.US_OFFLINE,  //断线
+        kUserStatusEscape = CmdGlobal.US_OFFLINE + 1, //逃跑
+    }
     public enum ScoreType
     {
         ScoreType_Po = 1,

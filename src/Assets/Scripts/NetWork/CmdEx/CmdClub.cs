@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ELTEVIK.NET;
-using ELTEVIKFrame;
+using static ELTEVIKFrame;
 using UnityEngine;
 
 public class CmdClub

@@ -262,59 +262,59 @@ class CmdFrame
         {
             switch (cmd.wSubCmdID)
             {
-                case (int)GAMDM_MAHJONG.SUB_S_GAME_STARTCANG:
+                case (int)CmdHuapai.SUB_S_GAME_STARTCANG:
                     Log.Debug("SUB_S_GAME_STARTCANG---藏牌开始");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_STARTCANG", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_GAME_START:
+                case (int)CmdHuapai.SUB_S_GAME_STARTPLAY:
                     Log.Debug("SUB_S_GAME_STARTPLAY---游戏开始");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_STARTPLAY", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_OUT_CARD:
+                case (int)CmdHuapai.SUB_S_OUT_CARD:
                     Log.Debug("SUB_S_OUT_CARD---用户出牌");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OUT_CARD", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_SEND_CANGCARD:
+                case (int)CmdHuapai.SUB_S_SEND_CANGCARD:
                     Log.Debug("SUB_S_SEND_CANGCARD---首轮藏牌发牌消息");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_SEND_CANGCARD", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_SEND_CARD:
+                case (int)CmdHuapai.SUB_S_SEND_CARD:
                     Log.Debug("SUB_S_SEND_CARD---发牌消息");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_SEND_CARD", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_OPERATE_NOTIFY:
+                case (int)CmdHuapai.SUB_S_OPERATE_NOTIFY:
                     Log.Debug("SUB_S_OPERATE_NOTIFY---操作提示");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OPERATE_NOTIFY", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_CANG_RESULT:
+                case (int)CmdHuapai.SUB_S_CANG_RESULT:
                     Log.Debug("SUB_S_CANG_RESULT---藏牌结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_CANG_RESULT", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_OPERATE_RESULT:
+                case (int)CmdHuapai.SUB_S_OPERATE_RESULT:
                     Log.Debug("SUB_S_OPERATE_RESULT---操作结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OPERATE_RESULT", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_USER_CARD:
+                case (int)CmdHuapai.SUB_S_USER_CARD:
                     Log.Debug("SUB_S_USER_CARD---用户手牌");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_USER_CARD", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_CANG_INFO:
+                case (int)CmdHuapai.SUB_S_CANG_INFO:
                     Log.Debug("SUB_S_CANG_INFO---藏牌信息");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_CANG_INFO", data);
                     break;
 
-                case (int)GAMDM_MAHJONG.SUB_S_HAIDIHU_NOTIFY:
+                case (int)CmdHuapai.SUB_S_HAIDI_NOTIFY:
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_HAIDIHU_NOTIFY", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_GAME_END:
+                case (int)CmdHuapai.SUB_S_GAME_END:
                     Log.Debug("SUB_S_GAME_END---游戏结束");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_END", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_HU_RESULT:
+                case (int)CmdHuapai.SUB_S_HU_RESULT:
                     Log.Debug("SUB_S_HU_RESULT---用户胡牌");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_HU_RESULT", data);
                     break;
-                case (int)GAMDM_MAHJONG.SUB_S_USER_TRUSTEE:
+                case (int)CmdHuapai.SUB_S_USER_TRUSTEE:
                     Log.Debug("SUB_S_USER_TRUSTEE---用户托管");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_USER_TRUSTEE", data);
                     break;
@@ -325,64 +325,64 @@ class CmdFrame
         {
             switch (cmd.wSubCmdID)
             {
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_GAME_STARTCANG:
+                case (int)CmdFls.SUB_S_GAME_STARTCANG:
                     Log.Debug("SUB_S_GAME_STARTCANG---藏牌开始");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_STARTCANG", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_GAME_START:
+                case (int)CmdFls.SUB_S_GAME_STARTPLAY:
                     Log.Debug("SUB_S_GAME_STARTPLAY---游戏开始");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_STARTPLAY", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_OUT_CARD:
+                case (int)CmdFls.SUB_S_OUT_CARD:
                     Log.Debug("SUB_S_OUT_CARD---用户出牌");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OUT_CARD", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_SEND_CANGCARD:
+                case (int)CmdFls.SUB_S_SEND_CANGCARD:
                     Log.Debug("SUB_S_SEND_CANGCARD---首轮藏牌发牌消息");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_SEND_CANGCARD", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_SEND_CARD:
+                case (int)CmdFls.SUB_S_SEND_CARD:
                     Log.Debug("SUB_S_SEND_CARD---发牌消息");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_SEND_CARD", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_OPERATE_NOTIFY:
+                case (int)CmdFls.SUB_S_OPERATE_NOTIFY:
                     Log.Debug("SUB_S_OPERATE_NOTIFY---操作提示");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OPERATE_NOTIFY", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_CANG_RESULT:
+                case (int)CmdFls.SUB_S_CANG_RESULT:
                     Log.Debug("SUB_S_CANG_RESULT---藏牌结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_CANG_RESULT", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_OPERATE_RESULT:
+                case (int)CmdFls.SUB_S_OPERATE_RESULT:
                     Log.Debug("SUB_S_OPERATE_RESULT---操作结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_OPERATE_RESULT", data);
                     break;
 
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_HAIDI_NOTIFY:
+                case (int)CmdFls.SUB_S_HAIDI_NOTIFY:
                     Log.Debug("-----上大人---SUB_S_HAIDI_NOTIFY");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_HAIDIHU_NOTIFY", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_GAME_END:
+                case (int)CmdFls.SUB_S_GAME_END:
                     Log.Debug("SUB_S_GAME_END---游戏结束");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_END", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_CANG_NOTIFY:
+                case (int)CmdFls.SUB_S_CANG_NOTIFY:
                     Log.Debug("SUB_S_CANG_NOTIFY---操作提示");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_CANG_NOTIFY", data);
                     break;
-                 case (int)GAMDM_FLS_MAHJONG.SUB_S_GAME_START_FANJING:
+                 case (int)CmdFls.SUB_S_GAME_START_FANJING:
                     Log.Debug("SUB_S_GAME_START_FANJING---翻精提示");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_GAME_START_FANJING", data);
                     break;
-                 case (int)GAMDM_FLS_MAHJONG.SUB_S_SHUNMAO_NOTIFY:
+                 case (int)CmdFls.SUB_S_SHUNMAO_NOTIFY:
                     Log.Debug("SUB_S_SHUNMAO_NOTIFY---顺毛提示");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_SHUNMAO_NOTIFY", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_CHECK_DATA_RESULT:
+                case (int)CmdFls.SUB_S_CHECK_DATA_RESULT:
                     Log.Debug("SUB_S_CHECK_DATA_RESULT---校验结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_CHECK_DATA", data);
                     break;
-                case (int)GAMDM_FLS_MAHJONG.SUB_S_HU_RESULT_NOTIFY:
+                case (int)CmdFls.SUB_S_HU_RESULT_NOTIFY:
                     Log.Debug("SUB_S_HU_RESULT_NOTIFY---胡牌结果");
                     MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_S_HU_RESULT_NOTIFY", data);
                     break;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Protocol;
-using GameEvent;
 
 public class GameInfoPanelManager : MonoBehaviour, DFICommand
 {

@@ -213,7 +213,7 @@ public class Game : MonoBehaviour, DFICommand
                 //反镜开始
                 CmdFls.CMD_S_GameStartFanJingNotify fanJingCmd = new CmdFls.CMD_S_GameStartFanJingNotify();
                 fanJingCmd.Init((byte[])message.Body);
-                m_GameData.GameStatus = (byte)GameStatus.FLS_FanJing;
+                m_GameData.GameStatus = (byte)CmdHuapai.GS_HP_FAN_JING;
                 Log4netHelper.GetLogger().WriteLog(fanJingCmd.ToString());
                 ArrayList list = new ArrayList();
                 list.Add(fanJingCmd.wBankerUser);
@@ -426,7 +426,7 @@ public class Game : MonoBehaviour, DFICommand
 
         switch (m_GameData.GameStatus)
         {
-            case GameStatus.GS_FREE:
+            case CmdHuapai.GS_HP_FREE:
                 data = CmdStruct.PolishingStruct(data, CmdHuapai.CMD_S_StatusFree.Size);
                 CmdHuapai.CMD_S_StatusFree free = new CmdHuapai.CMD_S_StatusFree();
                 free.Init(data);
@@ -436,18 +436,18 @@ public class Game : MonoBehaviour, DFICommand
                 MessageEvent.Instance.SendMessage("Game_Event_Game_Scene", free);
                 
                 break;
-            case GameStatus.FLS_FanJing:
+            case CmdHuapai.GS_HP_FAN_JING:
                 
                 CmdFls.CMD_S_StatusFanJing fanjingscene = new CmdFls.CMD_S_StatusFanJing();
                 fanjingscene.Init(data);
                 m_GameData.BankerUser = fanjingscene.wBankerUser;
                 m_GameData.CellScore = fanjingscene.lCellScore;
                 
-                m_GameData.GameStatus = (byte)GameStatus.FLS_FanJing;
+                m_GameData.GameStatus = (byte)CmdHuapai.GS_HP_FAN_JING;
                 MessageEvent.Instance.SendMessage("Game_Event_Game_Scene", fanjingscene);
                 Log4netHelper.GetLogger().WriteLog(fanjingscene.ToString());
                 break;
-            case GameStatus.GS_PLAYING_CANG:
+            case CmdHuapai.GS_HP_CANG:
                 if (Global.CurGameType == GameType.SDRSBG)
                 {
                     data = CmdStruct.PolishingStruct(data, CmdHuapaiSBG.CMD_S_StatusCang.Size);
@@ -525,7 +525,7 @@ public class Game : MonoBehaviour, DFICommand
                 m_GameData.BankerUser = wBankerUser;
                 m_GameData.CellScore = lCellScore;
                 Debug.LogWarning("---------------------m_GameData.GameStatus:"+m_GameData.GameStatus);
-                m_GameData.GameStatus = GameStatus.GS_PLAYING_CANG;
+                m_GameData.GameStatus = CmdHuapai.GS_HP_CANG;
                 m_GameData.TableCardCount = cbLeftCardCount;
                 m_GameData.ActionMask = cbActionMask;
                 if (Global.CurGameType == GameType.SDRSBG)
@@ -541,7 +541,7 @@ public class Game : MonoBehaviour, DFICommand
                 MessageEvent.Instance.SendMessage("MDM_GF_GAME_SUB_C_GET_ROUND_INFO", null);
                 MessageEvent.Instance.SendMessage("Game_Event_Game_Scene", cmd);
                 break;
-            case GameStatus.GS_PLAYING:
+            case CmdHuapai.GS_HP_PLAY:
                 CmdHuapai.CMD_WeaveItem[] item = null;
                 CmdFls.tagWeaveItem[] WeaveItemArray = null;
                 if (Global.CurGameType == GameType.SDRSBG)
@@ -639,7 +639,7 @@ public class Game : MonoBehaviour, DFICommand
                 InitTablePlayers();
                 m_GameData.BankerUser = wBankerUser;
                 m_GameData.CellScore = lCellScore;
-                m_GameData.GameStatus = GameStatus.GS_PLAYING;
+                m_GameData.GameStatus = CmdHuapai.GS_HP_PLAY;
                 m_GameData.TableCardCount = cbLeftCardCount;
                 m_GameData.ActionMask = cbActionMask;
                 if (Global.CurGameType == GameType.SDRSBG)
@@ -709,7 +709,7 @@ public class Game : MonoBehaviour, DFICommand
             CmdFls.CMD_S_GameStartPlay cmd = new CmdFls.CMD_S_GameStartPlay();
             cmd.Init(data);
             m_GameData.m_Identifier = cmd.dwIdentifier;
-            m_GameData.GameStatus = GameStatus.GS_PLAYING;
+            m_GameData.GameStatus = CmdHuapai.GS_HP_PLAY;
             m_GameData.BankerUser = cmd.wBankerUser;
             OnGameStart(cmd.wBankerUser, cmd.wCurrentUser, cmd.cbCardData);
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
@@ -735,7 +735,7 @@ public class Game : MonoBehaviour, DFICommand
                 }
                 Global.CurUserCount = n;
             }
-            m_GameData.GameStatus = GameStatus.GS_PLAYING;
+            m_GameData.GameStatus = CmdHuapai.GS_HP_PLAY;
             m_GameData.BankerUser = cmd.wBankerUser;
             OnGameStart(cmd.wBankerUser, cmd.wCurrentUser, cmd.cbCardData);
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
@@ -835,7 +835,7 @@ public class Game : MonoBehaviour, DFICommand
             cmd = scene;
         }
         Debug.LogWarning("--------------m_GameData.GameStatus:" + m_GameData.GameStatus);
-        m_GameData.GameStatus = GameStatus.GS_PLAYING_CANG;
+        m_GameData.GameStatus = CmdHuapai.GS_HP_CANG;
         m_GameData.BankerUser = bankerUser;
         m_GameData.ActionMask = cbActionMask;
         OnGameStart(bankerUser, firstCurrentUser, cbCardData);
@@ -881,7 +881,7 @@ public class Game : MonoBehaviour, DFICommand
     {
         if (Global.CurGameType == GameType.FLS)
         {
-            m_GameData.GameStatus = GameStatus.GS_PLAYING;
+            m_GameData.GameStatus = CmdHuapai.GS_HP_PLAY;
             data = CmdStruct.PolishingStruct(data, CmdHuapai.CMD_S_SendCangCard.Size);
             CmdFls.CMD_S_SendCangCard cmd = new CmdFls.CMD_S_SendCangCard();
             cmd.Init(data);
@@ -1135,7 +1135,7 @@ public class Game : MonoBehaviour, DFICommand
         }
         if (cbOutCardUserCurrentAction == GameLogic.WIK_NULL)
         {
-            m_GameData.GameStatus = GameStatus.GS_PLAYING;
+            m_GameData.GameStatus = CmdHuapai.GS_HP_PLAY;
         }
 
         MessageEvent.Instance.SendMessage("Game_Event_Game_Cang_Result", cmd);
@@ -1444,31 +1444,31 @@ public class Game : MonoBehaviour, DFICommand
     {
         if (Global.CurGameType != GameType.FLS)
         {
-            SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_REQUEST_CANG_INFO);
+            SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_INFO);
         }
     }
 
     void SendReadyCmd()
     {
-        SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GF_FRAME, FrameSubCmd.SUB_GF_USER_READ);
+        SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY);
     }
     void SendCancelReadyCmd()
     {
-        SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GF_FRAME, FrameSubCmd.SUB_GF_USER_CANCEL);
+        SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CANCEL_READY);
     }
     void SendStartCmd()
     {
-        SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GF_FRAME, FrameSubCmd.SUB_GF_HOST_START);
+        SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_HOST_START_GAME);
     }
     void SendStandupCmd()
     {
-        SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GR_USER, UserSubCmd.SUB_GR_USER_STANDUP);
+        SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STANDUP_REQ);
     }
 
     void SendLeaveGameCmd()
     {
 
-        SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GR_USER, UserSubCmd.SUB_GR_USER_LEFT_GAME_REQUEST);
+        SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_LEFT_GAME_REQ);
     }
 
     void SendGetScene()
@@ -1477,7 +1477,7 @@ public class Game : MonoBehaviour, DFICommand
         cmd.bAllowLookon = 0;
         cmd.szComputerID = Device.GetDeviceUniqueIdentifier();
         cmd.szPass = MD5Tool.Encrypt(DataManager.Instance.UserData.password);
-        SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_FRAME, FrameSubCmd.SUB_GF_INFO, cmd.ToArray());
+        SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_INFO, cmd.ToArray());
     }
 
     public void SendOutCard(int value)
@@ -1488,7 +1488,7 @@ public class Game : MonoBehaviour, DFICommand
             cmd.cbCardData = (byte)value;
             cmd.dwIdentifier = m_GameData.m_Identifier;
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_OUT_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD, cmd.ToArray());
         }
         else
         {
@@ -1498,8 +1498,8 @@ public class Game : MonoBehaviour, DFICommand
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
             
             UnityEngine.Debug.LogWarning("--------cmd.cbCardData :"+ cmd.cbCardData + ",, cmd.dwIdentifier:"+ cmd.dwIdentifier);
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_OUT_CARD, cmd.ToArray());
-            SocketManage.Instance.SendCmd(SocketCode.GameServer, MainCmd.MDM_GF_GAME, 5);
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD, cmd.ToArray());
+            SocketManage.Instance.SendCmd(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, 5);
         }
        
 
@@ -1510,10 +1510,10 @@ public class Game : MonoBehaviour, DFICommand
         Debug.LogWarning("发送操作 opCode = " + opCode + ",value = "+ value + ",状态 = "+m_GameData.GameStatus);
         switch (m_GameData.GameStatus)
         {
-            case GameStatus.GS_PLAYING_CANG:
+            case CmdHuapai.GS_HP_CANG:
                 SendOperateCang(opCode, value, LaiZiCount, LZReplace);
                 break;
-            case GameStatus.GS_PLAYING:
+            case CmdHuapai.GS_HP_PLAY:
                 SendOperateCard(opCode, value, LaiZiCount, LZReplace);
                 break;
         }
@@ -1533,7 +1533,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier,
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_OPERATE_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD, cmd.ToArray());
         }
         else if (Global.CurGameType == GameType.FLS)
         {
@@ -1544,7 +1544,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_OPERATE_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD, cmd.ToArray());
         }
         else
         {
@@ -1555,7 +1555,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_OPERATE_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD, cmd.ToArray());
         }
 
     }
@@ -1573,7 +1573,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier,
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_CANG_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD, cmd.ToArray());
         }
         else if (Global.CurGameType == GameType.FLS)
         {
@@ -1584,7 +1584,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_CANG_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD, cmd.ToArray());
         }
         else
         {
@@ -1595,7 +1595,7 @@ public class Game : MonoBehaviour, DFICommand
                 dwIdentifier = m_GameData.m_Identifier
             };
             Log4netHelper.GetLogger().WriteLog(cmd.ToString());
-            SocketManage.Instance.SendData(SocketCode.GameServer, MainCmd.MDM_GF_GAME, GameSubCmd.SUB_C_CANG_CARD, cmd.ToArray());
+            SocketManage.Instance.SendData(SocketCode.GameServer, CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD, cmd.ToArray());
         }
 
     }

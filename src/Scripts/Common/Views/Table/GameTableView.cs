@@ -2677,7 +2677,7 @@ a.wOutCardUser, a.cbActionMask, a.cbActionCard, a.HuCardItem, bisShowGiveUp: tru
                 name += key + 1;
             }
             CardGroupView anchor = GameObject.Find(name).GetComponent<CardGroupView>();
-            foreach (var card in groups[key])
+            foreach (GameObject card in groups[key])
             {
                 if (card != null)
                 {
@@ -2822,7 +2822,7 @@ a.wOutCardUser, a.cbActionMask, a.cbActionCard, a.HuCardItem, bisShowGiveUp: tru
                 name += key + 1;
             }
             CardGroupView anchor = GameObject.Find(name).GetComponent<CardGroupView>();
-            foreach (var card in groups[key])
+            foreach (GameObject card in groups[key])
             {
                 if (card != null)
                 {

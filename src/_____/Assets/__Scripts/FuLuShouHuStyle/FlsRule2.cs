@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using Regedit;
-using CmdBaofang;
+using static CmdBaofang;
 
 public class FlsRule2 : MonoBehaviour {
     public int m_Code;
@@ -103,8 +103,8 @@ public class FlsRule2 : MonoBehaviour {
         GamePlayer player = RoomManager.Instance.GetPlayer(DataManager.Instance.UserData.userID);
         switch (player.cbUserStatus)
         {
-            case USER_STATUS.US_FREE:
-            case USER_STATUS.US_SIT:
+            case CmdGlobal.US_FREE:
+            case CmdGlobal.US_SIT:
                 SendCreateRoomCmd();
                 break;
         }

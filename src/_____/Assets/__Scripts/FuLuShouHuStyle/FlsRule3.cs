@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using Regedit;
-using CmdBaofang;
+using static CmdBaofang;
 /// <summary>
 /// 保倒版本
 /// </summary>
@@ -136,8 +136,8 @@ public class FlsRule3 : MonoBehaviour
         GamePlayer player = RoomManager.Instance.GetPlayer(DataManager.Instance.UserData.userID);
         switch (player.cbUserStatus)
         {
-            case USER_STATUS.US_FREE:
-            case USER_STATUS.US_SIT:
+            case CmdGlobal.US_FREE:
+            case CmdGlobal.US_SIT:
                 SendCreateRoomCmd();
                 break;
         }

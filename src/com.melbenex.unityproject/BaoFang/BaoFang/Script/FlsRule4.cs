@@ -1,5 +1,5 @@
 using UnityEngine;
-using CmdBaofang;
+using static CmdBaofang;
 using System;
 
 public class FlsRule4 : MonoBehaviour

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CmdBaofang;
+using static CmdBaofang;
 
 public class HPRule0 : MonoBehaviour
 {

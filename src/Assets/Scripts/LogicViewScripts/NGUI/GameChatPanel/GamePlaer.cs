@@ -1,7 +1,6 @@
 /**
  * 游戏内玩家
  */
-using CSharpLib;
 using System;
 
 public class GamePlayer : ICloneable

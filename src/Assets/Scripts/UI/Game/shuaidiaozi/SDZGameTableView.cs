@@ -575,14 +575,14 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
     {
         switch (status.cbUserStatus)
         {
-            case GameLogic.US_READY:
+            case CmdGlobal.US_READY:
                 OnUserReady(status.wChairID);
                 break;
-            case GameLogic.US_NULL:
-            case GameLogic.US_FREE:
+            case CmdGlobal.US_NULL:
+            case CmdGlobal.US_FREE:
                 break;
-            case GameLogic.US_SIT:
-                if (status.dwUserID == DataManager.Instance.UserData.userID && status.cbUserStatus == GameLogic.US_SIT)
+            case CmdGlobal.US_SIT:
+                if (status.dwUserID == DataManager.Instance.UserData.userID && status.cbUserStatus == CmdGlobal.US_SIT)
                 {
                     m_BtnReady.SetActive(true);
                     m_BtnCancelReady.SetActive(false);
@@ -758,7 +758,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                 m_PlayerStatu = statusFree.cbPlayerStatu[myChair];
                 m_HavePlayed = statusFree.cbHavePlayed[myChair];
 
-                if (Global.UserStatu == GameLogic.US_READY)
+                if (Global.UserStatu == CmdGlobal.US_READY)
                 {
                     m_BtnReady.SetActive(false);
                     if (statusFree.cbPlayerStatu[myChair] == 0)
@@ -1088,11 +1088,11 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
         else
         {
             m_BtnReady.SetActive(false);
-            if (Global.UserStatu == GameLogic.US_SIT)
+            if (Global.UserStatu == CmdGlobal.US_SIT)
             {
                 m_BtnReady.SetActive(true);
             }
-            else if (Global.UserStatu == GameLogic.US_READY && GameLogic.GetPlayerChair(0) != 0)
+            else if (Global.UserStatu == CmdGlobal.US_READY && GameLogic.GetPlayerChair(0) != 0)
             {
                 m_BtnCancelReady.SetActive(true);
             }
@@ -1291,7 +1291,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
         if (Game.Instance.CurrentActionUser == m_GameData.meChairID)
         {
             Tooltip = "请等待其他玩家操作";
-            Game.Instance.CurrentActionUser = GameLogic.INVALID_CHAIR;
+            Game.Instance.CurrentActionUser = Template.INVALID_CHAIR;
         }
 
         OutCardAreaAddCard(m_GameData.meChairID, value, true);
@@ -2670,7 +2670,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                 if (m_PlayerStatu == 0 && m_HavePlayed == 0)
                 {
                     Debug.LogWarning("--3--");
-                    if (Global.UserStatu == GameLogic.US_READY && BaoFangManager.m_CurRound != 1)
+                    if (Global.UserStatu == CmdGlobal.US_READY && BaoFangManager.m_CurRound != 1)
                     {
                         UIManage.Instance.ShowAlert(string.Empty, "退出请取消准备");
                     }
@@ -2690,7 +2690,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
         {
             if (m_PlayerStatu == 0 && m_HavePlayed == 0)
             {
-                if (Global.UserStatu == GameLogic.US_READY)
+                if (Global.UserStatu == CmdGlobal.US_READY)
                 {
                     UIManage.Instance.ShowAlert(string.Empty, "退出请取消准备");
                 }

@@ -15,8 +15,8 @@ public class FLSRoomManager : MonoBehaviour, DFICommand
         }
     }
 
-    private string[] m_Messages = new string[] { Message.Game_Event_On_RuleBtn_Click, Message.Game_Event_On_Create_Room_Click ,
-                                            Message.MDM_GR_LOGON_SUB_GR_LOGON_FINISH};
+    private string[] m_Messages = new string[] { NotiConst.Game_Event_On_RuleBtn_Click, NotiConst.Game_Event_On_Create_Room_Click ,
+                                            NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_FINISH};
 
     public static string[] m_Describe = { "上七福三字为主精", "上七福三字为主精", "上七福三字为主精","翻出的精为主精,上为副精", "翻出的精为主精,上为副精"};
 
@@ -142,7 +142,7 @@ public class FLSRoomManager : MonoBehaviour, DFICommand
         }
         switch (message.Name)
         {
-            case Message.Game_Event_On_RuleBtn_Click:
+            case NotiConst.Game_Event_On_RuleBtn_Click:
                 try
                 {
                     m_CurrentCode = (int)message.Body;
@@ -169,11 +169,11 @@ public class FLSRoomManager : MonoBehaviour, DFICommand
                     Debug.LogError(ex.Message);
                 }
                 break;
-            case Message.Game_Event_On_Create_Room_Click:
+            case NotiConst.Game_Event_On_Create_Room_Click:
                 Debug.LogWarning("当前code = " + m_CurrentCode);
                 ui_RulePanel[0].transform.parent.BroadcastMessage("OnCreateBtnClick", m_CurrentCode);
                 break;
-            case (Message.MDM_GR_LOGON_SUB_GR_LOGON_FINISH):
+            case (NotiConst.MDM_GR_LOGON_SUB_GR_LOGON_FINISH):
                 ui_RulePanel[0].transform.parent.BroadcastMessage("OnLoginFinish", m_CurrentCode);
                 break;
             default:

@@ -30,15 +30,15 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
         for (int i = 0; i < ClubMainManager.m_GameClub.wTableCount; i++)
         {
             GameObject item = UIManage.Instance.ShowPrefabs("Prefabs/Club/Panel3/ClubTableItem" + ClubMainManager.m_GameClub.wKindID, Grid);
-            if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.THREE_CARD_GOLD)
+            if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR3A)
             {
                 item.GetComponent<SanJingClubTable>().SetInfo(null, i);
             }
-            if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.FIVE_CARD_GOLD)
+            if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR5A)
             {
                 item.GetComponent<WuJingClubTable>().SetInfo(null, i);
             }
-            if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.SMALL_KNOCK)
+            if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDRSBG)
             {
                 item.GetComponent<SDRClubTable>().SetInfo(null, i);
             }
@@ -136,15 +136,15 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
                 UnityEngine.Debug.LogWarning("--------ClubID:" + ClubMainManager.m_GameClub.dwClubID);
 
                 GameObject item = Grid.transform.GetChild(i).gameObject;
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.THREE_CARD_GOLD)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR3A)
                 {
                     item.GetComponent<SanJingClubTable>().SetInfo(m_TableList[i], i);
                 }
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.FIVE_CARD_GOLD)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR5A)
                 {
                     item.GetComponent<WuJingClubTable>().SetInfo(m_TableList[i], i);
                 }
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.SMALL_KNOCK)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDRSBG)
                 {
                     item.GetComponent<SDRClubTable>().SetInfo(m_TableList[i], i);
                 }
@@ -160,15 +160,15 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
             for (int i = count; i < ClubMainManager.m_GameClub.wTableCount; i++)
             {
                 GameObject item = Grid.transform.GetChild(i).gameObject;
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.THREE_CARD_GOLD)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR3A)
                 {
                     item.GetComponent<SanJingClubTable>().SetInfo(null, i);
                 }
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.FIVE_CARD_GOLD)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR5A)
                 {
                     item.GetComponent<WuJingClubTable>().SetInfo(null, i);
                 }
-                if (ClubMainManager.m_GameClub.wKindID == (int)GameType_ID.SMALL_KNOCK)
+                if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDRSBG)
                 {
                     item.GetComponent<SDRClubTable>().SetInfo(null, i);
                 }
@@ -180,7 +180,7 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
     private void OnOneClubTable(tagClubTable table)
     {
         UnityEngine.Debug.LogWarning("单个桌子回调");
-        if (ClubMainManager.m_KindID == (int)GameType_ID.THREE_CARD_GOLD)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR3A)
         {
             for (int i = 0; i < Grid.transform.childCount; i++)
             {
@@ -193,7 +193,7 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
                 }
             }
         }
-        if (ClubMainManager.m_KindID == (int)GameType_ID.FIVE_CARD_GOLD)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR5A)
         {
             for (int i = 0; i < Grid.transform.childCount; i++)
             {
@@ -206,7 +206,7 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
                 }
             }
         }
-        if (ClubMainManager.m_KindID == (int)GameType_ID.SMALL_KNOCK)
+        if (ClubMainManager.m_KindID == (int)GameType.SDRSBG)
         {
             for (int i = 0; i < Grid.transform.childCount; i++)
             {

@@ -55,16 +55,16 @@ public class ClubTableView : MonoBehaviour
 
     private void BtnCreateClubOnClick(GameObject btn)
     {
-        if (ClubMainManager.m_KindID == (int)GameType_ID.FIVE_CARD_GOLD)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR5A)
         {
             UIManage.Instance.ShowPrefabs("Prefabs/Club/CreateClub/CreateFiveGoldClub", null);
         }
 
-        if (ClubMainManager.m_KindID == (int)GameType_ID.THREE_CARD_GOLD)
+        if (ClubMainManager.m_KindID == (int)GameType.SDR3A)
         {
             UIManage.Instance.ShowPrefabs("Prefabs/Club/CreateClub/CreateThreeGoldClub", null);
         }
-        if (ClubMainManager.m_KindID == (int)GameType_ID.SMALL_KNOCK)
+        if (ClubMainManager.m_KindID == (int)GameType.SDRSBG)
         {
             UIManage.Instance.ShowPrefabs("Prefabs/Club/CreateClub/CreateSDRClub", null);
         }

@@ -1,5 +1,5 @@
 using cn.sharesdk.unity3d;
-using CmdBaofang;
+using static CmdBaofang;
 using LitJson;
 using System;
 using System.Diagnostics;

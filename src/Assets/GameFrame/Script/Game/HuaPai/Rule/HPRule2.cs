@@ -275,8 +275,8 @@ public class HPRule2 : MonoBehaviour
         GamePlayer owner = RoomManager.Instance.GetPlayer(DataManager.Instance.UserData.userID);
         switch (owner.cbUserStatus)
         {
-            case (byte)enUserStatus.US_FREE:
-            case (byte)enUserStatus.US_SIT:
+            case (byte)CmdGlobal.US_FREE:
+            case (byte)CmdGlobal.US_SIT:
                 {
                     SendCreateRoomCmd();
                 }
@@ -329,7 +329,7 @@ public class HPRule2 : MonoBehaviour
             userSitReq.dwGameInfoArray[1] = m_Rule.m_FangPaoType; //放炮类型
             userSitReq.dwGameInfoArray[2] = m_Rule.m_DiScore; //底分
 
-            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CMD.GameServerCmd.CMD_GR_INVITEUSERSIT, 1, userSitReq.ToArray(), true);
+            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CmdBaofang.MDM_GF_INVITE, 1, userSitReq.ToArray(), true);
         }
         else
         {
@@ -354,7 +354,7 @@ public class HPRule2 : MonoBehaviour
             userSitReq.dwGameInfoArray[2] = m_Rule.m_DiScore; //底分
             userSitReq.dwClubID = (ushort)ClubMainManager.m_GameClub.dwClubID;
             Debug.LogWarning(" userSitReq.cbPayDiamondFrom:" + userSitReq.cbPayDiamondFrom);
-            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CMD.GameClubCmd.CMD_GR_CLUB_TABLE_HOST_SIT, 1, userSitReq.ToArray(), true);
+            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CmdClub.MDM_GF_CLUB, 1, userSitReq.ToArray(), true);
         }
     }
 }

@@ -202,8 +202,8 @@ public class HPRule3 : MonoBehaviour
         GamePlayer owner = RoomManager.Instance.GetPlayer(DataManager.Instance.UserData.userID);
         switch (owner.cbUserStatus)
         {
-            case (byte)enUserStatus.US_FREE:
-            case (byte)enUserStatus.US_SIT:
+            case (byte)CmdGlobal.US_FREE:
+            case (byte)CmdGlobal.US_SIT:
                 {
                     SendCreateRoomCmd();
                 }
@@ -251,7 +251,7 @@ public class HPRule3 : MonoBehaviour
             userSitReq.dwGameInfoArray[0] = m_Rule.m_DelRedCard;
             userSitReq.dwGameInfoArray[1] = m_Rule.m_MutiPlayerHu; //一炮多响
 
-            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CMD.GameServerCmd.CMD_GR_INVITEUSERSIT, 1, userSitReq.ToArray(), true);
+            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CmdBaofang.MDM_GF_INVITE, 1, userSitReq.ToArray(), true);
         }
         else
         {
@@ -276,7 +276,7 @@ public class HPRule3 : MonoBehaviour
             userSitReq.dwGameInfoArray[1] = m_Rule.m_MutiPlayerHu; //一炮多响
             userSitReq.dwClubID = (ushort)ClubMainManager.m_GameClub.dwClubID;
             Debug.LogWarning(" userSitReq.cbPayDiamondFrom:" + userSitReq.cbPayDiamondFrom);
-            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CMD.GameClubCmd.CMD_GR_CLUB_TABLE_HOST_SIT, 1, userSitReq.ToArray(), true);
+            SocketManage.Instance.SendData(SocketCode.GameServer, (ushort)CmdClub.MDM_GF_CLUB, 1, userSitReq.ToArray(), true);
         }
     }
 }

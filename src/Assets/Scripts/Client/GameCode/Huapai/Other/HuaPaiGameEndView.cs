@@ -73,10 +73,10 @@ public class HuaPaiGameEndView : MonoBehaviour,DFICommand
         RoomTime.GetComponent<UILabel>().text = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
         string rule = " 底分" + GameInfoPanelManager.Instance.BaseSore;
-        if (GameInfoPanelManager.Instance.FangPaoType == (uint)enFang_pao.BAO_CHONG) rule += " 包铳";
-        if (GameInfoPanelManager.Instance.FangPaoType == (uint)enFang_pao.BAN_BIAN_CHONG) rule += " 半边铳";
-        if (GameInfoPanelManager.Instance.FangPaoType == (uint)enFang_pao.PEI_CHONG) rule += " 陪铳";
-        if (GameInfoPanelManager.Instance.m_HPBaoChong == (uint)EnPlayerInfoRuleRuleBaoChong.BAO_CHONG) rule += " 包铳 ";
+        if (GameInfoPanelManager.Instance.FangPaoType == (uint)CmdBaofang.FangPaoType.FangPaoType_OneLoser) rule += " 包铳";
+        if (GameInfoPanelManager.Instance.FangPaoType == (uint)CmdBaofang.FangPaoType.FangPaoType_OneAndTwoLoser) rule += " 半边铳";
+        if (GameInfoPanelManager.Instance.FangPaoType == (uint)CmdBaofang.FangPaoType.FangPaoType_TwoLoser) rule += " 陪铳";
+        if (GameInfoPanelManager.Instance.m_HPBaoChong == (uint)CmdBaofang.FangPaoType.FangPaoType_OneLoser) rule += " 包铳 ";
         if (GameInfoPanelManager.Instance.m_YiKanJing == 1 ) rule += " 不加精 ";
         if (GameInfoPanelManager.Instance.m_YiKanJing == 2) rule += " 加一坎精 ";
         if (GameInfoPanelManager.Instance.m_YiKanJing == 3) rule += " 加两底花 ";
@@ -87,11 +87,11 @@ public class HuaPaiGameEndView : MonoBehaviour,DFICommand
         else
         {
             string str = string.Empty;
-            if(GameInfoPanelManager.Instance.ScoreType == (int)EnPlayerInfoRuleScoreType.ISHU)	//胡计分
+            if(GameInfoPanelManager.Instance.ScoreType == (int)CmdBaofang.ScoreType.ScoreType_Hu)	//胡计分
                 str = " 胡计分 ";
-            if(GameInfoPanelManager.Instance.ScoreType == (int)EnPlayerInfoRuleScoreType.ISPO)	//坡计分
+            if(GameInfoPanelManager.Instance.ScoreType == (int)CmdBaofang.ScoreType.ScoreType_Po)	//坡计分
                 str = " 坡计分 ";
-            if (GameInfoPanelManager.Instance.ScoreType == (int)EnPlayerInfoRuleScoreType.ISGEN)	//根计分
+            if (GameInfoPanelManager.Instance.ScoreType == (int)CmdBaofang.ScoreType.ScoreType_Geng)	//根计分
                 str = " 根计分 ";
             //游戏赶踏规则
             if(GameInfoPanelManager.Instance.GanTa == 1)

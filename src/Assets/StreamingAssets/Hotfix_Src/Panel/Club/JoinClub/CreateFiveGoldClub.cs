@@ -253,7 +253,7 @@ public class CreateFiveGoldClub : MonoBehaviour
 
         dFields.Add("type", m_Type + "");
         dFields.Add("UserID", DataManager.Instance.UserData.userID + "");
-        dFields.Add("kindid", ((int)GameType_ID.FIVE_CARD_GOLD).ToString());
+        dFields.Add("kindid", ((int)GameType.SDR5A).ToString());
         dFields.Add("ClubName", Name);
         dFields.Add("Discription", Introduce);
         dFields.Add("Rounds", RoundCount + "");
@@ -282,7 +282,7 @@ public class CreateFiveGoldClub : MonoBehaviour
         JsonData jsonText = JsonMapper.ToObject(content);
         if ((int)jsonText["code"] == 0)
         {
-            SendUtilsPlatform.SendReqClubList((int)GameType_ID.FIVE_CARD_GOLD);
+            SendUtilsPlatform.SendReqClubList((int)GameType.SDR5A);
             if (GameObject.Find("MyClubView(Clone)") != null)
             {
                 NGUITools.Destroy(GameObject.Find("MyClubView(Clone)"));

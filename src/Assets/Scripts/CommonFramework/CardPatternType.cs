@@ -1,0 +1,7 @@
+/// <summary>
+/// 牌面样式
+/// </summary>
+public enum CardPatternType
+{
+    Normal = 0,
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// 游戏种类 (即服务器的 wKindID)
+/// </summary>
+public enum GameType
+{
+    LordLand = 200,     //斗地主
+    FLS = 300,          //福禄寿
+    SDR3A = 301,        //三精
+    XueLiu = 302,       //血流
+    SDRSBG = 303,       //上大人
+    SDR5A = 333,        //五精
+    SDRSDZ = 334,       //耍刁子
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 操作类型
+/// </summary>
+public enum OperateType
+{
+    None = 0,
+}

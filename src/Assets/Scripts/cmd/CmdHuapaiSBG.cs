@@ -1,0 +1,6 @@
+/// <summary>
+/// 上大人(SBG)的命令结构, 与划拍相同
+/// </summary>
+public class CmdHuapaiSBG : CmdHuapai
+{
+}

@@ -1,0 +1,15 @@
+namespace ELTEVIK.NET
+{
+	/// <summary>
+	/// SocketClient 网络事件
+	/// </summary>
+	public enum DFSocketEvent
+	{
+		ConnectSuccess,
+		ConnectFailed,
+		ErrorConnectTimeout,
+		ErrorParseAddress,
+		SendFailed,
+		ReceiveFailed,
+	}
+}

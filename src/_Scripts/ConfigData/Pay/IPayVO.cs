@@ -1,0 +1,6 @@
+/// <summary>
+/// 充值项
+/// </summary>
+public interface IPayVO
+{
+}
