@@ -363,7 +363,6 @@ public static class NGUITools
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = prefab != null ? (GameObject)UnityEngine.Object.Instantiate(prefab) : new GameObject();
-        if (prefab != null) go.name = prefab.name;
         if (parent != null)
         {
             go.transform.SetParent(parent.transform, false);

@@ -193,6 +193,7 @@ namespace ELTEVIK.NET
 		private void OnReceive(IAsyncResult ar)
 		{
 			StateObject so = (StateObject)ar.AsyncState;
+			try {	//连接关闭后回调仍会到来: 与 Unity 中一样, 网络线程的异常不结束程序
 			NetworkStream ns = GetStream();
 			if (so.client != null && so.client.Connected)
 			{
@@ -221,6 +222,7 @@ namespace ELTEVIK.NET
 			{
 				m_nsNetworkStream.EndRead(ar);
 			}
+			} catch (Exception e) { UnityEngine.Debug.Log("receive end code = " + m_Code + ": " + e.Message); }
 		}
 
 		/// <summary>异步发送数据</summary>
@@ -251,6 +253,7 @@ namespace ELTEVIK.NET
 				//触发发送出异常消息
 				OnSocketError("发送数据出现异常code = " + m_Code,expression,this,DFSocketEvent.SendFailed);
 			}
+			catch (Exception e) { UnityEngine.Debug.Log("send end code = " + m_Code + ": " + e.Message); }
 		}
 
 		/// <summary>网络异常捕获</summary>
