@@ -245,7 +245,7 @@ namespace UnityEngine
                     {
                         if (mb.m_Destroyed || Time.time < e.at || !mb.m_Invokes.Contains(e)) continue;
                         if (e.repeat >= 0) e.at = Time.time + Math.Max(e.repeat, 0.0001f); else mb.m_Invokes.Remove(e);
-                        if (go.activeInHierarchy) CallMethod(mb, e.method, null, true);
+                        CallMethod(mb, e.method, null, true);
                     }
                 }
 

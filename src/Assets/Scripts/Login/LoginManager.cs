@@ -300,6 +300,7 @@ public class LoginManager : MonoBehaviour, DFICommand
         else
         {
             Debug.Log("第一次进入，自动登录");
+            AutoLogin();
 
         }
 

@@ -1,0 +1,1 @@
+{"code":0,"unionid":"wx_unionid_000001","headimgurl":""}
