@@ -123,9 +123,9 @@ namespace GameServer
                 string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (p.Length == 0) continue;
                 if (p[0] == "quit") break;
-                if (p[0] == "send" && p.Length >= 3 && s_Last != null)
+                if (p[0] == "send" && p.Length >= 3)
                 {
-                    try { s_Last.Send(int.Parse(p[1]), int.Parse(p[2]), p.Length > 3 ? Convert.FromHexString(p[3]) : new byte[0]); }
+                    try { Send(int.Parse(p[1]), int.Parse(p[2]), p.Length > 3 ? Convert.FromHexString(p[3]) : new byte[0]); }
                     catch (FormatException e) { Print(e.Message); }
                 }
                 else Print("send MAIN SUB HEX | quit");
@@ -133,8 +133,19 @@ namespace GameServer
             return 0;
         }
 
+        /// <summary>Pushes a packet to the last connection.</summary>
+        public static void Send(int main, int sub, byte[] body)
+        {
+            if (s_Last == null) Print("no connection");
+            else s_Last.Send(main, sub, body);
+        }
+
+        static bool s_Started;
+
         public static void Start()
         {
+            if (s_Started) return;
+            s_Started = true;
             Listen(Define.LOGIN_SERVER_PORT, "login", Login);
             Listen(GamePort, "game", Game);
             TcpListener http = new TcpListener(IPAddress.Loopback, HttpPort);

@@ -302,7 +302,7 @@ public class UIScrollView : MonoBehaviour
 public class UITextList : MonoBehaviour
 {
     public UILabel textLabel;
-    public int paragraphHistory = 50;
+    public int paragraphHistory = 100;
     readonly List<string> m_Paragraphs = new List<string>();
     public void Add(string text)
     {

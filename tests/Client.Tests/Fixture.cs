@@ -1,19 +1,33 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The tests share the player's static state (the engine, ELTEVIKFrame): one at a time.
+// The tests share the player's static state (the engine, ELTEVIKFrame, Global): one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Client.Tests
 {
-    /// <summary>A fresh player with its own persistent folder, started on a scene as the player starts it.</summary>
+    /// <summary>A fresh player with its own persistent folder, the servers' stand-in running, the web hosts
+    /// reached through http_proxy as the README starts the player.</summary>
     public abstract class PlayerTest : IDisposable
     {
+        static PlayerTest()
+        {
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + GameServer.Server.HttpPort);
+            GameServer.Server.Start();
+        }
+
         protected PlayerTest()
         {
             Engine.Reset();
+            ((Queue)typeof(DFMessageEvent).GetField("m_EventQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Global.LoginIP = Define.LOGIN_SERVER_HOST;
+            Global.isExchangeAccount = false;
+            Global.wechatLogin = false;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
         }
 
@@ -22,16 +36,35 @@ namespace Client.Tests
             UnityPlayer.Player.Start(scene);
         }
 
-        /// <summary>Runs frames until the condition holds, at most the given seconds.</summary>
-        protected static bool RunUntil(Func<bool> condition, double seconds = 5)
+        /// <summary>Runs frames of 0.1 s of game time, ten times faster than real time, until the condition
+        /// holds; false when it does not within the given game seconds.</summary>
+        protected static bool RunUntil(Func<bool> condition, double seconds = 20)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (DateTime.Now < end)
+            for (double t = 0; t < seconds; t += 0.1)
             {
-                UnityPlayer.Player.RunFor(0.05);
+                Engine.Frame(0.1f);
                 if (condition()) return true;
+                Thread.Sleep(10);
             }
             return condition();
+        }
+
+        protected static void Run(double seconds) { RunUntil(() => false, seconds); }
+
+        protected static void Do(string command) { UnityPlayer.Player.Command(command); }
+
+        protected static string Label(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            return go == null ? null : go.GetComponent<UILabel>().text;
+        }
+
+        /// <summary>Started, and the login socket reached the stand-in through the client's own fallback.</summary>
+        protected static void StartConnected()
+        {
+            Start();
+            Assert.True(RunUntil(() => ELTEVIKFrame.LoginSocket.GetConnected() && Global.LoginIP == "127.0.0.1"));
+            Run(1);
         }
 
         public void Dispose()
