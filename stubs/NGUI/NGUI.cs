@@ -255,6 +255,15 @@ public class UIProgressBar : UIWidget
         }
     }
     public float sliderValue { get { return value; } set { this.value = value; } }
+
+    /// <summary>As NGUI's: the first onChange runs when the bar starts.</summary>
+    protected virtual void Start()
+    {
+        if (current != null) return;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = null;
+    }
 }
 
 public class UISlider : UIProgressBar { }

@@ -295,6 +295,7 @@ namespace UnityEngine
             lock (s_PendingDestroy) s_PendingDestroy.Clear();
             s_PendingLevel = null;
             Application.s_LoadedLevel = "";
+            Application.isQuitting = false;
             SceneTable.ClearCache();
         }
 

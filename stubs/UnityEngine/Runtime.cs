@@ -72,7 +72,7 @@ namespace UnityEngine
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return persistentDataPath; } }
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
         public static void Quit() { isQuitting = true; Debug.Log("[UnityPlayer] Application.Quit"); }
         public static void OpenURL(string url) { Debug.Log("[UnityPlayer] OpenURL " + url); }

@@ -28,6 +28,7 @@ namespace Client.Tests
             Global.LoginIP = Define.LOGIN_SERVER_HOST;
             Global.isExchangeAccount = false;
             Global.wechatLogin = false;
+            GotyeAPI.GetInstance().Logout();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
         }
 
@@ -65,6 +66,17 @@ namespace Client.Tests
             Start();
             Assert.True(RunUntil(() => ELTEVIKFrame.LoginSocket.GetConnected() && Global.LoginIP == "127.0.0.1"));
             Run(1);
+        }
+
+        /// <summary>Logged in with an account from the login screen: the lobby (Main) is loaded.</summary>
+        protected static void LogIn(string account = "tester", string password = "secret")
+        {
+            StartConnected();
+            Do("type UI_iptLoginUsername " + account);
+            Do("type UI_iptLoginPassword " + password);
+            Do("click UI_BtnLogin");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main" && MainManager.Instance != null));
+            Run(0.5);
         }
 
         public void Dispose()
