@@ -80,6 +80,7 @@ namespace GameServer
             byte[] body = new byte[head.cmdInfo.wDataSize - CmdHead.Size];
             Array.Copy(data, CmdHead.Size, body, 0, body.Length);
             Server.Print("recv " + Name + " main=" + head.cmdCommand.wMainCmdID + " sub=" + head.cmdCommand.wSubCmdID + " size=" + body.Length);
+            Server.OnReceived(head.cmdCommand.wMainCmdID, head.cmdCommand.wSubCmdID, body);
             m_Handler(this, head.cmdCommand.wMainCmdID, head.cmdCommand.wSubCmdID, body);
         }
 
@@ -108,6 +109,9 @@ namespace GameServer
         static Connection s_Last;
         static readonly Dictionary<string, uint> s_Accounts = new Dictionary<string, uint>();
         public static string WwwRoot = Path.Combine(AppContext.BaseDirectory, "www");
+        /// <summary>Each packet received (main, sub, body), for a test to read what the client sent.</summary>
+        public static event Action<ushort, ushort, byte[]> Received;
+        internal static void OnReceived(ushort main, ushort sub, byte[] body) { Received?.Invoke(main, sub, body); }
 
         public static void Print(string line) { lock (s_Print) Console.Out.WriteLine(line); }
 
@@ -220,7 +224,7 @@ namespace GameServer
             for (int i = 0; i < s_Kinds.Length; i++)
             {
                 kinds.Word(i).Word(1).Word((int)s_Kinds[i].kind).DWord(0).DWord(0).Str(s_Kinds[i].name, 32).Zero(32).Zero(128).DWord(0);
-                servers.Word(i).Word((int)s_Kinds[i].kind).Word(i + 1).Word(1).Word(GamePort)
+                servers.Word(i).Word((int)s_Kinds[i].kind).Word((int)s_Kinds[i].kind * 100 + 11).Word(1).Word(GamePort)
                     .DWord(0x0100007F).DWord(0x0100007F).DWord(0).Str(s_Kinds[i].name, 32)   // 127.0.0.1
                     .Word((int)GameServerType.PrivateRoom).Word(0).Byte(0).Long(0);
             }
@@ -239,8 +243,22 @@ namespace GameServer
                 Print("game logon user=" + logon.dwUserID);
                 CMD_GR_LogonSuccess ok = new CMD_GR_LogonSuccess { dwUserID = logon.dwUserID };
                 c.Send(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_SUCCESS, ok.ToArray());
+                c.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, UserCome(logon.dwUserID));
                 c.Send(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_FINISH, new byte[0]);
             }
+        }
+
+        /// <summary>The user who logged on, standing (no table, no chair), as tagUserInfoHead and its account.</summary>
+        static byte[] UserCome(uint userID)
+        {
+            string account = s_Accounts.FirstOrDefault(a => a.Value == userID).Key ?? userID.ToString();
+            Writer w = new Writer().Word(0).DWord(userID).DWord(userID).DWord(0).DWord(0).Int(0).DWord(0)  // face .. master right
+                .Byte(0).Byte(0).Byte(0).Word(0xFFFF).Word(0xFFFF).Byte(CmdGlobal.US_FREE)                  // gender .. status
+                .Zero(52).DWord(0).DWord(0x0100007F).Zero(60)                                             // score, face version, IP, props
+                .Byte(0).Int(0).Int(0).Byte(0).DWord(0).Byte(0).Int(0).Int(0);
+            byte[] acc = Utility.UTF8ToGBKBytes(account);
+            w.Word(acc.Length).Word(CmdPlatform.DTP_USER_ACCOUNTS).Bytes(acc, acc.Length);
+            return w.ToArray();
         }
 
         /// <summary>One HTTP request, as a proxy gets it (GET http://host/path): the file www/host/path.</summary>

@@ -75,7 +75,9 @@ namespace UnityEngine
         public static bool isQuitting { get; internal set; }
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
         public static void Quit() { isQuitting = true; Debug.Log("[UnityPlayer] Application.Quit"); }
-        public static void OpenURL(string url) { Debug.Log("[UnityPlayer] OpenURL " + url); }
+        /// <summary>The last URL the game asked to open (nothing opens here).</summary>
+        public static string openedURL { get; private set; }
+        public static void OpenURL(string url) { openedURL = url; Debug.Log("[UnityPlayer] OpenURL " + url); }
         public static void CaptureScreenshot(string file, int superSize) { CaptureScreenshot(file); }
         public static void CaptureScreenshot(string file)
         {
@@ -251,14 +253,16 @@ namespace UnityEngine
         public bool allowSceneActivation = true;
     }
 
-    /// <summary>Android's Java bridge: there is no Java side here; calls do nothing and return defaults.</summary>
+    /// <summary>Android's Java bridge: there is no Java side here; calls do nothing and return defaults
+    /// (a Java object asked for is an empty one).</summary>
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string method, params object[] args) { Debug.Log("[UnityPlayer] AndroidJava " + method); }
         public T Call<T>(string method, params object[] args) { return default(T); }
-        public T GetStatic<T>(string field) { return default(T); }
-        public T CallStatic<T>(string method, params object[] args) { return default(T); }
+        public T GetStatic<T>(string field) { return Default<T>(field); }
+        public T CallStatic<T>(string method, params object[] args) { return Default<T>(method); }
+        static T Default<T>(string name) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default(T); }
         public void CallStatic(string method, params object[] args) { }
         public void Dispose() { }
     }

@@ -79,7 +79,7 @@ namespace Client.Tests
             Run(0.5);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             if (ELTEVIKFrame.Instance != null) { ELTEVIKFrame.LoginSocket.CloseSoket(); ELTEVIKFrame.GameSocket.CloseSoket(); }
             Engine.Reset();
