@@ -160,5 +160,27 @@ namespace Client.Tests
             Do("click iconBtnLandLord");
             Assert.Equal("http://downloads.example/download/landlord.html", Application.openedURL);
         }
+    
+        [Fact]
+        public void FlsVariantCreateSendsItsRoundsAndFlsRules()
+        {
+            LogIn();
+            Do("click GameList/GameButtonItem(Clone)[1]");   // 上大人 (300)
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, new byte[0]);
+            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
+            Run(0.2);
+            Do("click btn_CreateRoom");
+            Run(0.3);
+            Assert.NotNull(GameObject.Find("CreateRoomView/FLSPanel/RulePanel0"));
+            Do("click ui_BtnGrid/BtnRule(Clone)[3]/ui_UnValueBtn");   // 当阳翻精
+            Run(0.2);
+            Assert.Equal("翻出的精为主精,上为副精", Label("CreateRoomView/FLSPanel/lb_Describe"));
+            Do("click CreateRoomView/FLSPanel/RoundPanel/Round8/Checkbox");
+            Do("click CreateRoomView/btn_Create");
+            Assert.True(RunUntil(() => SentBody(404, 1) != null, 20));
+            byte[] req = SentBody(404, 1);
+            Assert.Equal(8, req[9]);
+            Assert.Equal(GameType.FLS, Global.CurGameType);
+        }
     }
 }
