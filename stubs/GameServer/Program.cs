@@ -1,10 +1,12 @@
 // Stand-in for the game's servers, on 127.0.0.1. It does not play the game:
 //   - the login server (Define.LOGIN_SERVER_PORT, 32200): answers the version check (AllowConnect 0) and the
-//     logon by account with the account that was sent, the game kinds and the server lists (each server at
-//     127.0.0.1 on the game server port), then the logon finish;
+//     logon by account with the account that was sent (an account named qunzhu... has the group owner's
+//     right 0x100), the game kinds and the server lists (each server at 127.0.0.1 on the game server port),
+//     then the logon finish;
 //   - the game server (GamePort, 32300, the port its server list hands out): answers the logon by user ID;
 //   - the web API and download hosts over HTTP (HttpPort, 32280; start the player with
-//     http_proxy=http://127.0.0.1:32280): each request answered from the file www/HOST/PATH, 404 where none.
+//     http_proxy=http://127.0.0.1:32280): each request answered from the file www/HOST/PATH (or
+//     www/HOST/PATH@NAME=VALUE where the request carries that parameter), 404 where there is none.
 // Every packet received is printed (recv main=.. sub=.. size=..). A line "send MAIN SUB HEX" on standard input
 // pushes any packet to the last connection, so a tester plays the server's part of any other reply.
 // Packets are framed, encoded and decoded with the client's own classes (CmdHead, DFSocketManage, StructBase).
@@ -218,6 +220,7 @@ namespace GameServer
             byte[] acc = Utility.UTF8ToGBKBytes(account), pass = Utility.UTF8ToGBKBytes(password);
             w.Word(acc.Length).Word(CmdPlatform.DTP_USER_ACCOUNTS).Bytes(acc, acc.Length);
             w.Word(pass.Length).Word(CmdPlatform.DTP_USER_PASS).Bytes(pass, pass.Length);
+            if (account.StartsWith("qunzhu")) w.Word(4).Word(CmdPlatform.DTP_USER_RIGHT).Int(0x100);   // a group owner's right
             c.Send(CmdPlatform.MDM_GP_LOGON, CmdPlatform.SUB_GP_LOGON_SUCCESS, w.ToArray());
 
             Writer kinds = new Writer(), servers = new Writer();
@@ -275,6 +278,9 @@ namespace GameServer
                 string target = request.Split(' ')[1];
                 Uri uri = Uri.TryCreate(target, UriKind.Absolute, out Uri abs) ? abs : new Uri("http://" + host + target);
                 string file = Path.Combine(WwwRoot, uri.Host, uri.AbsolutePath.TrimStart('/'));
+                // an answer that depends on a parameter stands in PATH@NAME=VALUE, beside the plain one
+                foreach (string pair in uri.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
+                    if (File.Exists(file + "@" + Uri.UnescapeDataString(pair))) { file = file + "@" + Uri.UnescapeDataString(pair); break; }
                 bool found = File.Exists(file);
                 byte[] content = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("not found");
                 Print("http " + request.Split(' ')[0] + " " + uri + " -> " + (found ? "200" : "404"));

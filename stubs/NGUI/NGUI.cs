@@ -385,8 +385,10 @@ public static class NGUITools
     public static void Destroy(UnityEngine.Object obj)
     {
         if (obj == null) return;
-        if (obj is GameObject go) go.transform.parent = null;
-        UnityEngine.Object.Destroy(obj);
+        // as NGUI: a GameObject or Transform leaves its parent at once, and its GameObject goes
+        GameObject go = obj as GameObject ?? (obj as Transform)?.gameObject;
+        if (go != null) { go.transform.parent = null; UnityEngine.Object.Destroy(go); }
+        else UnityEngine.Object.Destroy(obj);
     }
     public static void DestroyImmediate(UnityEngine.Object obj) { UnityEngine.Object.DestroyImmediate(obj); }
     public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }

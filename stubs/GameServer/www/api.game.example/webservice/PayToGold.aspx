@@ -1,0 +1,1 @@
+{"code": 0, "arrays": [{"partnerid": "1900000109", "prepayid": "wx_prepay_000001", "package": "Sign=WXPay", "noncestr": "5K8264ILTKCH16CQ", "timestamp": "1700000000", "sign": "C380BEC2BFD727A4B6845133519F3AD6"}]}

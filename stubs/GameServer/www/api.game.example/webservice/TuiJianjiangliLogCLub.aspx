@@ -1,0 +1,1 @@
+{"code": 0, "allcount": 2, "alljiangli": 20, "arrays": [{"accounts": "好友100002", "userid": "100002", "RegisterDate": "2026-12-01"}, {"accounts": "好友100003", "userid": "100003", "RegisterDate": "2026-12-02"}]}

@@ -1,0 +1,1 @@
+{"code": 0, "arrays": [{"RMB": "6", "Diamond": "10"}, {"RMB": "12", "Diamond": "22"}, {"RMB": "30", "Diamond": "60"}, {"RMB": "68", "Diamond": "140"}, {"RMB": "128", "Diamond": "270"}, {"RMB": "328", "Diamond": "700"}]}

@@ -1,0 +1,1 @@
+{"code": 0, "allcount": 2, "arrays": [{"userid": "100002", "accounts": "好友100002"}, {"userid": "100003", "accounts": "好友100003"}]}

@@ -1,0 +1,1 @@
+{"code": 0, "allcount": 2, "arrays": [{"detail": "充值100钻石", "paydate": "2026-12-01", "paymoney": "100"}, {"detail": "充值50钻石", "paydate": "2026-12-02", "paymoney": "50"}]}

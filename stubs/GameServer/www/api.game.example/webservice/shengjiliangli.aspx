@@ -1,0 +1,1 @@
+{"code": 0, "count": 1, "arrays": [{"class": "1", "shengjiJiangli": "10"}], "msg": "领取成功"}
