@@ -114,6 +114,8 @@ namespace GameServer
         /// <summary>Each packet received (main, sub, body), for a test to read what the client sent.</summary>
         public static event Action<ushort, ushort, byte[]> Received;
         internal static void OnReceived(ushort main, ushort sub, byte[] body) { Received?.Invoke(main, sub, body); }
+        /// <summary>Each HTTP request's URL, for a test to read what the client asked.</summary>
+        public static event Action<Uri> HttpRequested;
 
         public static void Print(string line) { lock (s_Print) Console.Out.WriteLine(line); }
 
@@ -277,6 +279,7 @@ namespace GameServer
                 if (request == null) return;
                 string target = request.Split(' ')[1];
                 Uri uri = Uri.TryCreate(target, UriKind.Absolute, out Uri abs) ? abs : new Uri("http://" + host + target);
+                HttpRequested?.Invoke(uri);
                 string file = Path.Combine(WwwRoot, uri.Host, uri.AbsolutePath.TrimStart('/'));
                 // an answer that depends on a parameter stands in PATH@NAME=VALUE, beside the plain one
                 foreach (string pair in uri.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))

@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+namespace Client.Tests
+{
+    public class ClubTests : PlayerTest
+    {
+        readonly List<Uri> m_Asked = new List<Uri>();
+        readonly List<(ushort main, ushort sub)> m_Sent = new List<(ushort, ushort)>();
+
+        public ClubTests()
+        {
+            GameServer.Server.HttpRequested += Asked;
+            GameServer.Server.Received += Sent;
+        }
+        void Asked(Uri u) { lock (m_Asked) m_Asked.Add(u); }
+        void Sent(ushort main, ushort sub, byte[] body) { lock (m_Sent) m_Sent.Add((main, sub)); }
+        public override void Dispose()
+        {
+            GameServer.Server.HttpRequested -= Asked;
+            GameServer.Server.Received -= Sent;
+            base.Dispose();
+        }
+        Uri LastAsked(string page) { lock (m_Asked) return m_Asked.FindLast(u => u.AbsolutePath.EndsWith(page)); }
+        bool AskedWith(string page, string part) { lock (m_Asked) return m_Asked.Exists(u => u.AbsolutePath.EndsWith(page) && u.Query.Contains(part)); }
+        int ClubListRequests() { lock (m_Sent) return m_Sent.FindAll(p => p.main == 121 && p.sub == 1).Count; }
+
+        /// <summary>A tagGameClub as the login server sends it in 121/1.</summary>
+        static byte[] Club(uint id, string name, uint owner, uint status, string describe)
+        {
+            byte[] n = Encoding.GetEncoding(936).GetBytes(name), d = Encoding.GetEncoding(936).GetBytes(describe);
+            return new GameServer.Writer().DWord(id).Bytes(n, 64).DWord(owner).Word(333).DWord(status).Zero(128).Zero(152).Long(0)
+                .Bytes(d, 64).Word(6).Byte(255).Byte(0).Byte(0).Zero(40).Int(6).DWord(2).DWord(1).DWord(1).DWord(255).DWord(1).DWord(1).ToArray();
+        }
+
+        void PickWuJing(byte[] clubs)
+        {
+            LogIn();
+            Do("click WuJingGameButtonItem(Clone)");
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, clubs);
+            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
+            Run(0.3);
+        }
+
+        [Fact]
+        public void ClubHubShowsTheViewWithoutClubsAndTheDecodedListWithThem()
+        {
+            PickWuJing(new byte[0]);
+            Do("click btnClub");
+            Run(0.2);
+            Assert.NotNull(GameObject.Find("MyClubView(Clone)"));
+            Do("click MyClubView(Clone)/btn_Exit");
+
+            List<byte> two = new List<byte>(Club(7001, "五精之家", 100001, 1, "欢迎"));
+            two.AddRange(Club(7002, "新俱乐部", 100009, 2, "待审核"));
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, two.ToArray());
+            Assert.True(RunUntil(() => DataManager.Instance.listGameClub.ContainsKey(333) && DataManager.Instance.listGameClub[333].Count == 2, 5));
+            Assert.Equal(new uint[] { 1, 1, 1, 255, 1, 1 }.Length, DataManager.Instance.listGameClub[333][0].dwRules.Length);
+            Do("click btnClub");
+            Run(0.3);
+            Assert.Equal("五精之家", UnityPlayer.Player.Find("MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)[0]/lb_ClubName").GetComponent<UILabel>().text);
+            Assert.Equal("", UnityPlayer.Player.Find("MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)[0]/lb_Status").GetComponent<UILabel>().text);
+            Assert.Equal("审核中...", UnityPlayer.Player.Find("MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)[1]/lb_Status").GetComponent<UILabel>().text);
+            Assert.Equal(1, DataManager.Instance.UserData.QunZhu);   // ClubcheckQunzhu.aspx for 五精
+        }
+
+        [Fact]
+        public void JoinByTheChairmansIdAsksAgainForTheList()
+        {
+            PickWuJing(new byte[0]);
+            Do("click btnClub");
+            Run(0.2);
+            Do("click MyClubView(Clone)/btn_JoinClub");
+            Run(0.2);
+            Do("click JoinClubPanel(Clone)/btn_OK");
+            Run(0.2);
+            Assert.Equal("请输入主席ID", Label("AlertPrefab(Clone)/Msg"));
+            Do("click AlertPrefab(Clone)/BtnOK");
+            int before = ClubListRequests();
+            Do("type JoinClubPanel(Clone)/ui_Input 100009");
+            Do("click JoinClubPanel(Clone)/btn_OK");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "申请成功,请等待主席审核", 5));
+            Assert.Contains("qunzhuID=100009", LastAsked("ClubJoinClubinfo.aspx").Query);
+            Assert.Null(GameObject.Find("MyClubView(Clone)"));
+            Assert.Null(GameObject.Find("JoinClubPanel(Clone)"));
+            Assert.True(RunUntil(() => ClubListRequests() > before, 3));
+        }
+
+        [Fact]
+        public void CreateClubSendsTheNameGbkBase64AndTheRulesChosen()
+        {
+            PickWuJing(new byte[0]);
+            Do("click btnClub");
+            Run(0.2);
+            Do("click MyClubView(Clone)/btn_CreateClub");
+            Run(0.3);
+            Do("click CreateFiveGoldClub(Clone)/btn_CreateClub");
+            Run(0.2);
+            Assert.Equal("俱乐部名称不能为空", Label("AlertPrefab(Clone)/Msg"));
+            Do("click AlertPrefab(Clone)/BtnOK");
+            Do("type CreateFiveGoldClub(Clone)/ui_ClubName 五精之家");
+            Do("type CreateFiveGoldClub(Clone)/ui_ClubIntroduce 欢迎");
+            Do("click CreateFiveGoldClub(Clone)/Rounds/nineRoundCheckBox");
+            Do("click CreateFiveGoldClub(Clone)/ScoreType/poScoreCheckBox");
+            Do("click CreateFiveGoldClub(Clone)/btn_CreateClub");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "俱乐部创建成功", 5));
+            string q = LastAsked("CreateClubInfof.aspx").Query;
+            Assert.Contains("ClubName=" + Convert.ToBase64String(Encoding.GetEncoding(936).GetBytes("五精之家")), Uri.UnescapeDataString(q));
+            Assert.Contains("Rounds=9", q);
+            Assert.Contains("ExGameRule1=1", q);
+            Assert.Contains("kindid=333", q);
+        }
+
+        void OpenMembers()
+        {
+            PickWuJing(Club(7001, "五精之家", 100001, 1, "欢迎"));
+            Do("click btnClub");
+            Run(0.3);
+            Do("click MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)/btnEnter");
+            Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "1 / 2", 5));
+        }
+
+        [Fact]
+        public void MembersPageByTenWithTheChairmanFirstAndAMemberLeaves()
+        {
+            OpenMembers();
+            Transform grid = GameObject.Find("ClubNumberPanel(Clone)/ClubContent/Scroll View/Grid").transform;
+            Assert.Equal(10, grid.childCount);                       // the chairman, then the members of ten rows (an applicant is left out)
+            Assert.Equal("100001", grid.GetChild(0).Find("lb_UserID").GetComponent<UILabel>().text);
+            Do("click ClubNumberPanel(Clone)/ClubContent/btn_After");
+            Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "2 / 2", 5));
+            Assert.Equal(2, grid.childCount);
+
+            Do("click ClubNumberPanel(Clone)/ClubContent/btn_ExitClub");
+            Run(0.2);
+            Do("click MessageBox(Clone)/BtnOK");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "退出俱乐部成功", 5));
+            Assert.Contains("type=2", LastAsked("ClubJoinClubinfo.aspx").Query);
+        }
+
+        [Fact]
+        public void ChairmanApprovesAnApplicantAndRemovesAMemberAfterTheConfirm()
+        {
+            OpenMembers();
+            Do("click ClubNumberPanel(Clone)/Tabs/btn1");
+            Assert.True(RunUntil(() => GameObject.Find("ShenHeClubMember/Grid/ShenHeItem(Clone)") != null, 5));
+            Run(0.2);
+            Do("click ShenHeClubMember/Grid/ShenHeItem(Clone)/btn_Agree");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "审核通过", 5));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=1&userid=100020"));
+            Do("click AlertPrefab(Clone)/BtnOK");
+
+            Do("click ClubNumberPanel(Clone)/Tabs/btn0");
+            Assert.True(RunUntil(() => GameObject.Find("ClubContent/Scroll View/Grid/ClubNumberItem(Clone)") != null, 5));
+            Run(0.2);
+            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
+            Run(0.2);
+            Assert.Contains("你确定要移除该玩家吗", Label("MessageBox(Clone)/Msg"));
+            Do("click MessageBox(Clone)/BtnOK");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "已将该成员移出俱乐部", 5));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100002"));
+        }
+
+        [Fact]
+        public void GuideShowsTheItemClicked()
+        {
+            PickWuJing(new byte[0]);
+            Do("click Guide/btn_WhiteGuide");
+            Run(0.2);
+            Do("click Guide/GuidePanel/GuideItem3");
+            Run(0.2);
+            Assert.StartsWith("玩家只要点俱乐部成员列表", Label("Guide/GuidePanel/DetailContent/Label"));
+        }
+    }
+}
