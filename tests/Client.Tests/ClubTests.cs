@@ -33,7 +33,8 @@ namespace Client.Tests
         {
             byte[] n = Encoding.GetEncoding(936).GetBytes(name), d = Encoding.GetEncoding(936).GetBytes(describe);
             return new GameServer.Writer().DWord(id).Bytes(n, 64).DWord(owner).Word(333).DWord(status).Zero(128).Zero(152).Long(0)
-                .Bytes(d, 64).Word(6).Byte(255).Byte(0).Byte(0).Zero(40).Int(6).DWord(2).DWord(1).DWord(1).DWord(255).DWord(1).DWord(1).ToArray();
+                .Bytes(d, 64).Word(6).Byte(255).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(255).DWord(1).DWord(1)
+                .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
         }
 
         void PickWuJing(byte[] clubs)
@@ -58,7 +59,8 @@ namespace Client.Tests
             two.AddRange(Club(7002, "新俱乐部", 100009, 2, "待审核"));
             GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, two.ToArray());
             Assert.True(RunUntil(() => DataManager.Instance.listGameClub.ContainsKey(333) && DataManager.Instance.listGameClub[333].Count == 2, 5));
-            Assert.Equal(new uint[] { 1, 1, 1, 255, 1, 1 }.Length, DataManager.Instance.listGameClub[333][0].dwRules.Length);
+            Assert.Equal(14, DataManager.Instance.listGameClub[333][0].dwRules.Length);
+            Assert.Equal(255u, DataManager.Instance.listGameClub[333][1].dwRules[3]);
             Do("click btnClub");
             Run(0.3);
             Assert.Equal("五精之家", UnityPlayer.Player.Find("MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)[0]/lb_ClubName").GetComponent<UILabel>().text);
@@ -116,7 +118,7 @@ namespace Client.Tests
 
         void OpenMembers()
         {
-            PickWuJing(Club(7001, "五精之家", 100001, 1, "欢迎"));
+            PickWuJing(Club(7001, "五精之家", GameServer.Server.UserID("tester"), 1, "欢迎"));
             Do("click btnClub");
             Run(0.3);
             Do("click MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)/btnEnter");
@@ -129,7 +131,7 @@ namespace Client.Tests
             OpenMembers();
             Transform grid = GameObject.Find("ClubNumberPanel(Clone)/ClubContent/Scroll View/Grid").transform;
             Assert.Equal(10, grid.childCount);                       // the chairman, then the members of ten rows (an applicant is left out)
-            Assert.Equal("100001", grid.GetChild(0).Find("lb_UserID").GetComponent<UILabel>().text);
+            Assert.Equal("100001", grid.GetChild(0).Find("lb_UserID").GetComponent<UILabel>().text);   // the chairman the server names
             Do("click ClubNumberPanel(Clone)/ClubContent/btn_After");
             Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "2 / 2", 5));
             Assert.Equal(2, grid.childCount);
@@ -173,6 +175,29 @@ namespace Client.Tests
             Do("click Guide/GuidePanel/GuideItem3");
             Run(0.2);
             Assert.StartsWith("玩家只要点俱乐部成员列表", Label("Guide/GuidePanel/DetailContent/Label"));
+        }
+    
+        [Fact]
+        public void ChairmanEditsTheClubsRulesAndSearchesAMember()
+        {
+            OpenMembers();
+            Do("click ClubNumberPanel(Clone)/btn_SearchClub");
+            Run(0.3);
+            Do("type ClubZhuXiOperate(Clone)/ui_ID 100020");
+            Do("click ClubZhuXiOperate(Clone)/btn_OK");
+            Assert.True(RunUntil(() => GameObject.Find("ClubZhuXiOperate(Clone)") == null, 5));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "userid=100020"));
+            Assert.Equal(1, GameObject.Find("ClubNumberPanel(Clone)/ClubContent/Scroll View/Grid").transform.childCount);
+
+            // the rules tab, and the edit sent with type=2 (the panels close after it)
+            Do("click ClubNumberPanel(Clone)/Tabs/btn2");
+            Run(0.3);
+            Assert.Equal("五精之家", Label("ClubNumberPanel(Clone)/RulePanel/lb_WuJingInfo0"));
+            Do("click ClubNumberPanel(Clone)/RulePanel/btn_ChangeRule");
+            Run(0.3);
+            Assert.Equal("五精之家", GameObject.Find("CreateFiveGoldClub(Clone)/ui_ClubName").GetComponent<UIInput>().value);
+            Do("click CreateFiveGoldClub(Clone)/btn_CreateClub");
+            Assert.True(RunUntil(() => AskedWith("CreateClubInfof.aspx", "type=2&"), 5));
         }
     }
 }
