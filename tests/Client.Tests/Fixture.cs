@@ -28,6 +28,8 @@ namespace Client.Tests
             Global.LoginIP = Define.LOGIN_SERVER_HOST;
             Global.isExchangeAccount = false;
             Global.wechatLogin = false;
+            ClubMainManager.m_KindID = 333;        // as a new process starts: no club chosen before
+            ClubMainManager.m_GameClub = null;
             GotyeAPI.GetInstance().Logout();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
         }
@@ -47,16 +49,29 @@ namespace Client.Tests
                 if (condition()) return true;
                 Thread.Sleep(10);
             }
+            // a slow machine: the servers' answers get the same time on the clock, frames without game time
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(10))
+            {
+                Engine.Frame(0f);
+                if (condition()) return true;
+            }
             return condition();
         }
 
-        protected static void Run(double seconds) { RunUntil(() => false, seconds); }
+        protected static void Run(double seconds)
+        {
+            for (double t = 0; t < seconds; t += 0.1)
+            {
+                Engine.Frame(0.1f);
+                Thread.Sleep(10);
+            }
+        }
 
         protected static void Do(string command) { UnityPlayer.Player.Command(command); }
 
         protected static string Label(string path)
         {
-            GameObject go = GameObject.Find(path);
+            GameObject go = UnityPlayer.Player.Find(path);
             return go == null ? null : go.GetComponent<UILabel>().text;
         }
 
