@@ -1,0 +1,1 @@
+{"code": 0, "count": 2, "arrays": [{"c": "3", "d": "yestodyCount"}, {"c": "5", "d": "todayCount"}]}

@@ -1,0 +1,1 @@
+{"code": 0, "count": 0, "arrays": []}
