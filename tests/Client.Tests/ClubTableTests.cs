@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -8,18 +7,6 @@ namespace Client.Tests
 {
     public class ClubTableTests : PlayerTest
     {
-        readonly List<(ushort main, ushort sub, byte[] body)> m_Sent = new List<(ushort, ushort, byte[])>();
-
-        public ClubTableTests() { GameServer.Server.Received += Record; }
-        void Record(ushort main, ushort sub, byte[] body) { lock (m_Sent) m_Sent.Add((main, sub, body)); }
-        int Count(int main, int sub) { lock (m_Sent) return m_Sent.FindAll(p => p.main == main && p.sub == sub).Count; }
-        byte[] SentBody(int main, int sub) { lock (m_Sent) return m_Sent.FindLast(p => p.main == main && p.sub == sub).body; }
-        public override void Dispose()
-        {
-            GameServer.Server.Received -= Record;
-            base.Dispose();
-        }
-
         /// <summary>A 五精 club of three tables, nine rounds, scoring by 胡 and base score 3.</summary>
         static byte[] Club()
         {

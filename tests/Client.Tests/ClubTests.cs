@@ -9,24 +9,19 @@ namespace Client.Tests
     public class ClubTests : PlayerTest
     {
         readonly List<Uri> m_Asked = new List<Uri>();
-        readonly List<(ushort main, ushort sub)> m_Sent = new List<(ushort, ushort)>();
 
         public ClubTests()
         {
             GameServer.Server.HttpRequested += Asked;
-            GameServer.Server.Received += Sent;
         }
         void Asked(Uri u) { lock (m_Asked) m_Asked.Add(u); }
-        void Sent(ushort main, ushort sub, byte[] body) { lock (m_Sent) m_Sent.Add((main, sub)); }
         public override void Dispose()
         {
             GameServer.Server.HttpRequested -= Asked;
-            GameServer.Server.Received -= Sent;
             base.Dispose();
         }
         Uri LastAsked(string page) { lock (m_Asked) return m_Asked.FindLast(u => u.AbsolutePath.EndsWith(page)); }
         bool AskedWith(string page, string part) { lock (m_Asked) return m_Asked.Exists(u => u.AbsolutePath.EndsWith(page) && u.Query.Contains(part)); }
-        int ClubListRequests() { lock (m_Sent) return m_Sent.FindAll(p => p.main == 121 && p.sub == 1).Count; }
 
         /// <summary>A tagGameClub as the login server sends it in 121/1.</summary>
         static byte[] Club(uint id, string name, uint owner, uint status, string describe)
@@ -81,14 +76,14 @@ namespace Client.Tests
             Run(0.2);
             Assert.Equal("请输入主席ID", Label("AlertPrefab(Clone)/Msg"));
             Do("click AlertPrefab(Clone)/BtnOK");
-            int before = ClubListRequests();
+            int before = Count(121, 1);
             Do("type JoinClubPanel(Clone)/ui_Input 100009");
             Do("click JoinClubPanel(Clone)/btn_OK");
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "申请成功,请等待主席审核", 5));
             Assert.Contains("qunzhuID=100009", LastAsked("ClubJoinClubinfo.aspx").Query);
             Assert.Null(GameObject.Find("MyClubView(Clone)"));
             Assert.Null(GameObject.Find("JoinClubPanel(Clone)"));
-            Assert.True(RunUntil(() => ClubListRequests() > before, 3));
+            Assert.True(RunUntil(() => Count(121, 1) > before, 3));
         }
 
         [Fact]

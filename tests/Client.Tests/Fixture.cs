@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -21,8 +22,18 @@ namespace Client.Tests
             GameServer.Server.Start();
         }
 
+        readonly List<(ushort main, ushort sub, byte[] body)> m_Sent = new List<(ushort, ushort, byte[])>();
+        void Record(ushort main, ushort sub, byte[] body) { lock (m_Sent) m_Sent.Add((main, sub, body)); }
+
+        /// <summary>How many packets of main/sub the servers' stand-in received in this test.</summary>
+        protected int Count(int main, int sub) { lock (m_Sent) return m_Sent.FindAll(p => p.main == main && p.sub == sub).Count; }
+
+        /// <summary>The last packet of main/sub the servers' stand-in received, or null.</summary>
+        protected byte[] SentBody(int main, int sub) { lock (m_Sent) return m_Sent.FindLast(p => p.main == main && p.sub == sub).body; }
+
         protected PlayerTest()
         {
+            GameServer.Server.Received += Record;
             Engine.Reset();
             ((Queue)typeof(DFMessageEvent).GetField("m_EventQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Global.LoginIP = Define.LOGIN_SERVER_HOST;
@@ -96,6 +107,7 @@ namespace Client.Tests
 
         public virtual void Dispose()
         {
+            GameServer.Server.Received -= Record;
             if (ELTEVIKFrame.Instance != null) { ELTEVIKFrame.LoginSocket.CloseSoket(); ELTEVIKFrame.GameSocket.CloseSoket(); }
             Engine.Reset();
         }

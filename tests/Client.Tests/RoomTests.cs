@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -7,26 +6,6 @@ namespace Client.Tests
 {
     public class RoomTests : PlayerTest
     {
-        readonly List<(ushort main, ushort sub, byte[] body)> m_Sent = new List<(ushort, ushort, byte[])>();
-
-        public RoomTests()
-        {
-            GameServer.Server.Received += Record;
-        }
-
-        void Record(ushort main, ushort sub, byte[] body) { lock (m_Sent) m_Sent.Add((main, sub, body)); }
-
-        byte[] SentBody(int main, int sub)
-        {
-            lock (m_Sent) return m_Sent.FindLast(p => p.main == main && p.sub == sub).body;
-        }
-
-        public override void Dispose()
-        {
-            GameServer.Server.Received -= Record;
-            base.Dispose();
-        }
-
         /// <summary>In the lobby with 五精 picked (its empty club list answered).</summary>
         void PickWuJing()
         {
