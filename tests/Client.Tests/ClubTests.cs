@@ -142,6 +142,8 @@ namespace Client.Tests
         public void ChairmanApprovesAnApplicantAndRemovesAMemberAfterTheConfirm()
         {
             OpenMembers();
+            const string member = "ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]";
+            GameObject shown = UnityPlayer.Player.Find(member);
             Do("click ClubNumberPanel(Clone)/Tabs/btn1");
             Assert.True(RunUntil(() => GameObject.Find("ShenHeClubMember/Grid/ShenHeItem(Clone)") != null, 5));
             Run(0.2);
@@ -150,10 +152,10 @@ namespace Client.Tests
             Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=1&userid=100020"));
             Do("click AlertPrefab(Clone)/BtnOK");
 
-            Do("click ClubNumberPanel(Clone)/Tabs/btn0");
-            Assert.True(RunUntil(() => GameObject.Find("ClubContent/Scroll View/Grid/ClubNumberItem(Clone)") != null, 5));
+            Do("click ClubNumberPanel(Clone)/Tabs/btn0");       // the list asked again: new rows
+            Assert.True(RunUntil(() => UnityPlayer.Player.Find(member) is GameObject row && row != shown, 5));
             Run(0.2);
-            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
+            Do("click " + member + "/btn_DeleteFromClub");
             Run(0.2);
             Assert.Contains("你确定要移除该玩家吗", Label("MessageBox(Clone)/Msg"));
             Do("click MessageBox(Clone)/BtnOK");
