@@ -24,12 +24,16 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void EnteringAsksForTheSceneAndReadySends()
+        public void EnteringAsksTheSceneTheFreeSceneOffersReadyAndTheRoundTitlesTheTable()
         {
             EnterTable();
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_INFO) != null, 5));
-            Run(0.5);
-            Do("click UI Root/GameTable/m_BtnReady");
+            Assert.Null(GameObject.Find("GameTable/m_TableBtnGroup/m_BtnReady"));
+            // the free table's scene (status 0) shows the ready button
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_OPTION, new byte[5]);
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_SCENE, new byte[10]);
+            Assert.True(RunUntil(() => GameObject.Find("GameTable/m_TableBtnGroup/m_BtnReady") != null, 5));
+            Do("click GameTable/m_TableBtnGroup/m_BtnReady");
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) != null, 5));
             uint me = DataManager.Instance.UserData.userID;
             GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, new GameServer.Writer().DWord(me).Word(0).Word(0).Byte(CmdGlobal.US_READY).ToArray());
