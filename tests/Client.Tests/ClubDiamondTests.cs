@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -6,22 +5,10 @@ namespace Client.Tests
 {
     public class ClubDiamondTests : PlayerTest
     {
-        static byte[] Club(uint owner)
-        {
-            byte[] n = Encoding.GetEncoding(936).GetBytes("五精之家");
-            return new GameServer.Writer().DWord(7001).Bytes(n, 64).DWord(owner).Word(333).DWord(1).Zero(128).Zero(152).Long(0)
-                .Bytes(n, 64).Word(6).Byte(255).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(255).DWord(1).DWord(1)
-                .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
-        }
-
         /// <summary>The members of a 五精 club the user owns, as its group owner.</summary>
         void OpenOwnClub()
         {
-            LogIn();
-            Do("click WuJingGameButtonItem(Clone)");
-            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, Club(GameServer.Server.UserID("tester")));
-            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
-            Run(0.3);
+            PickWuJing(Club(7001, "五精之家", GameServer.Server.UserID("tester"), 1, "五精之家"));
             Assert.True(RunUntil(() => DataManager.Instance.UserData.QunZhu == 1, 5));
             Do("click btnClub");
             Run(0.3);

@@ -7,15 +7,6 @@ namespace Client.Tests
 {
     public class ClubTableTests : PlayerTest
     {
-        /// <summary>A 五精 club of three tables, nine rounds, scoring by 胡 and base score 3.</summary>
-        static byte[] Club()
-        {
-            byte[] n = Encoding.GetEncoding(936).GetBytes("五精之家");
-            return new GameServer.Writer().DWord(7001).Bytes(n, 64).DWord(100009).Word(333).DWord(1).Zero(128).Zero(152).Long(0)
-                .Bytes(n, 64).Word(3).Byte(9).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(3).DWord(1).DWord(1)
-                .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
-        }
-
         /// <summary>A tagClubTable of 121/2 with the given players seated.</summary>
         static byte[] Table(uint room, byte round, byte pay, params uint[] players)
         {
@@ -30,11 +21,8 @@ namespace Client.Tests
 
         void EnterTables()
         {
-            LogIn();
-            Do("click WuJingGameButtonItem(Clone)");
-            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, Club());
-            Assert.True(RunUntil(() => GameObject.Find("ChooseType/TopList/TopItem(Clone)") != null, 5));
-            Run(0.2);
+            // a club of three tables, nine rounds, scoring by 胡 and base score 3
+            PickWuJing(Club(7001, "五精之家", 100009, 1, "五精之家", tables: 3, rounds: 9, baseScore: 3));
             Do("click ChooseType/TopList/TopItem(Clone)/btn_Join");
             Assert.True(RunUntil(() => Count(121, 2) == 1, 5));
             Assert.Equal("五精之家", Label("ClubTablePlzza(Clone)/lb_Title"));

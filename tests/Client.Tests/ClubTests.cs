@@ -23,24 +23,6 @@ namespace Client.Tests
         Uri LastAsked(string page) { lock (m_Asked) return m_Asked.FindLast(u => u.AbsolutePath.EndsWith(page)); }
         bool AskedWith(string page, string part) { lock (m_Asked) return m_Asked.Exists(u => u.AbsolutePath.EndsWith(page) && u.Query.Contains(part)); }
 
-        /// <summary>A tagGameClub as the login server sends it in 121/1.</summary>
-        static byte[] Club(uint id, string name, uint owner, uint status, string describe)
-        {
-            byte[] n = Encoding.GetEncoding(936).GetBytes(name), d = Encoding.GetEncoding(936).GetBytes(describe);
-            return new GameServer.Writer().DWord(id).Bytes(n, 64).DWord(owner).Word(333).DWord(status).Zero(128).Zero(152).Long(0)
-                .Bytes(d, 64).Word(6).Byte(255).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(255).DWord(1).DWord(1)
-                .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
-        }
-
-        void PickWuJing(byte[] clubs)
-        {
-            LogIn();
-            Do("click WuJingGameButtonItem(Clone)");
-            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, clubs);
-            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
-            Run(0.3);
-        }
-
         [Fact]
         public void ClubHubShowsTheViewWithoutClubsAndTheDecodedListWithThem()
         {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -84,6 +85,32 @@ namespace Client.Tests
         {
             GameObject go = UnityPlayer.Player.Find(path);
             return go == null ? null : go.GetComponent<UILabel>().text;
+        }
+
+        /// <summary>Logged in, 五精 picked and its club list (tagGameClub rows of 121/1) answered: the lobby's game panel.</summary>
+        protected static void PickWuJing(byte[] clubs)
+        {
+            LogIn();
+            Do("click WuJingGameButtonItem(Clone)");
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, clubs);
+            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
+            Run(0.3);
+        }
+
+        /// <summary>A 五精 tagGameClub as the login server sends it in 121/1 (255: the owner left it free).</summary>
+        protected static byte[] Club(uint id, string name, uint owner, uint status, string describe,
+            ushort tables = 6, byte rounds = 255, uint baseScore = 255)
+        {
+            byte[] n = Encoding.GetEncoding(936).GetBytes(name), d = Encoding.GetEncoding(936).GetBytes(describe);
+            return new GameServer.Writer().DWord(id).Bytes(n, 64).DWord(owner).Word(333).DWord(status).Zero(128).Zero(152).Long(0)
+                .Bytes(d, 64).Word(tables).Byte(rounds).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(baseScore).DWord(1).DWord(1)
+                .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
+        }
+
+        /// <summary>A CMD_GR_UserStatus of 202/111.</summary>
+        protected static byte[] UserStatus(uint user, ushort table, ushort chair, byte status)
+        {
+            return new GameServer.Writer().DWord(user).Word(table).Word(chair).Byte(status).ToArray();
         }
 
         /// <summary>Started, and the login socket reached the stand-in through the client's own fallback.</summary>

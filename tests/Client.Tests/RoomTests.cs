@@ -6,25 +6,10 @@ namespace Client.Tests
 {
     public class RoomTests : PlayerTest
     {
-        /// <summary>In the lobby with 五精 picked (its empty club list answered).</summary>
-        void PickWuJing()
-        {
-            LogIn();
-            Do("click WuJingGameButtonItem(Clone)");
-            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, new byte[0]);
-            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
-            Run(0.2);
-        }
-
-        static byte[] UserStatus(uint user, ushort table, ushort chair, byte status)
-        {
-            return new GameServer.Writer().DWord(user).Word(table).Word(chair).Byte(status).ToArray();
-        }
-
         [Fact]
         public void CreateRoomSendsTheChosenRulesAndTheSitStatusLoadsGame()
         {
-            PickWuJing();
+            PickWuJing(new byte[0]);
             Do("click btn_CreateRoom");
             Run(0.3);
             string rule = "CreateRoomView/HuaPaiPanel/RulePanel1";
@@ -66,7 +51,7 @@ namespace Client.Tests
         [Fact]
         public void JoinByNumberSitsAtTheDecodedTableAndASitFailureShowsItsText()
         {
-            PickWuJing();
+            PickWuJing(new byte[0]);
             // a room of 三精 (game digits 01 → 301) is refused while 五精 is picked
             TypeRoomNumber("110501");
             Run(0.2);
@@ -115,7 +100,7 @@ namespace Client.Tests
         [Fact]
         public void RoomNumberDecodingPicksTheGameAndTheSceneAndRefusesBadNumbers()
         {
-            PickWuJing();
+            PickWuJing(new byte[0]);
             RoomOperateManager.Instance.OnJoinRoom("12ab");
             Run(0.2);
             Assert.Equal("请输入正确的6位房间号。", Label("AlertPrefab(Clone)/Msg"));
@@ -130,7 +115,7 @@ namespace Client.Tests
         [Fact]
         public void RulesHelpShowsInTheCreateViewAndOtherGamesOpenTheirDownloadPage()
         {
-            PickWuJing();
+            PickWuJing(new byte[0]);
             Do("click btn_CreateRoom");
             Run(0.3);
             Do("click CreateRoomView/btn_FLS");

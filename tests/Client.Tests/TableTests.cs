@@ -9,17 +9,13 @@ namespace Client.Tests
         /// <summary>A room of 五精 created and sat at: the Game scene.</summary>
         void EnterTable()
         {
-            LogIn();
-            Do("click WuJingGameButtonItem(Clone)");
-            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, new byte[0]);
-            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
-            Run(0.2);
+            PickWuJing(new byte[0]);
             Do("click btn_CreateRoom");
             Run(0.3);
             Do("click CreateRoomView/btn_Create");
             Assert.True(RunUntil(() => SentBody(404, 1) != null, 20));
             uint me = DataManager.Instance.UserData.userID;
-            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, new GameServer.Writer().DWord(me).Word(0).Word(0).Byte(CmdGlobal.US_SIT).ToArray());
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(me, 0, 0, CmdGlobal.US_SIT));
             Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 5));
         }
 
@@ -36,7 +32,7 @@ namespace Client.Tests
             Do("click GameTable/m_TableBtnGroup/m_BtnReady");
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) != null, 5));
             uint me = DataManager.Instance.UserData.userID;
-            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, new GameServer.Writer().DWord(me).Word(0).Word(0).Byte(CmdGlobal.US_READY).ToArray());
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(me, 0, 0, CmdGlobal.US_READY));
             Assert.True(RunUntil(() => GameObject.Find("Players/Player0/m_Ready") != null, 5));
 
             // the room's rounds and rules (404/207) in the info panel's title
