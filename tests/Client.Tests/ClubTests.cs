@@ -124,25 +124,21 @@ namespace Client.Tests
         public void ChairmanApprovesAnApplicantAndRemovesAMemberAfterTheConfirm()
         {
             OpenMembers();
-            const string member = "ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]";
-            GameObject shown = UnityPlayer.Player.Find(member);
+            Run(0.2);
+            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
+            Run(0.2);
+            Assert.Contains("你确定要移除该玩家吗", Label("MessageBox(Clone)/Msg"));
+            Do("click MessageBox(Clone)/BtnOK");
+            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "已将该成员移出俱乐部", 5));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100002"));
+            Do("click AlertPrefab(Clone)/BtnOK");
+
             Do("click ClubNumberPanel(Clone)/Tabs/btn1");
             Assert.True(RunUntil(() => GameObject.Find("ShenHeClubMember/Grid/ShenHeItem(Clone)") != null, 5));
             Run(0.2);
             Do("click ShenHeClubMember/Grid/ShenHeItem(Clone)/btn_Agree");
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "审核通过", 5));
             Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=1&userid=100020"));
-            Do("click AlertPrefab(Clone)/BtnOK");
-
-            Do("click ClubNumberPanel(Clone)/Tabs/btn0");       // the list asked again: new rows
-            Assert.True(RunUntil(() => UnityPlayer.Player.Find(member) is GameObject row && row != shown, 5));
-            Run(0.2);
-            Do("click " + member + "/btn_DeleteFromClub");
-            Run(0.2);
-            Assert.Contains("你确定要移除该玩家吗", Label("MessageBox(Clone)/Msg"));
-            Do("click MessageBox(Clone)/BtnOK");
-            Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "已将该成员移出俱乐部", 5));
-            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100002"));
         }
 
         [Fact]

@@ -40,8 +40,6 @@ namespace Client.Tests
             Global.LoginIP = Define.LOGIN_SERVER_HOST;
             Global.isExchangeAccount = false;
             Global.wechatLogin = false;
-            ClubMainManager.m_KindID = 333;        // as a new process starts: no club chosen before
-            ClubMainManager.m_GameClub = null;
             GotyeAPI.GetInstance().Logout();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
         }
