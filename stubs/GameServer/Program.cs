@@ -3,7 +3,8 @@
 //     logon by account with the account that was sent (an account named qunzhu... has the group owner's
 //     right 0x100), the game kinds and the server lists (each server at 127.0.0.1 on the game server port),
 //     then the logon finish;
-//   - the game server (GamePort, 32300, the port its server list hands out): answers the logon by user ID;
+//   - the game server (GamePort, 32300, the port its server list hands out): answers the logon by user ID
+//     (the user, standing, and its TableCount free tables);
 //   - the web API and download hosts over HTTP (HttpPort, 32280; start the player with
 //     http_proxy=http://127.0.0.1:32280): each request answered from the file www/HOST/PATH (or
 //     www/HOST/PATH@NAME=VALUE where the request carries that parameter), 404 where there is none.
@@ -106,6 +107,7 @@ namespace GameServer
     public static class Server
     {
         public const int GamePort = 32300;
+        public const int TableCount = 100;
         public const int HttpPort = 32280;
         static readonly object s_Print = new object();
         static Connection s_Last;
@@ -249,6 +251,7 @@ namespace GameServer
                 CMD_GR_LogonSuccess ok = new CMD_GR_LogonSuccess { dwUserID = logon.dwUserID };
                 c.Send(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_SUCCESS, ok.ToArray());
                 c.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, UserCome(logon.dwUserID));
+                c.Send(CmdGame.MDM_GR_STATUS, CmdGame.SUB_GR_TABLE_INFO, new Writer().Word(TableCount).ToArray());   // its tables, all free
                 c.Send(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_FINISH, new byte[0]);
             }
         }

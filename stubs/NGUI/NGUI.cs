@@ -339,6 +339,10 @@ public class UIDragDropItem : MonoBehaviour
     protected virtual void Update() { }
     protected virtual void OnDragDropStart() { }
     protected virtual void OnDragDropRelease(GameObject surface) { }
+    // the drag as UICamera delivers it: its start, the moves, and the release on the object under the touch
+    protected virtual void OnDragStart() { OnDragDropStart(); }
+    protected virtual void OnDrag(Vector2 delta) { transform.localPosition += (Vector3)delta; }
+    protected virtual void OnDragEnd() { OnDragDropRelease(UICamera.hoveredObject); }
 }
 
 public abstract class UITweener : MonoBehaviour

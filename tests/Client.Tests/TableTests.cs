@@ -41,5 +41,131 @@ namespace Client.Tests
             Assert.True(RunUntil(() => (Label("GameInfoPanel/ui_TitleInfo1") ?? "").Contains("110502"), 5));
             Assert.Matches("110502 +1 / 9 +胡计分 .*底分 3", Label("GameInfoPanel/ui_TitleInfo1"));
         }
+
+        /// <summary>HuaPai's deal (400/98): the hand, the first player's action and a blank 胡 item.</summary>
+        static byte[] StartCang(byte action, params byte[] hand)
+        {
+            byte[] cards = new byte[26];
+            Array.Copy(hand, cards, hand.Length);
+            return new GameServer.Writer().Zero(8).Word(0).Byte(action).Word(0).Bytes(cards, 26).Zero(CmdHuapai.CMD_HuCardItem.Size).DWord(7).ToArray();
+        }
+
+        [Fact]
+        public void TheDealDrawsTheHandAndTheCangChoiceSendsTheCangCard()
+        {
+            EnterTable();
+            // four 一 (0x01) can be 藏: the server offers 四藏 to the dealer
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG,
+                StartCang((byte)GameLogic.WIK_SI_CANG, 0x01, 0x01, 0x01, 0x01, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => GameObject.Find("OperatePanel/Grid/OperateCardGroup(Clone)") != null, 5));
+            int hand = 0;
+            for (int i = 1; i <= 10; i++) hand += GameObject.Find("CardGroup_" + i).transform.childCount;
+            Assert.Equal(8, hand);
+            Assert.Equal("op_icon_sicang", GameObject.Find("OperateCardGroup(Clone)/OperateIcon").GetComponent<UISprite>().spriteName);
+            Run(0.3);
+            Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD) != null, 5));
+            byte[] sent = SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD);
+            Assert.Equal(new byte[] { (byte)GameLogic.WIK_SI_CANG, 0x01, 7, 0, 0, 0 }, sent);
+            Assert.Null(GameObject.Find("OperatePanel"));
+        }
+
+        /// <summary>The hand's card of that value, as a path the player takes (CardGroup_N/Card(Clone)[i]).</summary>
+        static string CardPath(byte value)
+        {
+            for (int g = 1; g <= 10; g++)
+            {
+                Transform group = GameObject.Find("CardGroup_" + g).transform;
+                for (int i = 0; i < group.childCount; i++)
+                    if (group.GetChild(i).GetComponent<Card>().Value == value) return "CardGroup_" + g + "/Card(Clone)[" + i + "]";
+            }
+            return null;
+        }
+
+        /// <summary>Dealt four 一 and 藏 them (the choice, then the server's 400/124), then the 藏's card drawn (400/112): my turn to play.</summary>
+        void PlayAfterCang()
+        {
+            EnterTable();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG,
+                StartCang((byte)GameLogic.WIK_SI_CANG, 0x01, 0x01, 0x01, 0x01, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => GameObject.Find("OperatePanel") != null, 5));
+            Run(0.3);
+            Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_CANG_RESULT, new GameServer.Writer().Word(0).Byte(GameLogic.WIK_SI_CANG).Byte(0x01)
+                .Word(0).Byte(0).Zero(CmdHuapai.CMD_HuCardItem.Size).ToArray());
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_SEND_CANGCARD, new GameServer.Writer().Byte(1).Byte(0x06).Byte(0).Word(0).DWord(8).ToArray());
+            Assert.True(RunUntil(() => CardPath(0x06) != null, 5));
+        }
+
+        [Fact]
+        public void ACardDraggedOffTheHandIsPlayedAndLandsInTheDiscardsButACangCardIsNot()
+        {
+            PlayAfterCang();
+            Assert.Equal("CardGroup_9", CardPath(0x06).Split('/')[0]);
+            Do("drag " + CardPath(0x01));
+            Assert.True(RunUntil(() => Label("GameTable/ui_Tooltip") == "藏过的牌不能打出", 5));
+            Assert.Equal(0, Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD));
+
+            Do("drag " + CardPath(0x24));
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD) != null, 5));
+            Assert.Equal(new byte[] { 0x24, 8, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD));
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(0).Byte(0x24).DWord(9).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea0/OutCard(Clone)") != null, 5));
+            Assert.Equal(0x24, GameObject.Find("OutCardArea0/OutCard(Clone)").GetComponent<OutCard>().Card.Value);
+            Assert.Null(CardPath(0x24));
+            // the next player's discard, in his own area (seat 1 is the third place from mine)
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x05).DWord(10).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea2/OutCard(Clone)") != null, 5));
+        }
+
+        [Fact]
+        public void AClaimOnADiscardSendsTheOperationAndTheResultLaysTheMeldAWinOpensTheHuPanel()
+        {
+            PlayAfterCang();
+            // seat 1 plays 五 (0x25); the server offers me 对 on it
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x25).DWord(10).ToArray());
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OPERATE_NOTIFY, new GameServer.Writer().Word(1).Byte(GameLogic.WIK_DUI).Byte(0x25)
+                .Zero(CmdHuapai.CMD_HuCardItem.Size).DWord(11).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperatePanel/Grid/OperateCardGroup(Clone)") != null, 5));
+            Assert.Equal("op_icon_dui", GameObject.Find("OperateCardGroup(Clone)/OperateIcon").GetComponent<UISprite>().spriteName);
+            Run(0.3);
+            Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD) != null, 5));
+            Assert.Equal(new byte[] { (byte)GameLogic.WIK_DUI, 0x25, 11, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD));
+
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OPERATE_RESULT, new GameServer.Writer().Word(0).Word(1).Byte(GameLogic.WIK_DUI).Byte(0x25)
+                .Byte(0).Word(0).Byte(0).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperateArea0/OperateAreaCards(Clone)") != null, 5));
+            Assert.Equal(0x25, GameObject.Find("OperateArea0/OperateAreaCards(Clone)").GetComponent<OperateAreaCardsView>().Value);
+            Assert.Null(GameObject.Find("OutCardArea2/OutCard(Clone)"));
+
+            // a win on the next discard: the hu panel, and its OK sends 胡
+            // the winning hand: the 对 laid, a 四藏 of 一, a 七 run and 压口 四 五; 30 points, no gold card
+            byte[] kinds = { (byte)GameLogic.WIK_DUI, (byte)GameLogic.WIK_SI_CANG, 0x40, 0x40, 0x40, 0x40, 0x40, 0x40 };
+            byte[] centers = { 14, 0, 2, 255, 255, 255, 255, 255 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OPERATE_NOTIFY, new GameServer.Writer().Word(1).Byte(GameLogic.WIK_CHI_HU).Byte(0x13)
+                .Byte(3).Byte(4).Bytes(kinds, 8).Bytes(centers, 8).Zero(8).Byte(30).Byte(3).Byte(255).DWord(12).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("HuOperatePanel/UI_BtnOK") != null, 5));
+            Assert.Equal("30", Label("HuOperatePanel/UI_HuNum"));
+            Assert.NotNull(GameObject.Find("HuOperatePanel/UI_NoGoldCard"));
+            // the laid 对, the 藏 and the run, then the 压口
+            Assert.Equal(4, GameObject.Find("HuOperatePanel/UI_Grid").transform.childCount);
+            Run(0.3);
+            Do("click HuOperatePanel/UI_BtnOK");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD)[0] == GameLogic.WIK_CHI_HU, 5));
+        }
+
+        [Fact]
+        public void ACardDroppedOnAnotherColumnMovesThereAndIsNotPlayed()
+        {
+            EnterTable();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, StartCang(0, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => CardPath(0x25) != null, 5));
+            Assert.Equal(0, GameObject.Find("CardGroup_7").transform.childCount);
+            Do("drag " + CardPath(0x25) + " CardGroup_7");
+            Run(0.3);
+            Assert.Equal("CardGroup_7/Card(Clone)[0]", CardPath(0x25));
+            Assert.Equal(0, Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD));
+        }
     }
 }
