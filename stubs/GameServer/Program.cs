@@ -4,12 +4,14 @@
 //     right 0x100), the game kinds and the server lists (each server at 127.0.0.1 on the game server port),
 //     then the logon finish;
 //   - the game server (GamePort, 32300, the port its server list hands out): answers the logon by user ID
-//     (the user, standing, and its TableCount free tables);
+//     (the user, at the seat the last status pushed for it gave, and its TableCount free tables) and the
+//     heartbeat (201/200, answered in kind);
 //   - the web API and download hosts over HTTP (HttpPort, 32280; start the player with
 //     http_proxy=http://127.0.0.1:32280): each request answered from the file www/HOST/PATH (or
 //     www/HOST/PATH@NAME=VALUE where the request carries that parameter), 404 where there is none.
 // Every packet received is printed (recv main=.. sub=.. size=..). A line "send MAIN SUB HEX" on standard input
-// pushes any packet to the last connection, so a tester plays the server's part of any other reply.
+// pushes any packet to the last connection, so a tester plays the server's part of any other reply; "close"
+// closes the last connection, as a lost network does.
 // Packets are framed, encoded and decoded with the client's own classes (CmdHead, DFSocketManage, StructBase).
 using System;
 using System.Collections.Generic;
@@ -112,6 +114,7 @@ namespace GameServer
         static readonly object s_Print = new object();
         static Connection s_Last;
         static readonly Dictionary<string, uint> s_Accounts = new Dictionary<string, uint>();
+        static readonly Dictionary<uint, CMD_GR_UserStatus> s_Seats = new Dictionary<uint, CMD_GR_UserStatus>();
         public static string WwwRoot = Path.Combine(AppContext.BaseDirectory, "www");
         /// <summary>Each packet received (main, sub, body), for a test to read what the client sent.</summary>
         public static event Action<ushort, ushort, byte[]> Received;
@@ -133,21 +136,35 @@ namespace GameServer
                 string[] p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (p.Length == 0) continue;
                 if (p[0] == "quit") break;
+                if (p[0] == "close") { Close(); continue; }
                 if (p[0] == "send" && p.Length >= 3)
                 {
                     try { Send(int.Parse(p[1]), int.Parse(p[2]), p.Length > 3 ? Convert.FromHexString(p[3]) : new byte[0]); }
                     catch (FormatException e) { Print(e.Message); }
                 }
-                else Print("send MAIN SUB HEX | quit");
+                else Print("send MAIN SUB HEX | close | quit");
             }
             return 0;
         }
 
-        /// <summary>Pushes a packet to the last connection.</summary>
+        /// <summary>Pushes a packet to the last connection; a user's status is kept as its seat.</summary>
         public static void Send(int main, int sub, byte[] body)
         {
+            if (main == CmdGame.MDM_GR_USER && sub == CmdGame.SUB_GR_USER_STATUS)
+            {
+                CMD_GR_UserStatus status = new CMD_GR_UserStatus();
+                status.Init(CmdStruct.PolishingStruct(body, CMD_GR_UserStatus.Size));
+                s_Seats[status.dwUserID] = status;
+            }
             if (s_Last == null) Print("no connection");
             else s_Last.Send(main, sub, body);
+        }
+
+        /// <summary>Closes the last connection, as a lost network does.</summary>
+        public static void Close()
+        {
+            if (s_Last == null) Print("no connection");
+            else s_Last.Close();
         }
 
         static bool s_Started;
@@ -254,14 +271,19 @@ namespace GameServer
                 c.Send(CmdGame.MDM_GR_STATUS, CmdGame.SUB_GR_TABLE_INFO, new Writer().Word(TableCount).ToArray());   // its tables, all free
                 c.Send(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_FINISH, new byte[0]);
             }
+            else if (main == CmdGame.MDM_GR_LOGON && sub == CmdGame.SUB_GR_DETECT_SOCKET)
+                c.Send(main, sub, new byte[0]);
         }
 
-        /// <summary>The user who logged on, standing (no table, no chair), as tagUserInfoHead and its account.</summary>
+        /// <summary>The user who logged on, at its seat (or standing: no table, no chair), as tagUserInfoHead and its account.</summary>
         static byte[] UserCome(uint userID)
         {
+            CMD_GR_UserStatus seat;
+            if (!s_Seats.TryGetValue(userID, out seat) || seat.cbUserStatus < CmdGlobal.US_SIT)
+                seat = new CMD_GR_UserStatus { wTableID = 0xFFFF, wChairID = 0xFFFF, cbUserStatus = CmdGlobal.US_FREE };
             string account = s_Accounts.FirstOrDefault(a => a.Value == userID).Key ?? userID.ToString();
             Writer w = new Writer().Word(0).DWord(userID).DWord(userID).DWord(0).DWord(0).Int(0).DWord(0)  // face .. master right
-                .Byte(0).Byte(0).Byte(0).Word(0xFFFF).Word(0xFFFF).Byte(CmdGlobal.US_FREE)                  // gender .. status
+                .Byte(0).Byte(0).Byte(0).Word(seat.wTableID).Word(seat.wChairID).Byte(seat.cbUserStatus)    // gender .. status
                 .Zero(52).DWord(0).DWord(0x0100007F).Zero(60)                                             // score, face version, IP, props
                 .Byte(0).Int(0).Int(0).Byte(0).DWord(0).Byte(0).Int(0).Int(0);
             byte[] acc = Utility.UTF8ToGBKBytes(account);

@@ -133,6 +133,9 @@ namespace Client.Tests
         public virtual void Dispose()
         {
             GameServer.Server.Received -= Record;
+            // the player leaves its table: the server keeps no seat for the next test's logon
+            uint me = DataManager.Instance?.UserData?.userID ?? 0;
+            if (me != 0) GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(me, 0xFFFF, 0xFFFF, CmdGlobal.US_FREE));
             if (ELTEVIKFrame.Instance != null) { ELTEVIKFrame.LoginSocket.CloseSoket(); ELTEVIKFrame.GameSocket.CloseSoket(); }
             Engine.Reset();
         }

@@ -167,5 +167,28 @@ namespace Client.Tests
             Assert.Equal("CardGroup_7/Card(Clone)[0]", CardPath(0x25));
             Assert.Equal(0, Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD));
         }
+
+        [Fact]
+        public void ALostConnectionShowsTheMaskAndReconnectsToTheSeatAndATimeoutReturnsToMain()
+        {
+            EnterTable();
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_OPTION, new byte[5]);
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_SCENE, new byte[10]);
+            // the heartbeat goes out and is answered: no reconnect
+            Run(12);
+            Assert.True(Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_DETECT_SOCKET) >= 3);
+            Assert.Equal(1, Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_USERID));
+            Assert.Null(GameObject.Find("UI Root/GameMask"));
+
+            GameServer.Server.Close();
+            Assert.True(RunUntil(() => Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_USERID) == 2, 15));
+            Assert.NotNull(GameObject.Find("UI Root/GameMask"));
+            // logged on again at its seat: the scene is asked again
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_INFO) == 2, 5));
+            // no scene comes: the whole reconnect times out, and its OK returns to Main
+            Assert.True(RunUntil(() => (Label("MessageBox(Clone)/Msg") ?? "").StartsWith("连接超时"), 40));
+            Do("click MessageBox(Clone)/BtnOK");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
     }
 }
