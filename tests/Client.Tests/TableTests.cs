@@ -6,10 +6,18 @@ namespace Client.Tests
 {
     public class TableTests : PlayerTest
     {
-        /// <summary>A room of 五精 created and sat at: the Game scene.</summary>
-        void EnterTable()
+        /// <summary>A room of 五精 (or the game of that button) created and sat at: the Game scene.</summary>
+        void EnterTable(string game = null)
         {
-            PickWuJing(new byte[0]);
+            if (game == null) PickWuJing(new byte[0]);
+            else
+            {
+                LogIn();
+                Do("click " + game);
+                GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, new byte[0]);
+                Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
+                Run(0.3);
+            }
             Do("click btn_CreateRoom");
             Run(0.3);
             Do("click CreateRoomView/btn_Create");
@@ -116,6 +124,16 @@ namespace Client.Tests
             // the next player's discard, in his own area (seat 1 is the third place from mine)
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x05).DWord(10).ToArray());
             Assert.True(RunUntil(() => GameObject.Find("OutCardArea2/OutCard(Clone)") != null, 5));
+
+            // the hand check the play asked (400/5): the server's hand (400/105) agrees, then it does not: the scene is asked again
+            Assert.Equal(1, Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_GET_USER_CARD));
+            byte[] held = { 0x01, 0x01, 0x01, 0x01, 0x02, 0x13, 0x25, 0x06 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_USER_CARD, new GameServer.Writer().Byte(8).Bytes(held, 36).ToArray());
+            Run(1);
+            Assert.Equal(1, Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_INFO));
+            held[7] = 0x07;
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_USER_CARD, new GameServer.Writer().Byte(8).Bytes(held, 36).ToArray());
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_INFO) == 2, 5));
         }
 
         [Fact]
@@ -189,6 +207,44 @@ namespace Client.Tests
             Assert.True(RunUntil(() => (Label("MessageBox(Clone)/Msg") ?? "").StartsWith("连接超时"), 40));
             Do("click MessageBox(Clone)/BtnOK");
             Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
+
+        [Fact]
+        public void FlsTheBankerCutsForTheGoldCardThenTheDealIsDrawnAndADiscardLands()
+        {
+            EnterTable("GameList/GameButtonItem(Clone)[1]");   // 上大人: 福禄寿
+            Assert.Equal(GameType.FLS, Global.CurGameType);
+            // 翻精 (400/110): I am the banker, I cut; the card turned is 三 (0x13)
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_START_FANJING, new GameServer.Writer().Word(0).Word(0).Byte(0x13).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("SDRFanJingAnim(Clone)/btn_QieCard") != null, 5));
+            Run(0.3);
+            Do("click SDRFanJingAnim(Clone)/btn_QieCard");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_FANJING) != null, 5));
+            Assert.Null(GameObject.Find("SDRFanJingAnim(Clone)"));
+            Assert.Equal("f_San", GameObject.Find("GameInfoPanel/FLSGoldCardValue").GetComponent<UISprite>().spriteName);
+
+            // the deal (400/100), then a card played off the hand and the server's 400/103
+            byte[] hand = { 0x01, 0x02, 0x03, 0x04, 0x11, 0x12, 0x13, 0x21, 0x22, 0x23 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_STARTCANG, new GameServer.Writer().Zero(8).Word(0).Byte(0).Word(0).Bytes(hand, 20)
+                .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
+            Assert.True(RunUntil(() => CardPath(0x23) != null, 5));
+            int cards = 0;
+            for (int i = 1; i <= 10; i++) cards += GameObject.Find("CardGroup_" + i).transform.childCount;
+            Assert.Equal(10, cards);
+            Do("drag " + CardPath(0x23));
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_OUT_CARD) != null, 5));
+            Assert.Equal(new byte[] { 0x23, 7, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_OUT_CARD));
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_OUT_CARD, new GameServer.Writer().Word(0).Byte(0x23).DWord(8).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea0/OutCard(Clone)") != null, 5));
+            Assert.Null(CardPath(0x23));
+        }
+
+        [Fact]
+        public void HaiDiShowsAtTheSeatThatTookTheLastCard()
+        {
+            EnterTable();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_HAIDI_NOTIFY, new GameServer.Writer().Word(1).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("AnimPort/UserLoc2/HaiDiHuAnim(Clone)") != null, 5));
         }
     }
 }
