@@ -210,7 +210,7 @@ namespace Client.Tests
         }
 
         [Fact]
-        public void FlsTheBankerCutsForTheGoldCardThenTheDealIsDrawnAndADiscardLands()
+        public void FlsTheBankerCutsForTheGoldCardThenTheDealIsDrawnTheCangNoticeOffersCangAndADiscardLands()
         {
             EnterTable("GameList/GameButtonItem(Clone)[1]");   // 上大人: 福禄寿
             Assert.Equal(GameType.FLS, Global.CurGameType);
@@ -224,13 +224,22 @@ namespace Client.Tests
             Assert.Equal("f_San", GameObject.Find("GameInfoPanel/FLSGoldCardValue").GetComponent<UISprite>().spriteName);
 
             // the deal (400/100), then a card played off the hand and the server's 400/103
-            byte[] hand = { 0x01, 0x02, 0x03, 0x04, 0x11, 0x12, 0x13, 0x21, 0x22, 0x23 };
+            byte[] hand = { 0x01, 0x01, 0x01, 0x01, 0x11, 0x12, 0x13, 0x21, 0x22, 0x23 };
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_STARTCANG, new GameServer.Writer().Zero(8).Word(0).Byte(0).Word(0).Bytes(hand, 20)
                 .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
             Assert.True(RunUntil(() => CardPath(0x23) != null, 5));
             int cards = 0;
             for (int i = 1; i <= 10; i++) cards += GameObject.Find("CardGroup_" + i).transform.childCount;
             Assert.Equal(10, cards);
+            // the 藏 notice (400/108): the four 空 can be 藏 (开卯), and the choice sends the 藏
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_CANG_NOTIFY, new GameServer.Writer().Word(0).Byte(GameLogic.FWIK_CANG)
+                .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperatePanel/Grid/OperateCardGroup(Clone)") != null, 5));
+            Assert.Equal("op_icon_kaimao", GameObject.Find("OperateCardGroup(Clone)/OperateIcon").GetComponent<UISprite>().spriteName);
+            Run(0.3);
+            Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_CANG_CARD) != null, 5));
+            Assert.Equal(new byte[] { (byte)GameLogic.FWIK_CANG, 0x01, 7, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_CANG_CARD));
             Do("drag " + CardPath(0x23));
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_OUT_CARD) != null, 5));
             Assert.Equal(new byte[] { 0x23, 7, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdFls.SUB_C_OUT_CARD));
