@@ -255,5 +255,20 @@ namespace Client.Tests
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_HAIDI_NOTIFY, new GameServer.Writer().Word(1).ToArray());
             Assert.True(RunUntil(() => GameObject.Find("AnimPort/UserLoc2/HaiDiHuAnim(Clone)") != null, 5));
         }
+
+        [Fact]
+        public void FlsAWinMidRoundShowsEachScoreAtItsSeat()
+        {
+            EnterTable("GameList/GameButtonItem(Clone)[1]");
+            // 400/113: seat 1 won 6 from the two others; the round goes on
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_HU_RESULT_NOTIFY, new GameServer.Writer().Byte(0).Byte(0x13).Word(0)
+                .Long(-3).Long(6).Long(-3).DWord(0).Long(0).Zero(3 + 78).Word(1).Byte(0).Word(1).Zero(CmdFls.tagHuCardItem.Size + 96).Word(0).DWord(0)
+                .Zero(CmdFls.tagHuCardItem.Size + 1 + 24 + 12 + 3 * CmdFls.tagHuCardItem.Size + 3 + 3 + 36 + 72).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("AnimPort/UserLoc2/sdzHuItem(Clone)") != null, 5));
+            Assert.Equal("+6", Label("AnimPort/UserLoc2/sdzHuItem(Clone)/lb_Score"));
+            Assert.Equal("-3", Label("AnimPort/UserLoc0/sdzHuItem(Clone)/lb_Score"));
+            Run(3);
+            Assert.Null(GameObject.Find("AnimPort/UserLoc2/sdzHuItem(Clone)"));
+        }
     }
 }
