@@ -270,5 +270,17 @@ namespace Client.Tests
             Run(3);
             Assert.Null(GameObject.Find("AnimPort/UserLoc2/sdzHuItem(Clone)"));
         }
+
+        [Fact]
+        public void ShareInvitesWithTheRoomNumberTheRulesAndTheClubsName()
+        {
+            EnterTable();
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_SHARE_SERVER_ID, new GameServer.Writer().DWord(110502).ToArray());
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_CLUB_TABLE_DETAIL, Club(7, "五精之家", 100001, 1, "", 3));
+            Assert.True(RunUntil(() => BaoFangManager.m_RoomID == 110502 && GameInfoPanelManager.Instance.m_ClubID == 7, 5));
+            Do("click GameTable/m_BtnShare");
+            Assert.Contains("来这玩花牌 房号110502", Wechat.LastShare);
+            Assert.Contains("| 【俱乐部:五精之家】【房号:110502】【五精】", Wechat.LastShare);
+        }
     }
 }
