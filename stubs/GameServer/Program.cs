@@ -276,7 +276,7 @@ namespace GameServer
         }
 
         /// <summary>The user who logged on, at its seat (or standing: no table, no chair), as tagUserInfoHead and its account.</summary>
-        static byte[] UserCome(uint userID)
+        public static byte[] UserCome(uint userID)
         {
             CMD_GR_UserStatus seat;
             if (!s_Seats.TryGetValue(userID, out seat) || seat.cbUserStatus < CmdGlobal.US_SIT)

@@ -7,7 +7,7 @@ namespace Client.Tests
     public class TableTests : PlayerTest
     {
         /// <summary>A room of 五精 (or the game of that button) created and sat at: the Game scene.</summary>
-        void EnterTable(string game = null)
+        void EnterTable(string game = null, ushort chair = 0)
         {
             if (game == null) PickWuJing(new byte[0]);
             else
@@ -23,9 +23,27 @@ namespace Client.Tests
             Do("click CreateRoomView/btn_Create");
             Assert.True(RunUntil(() => SentBody(404, 1) != null, 20));
             uint me = DataManager.Instance.UserData.userID;
-            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(me, 0, 0, CmdGlobal.US_SIT));
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(me, 0, chair, CmdGlobal.US_SIT));
             Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 5));
         }
+
+        /// <summary>The table's three players as the server enters them (202/100): me and 100101, 100102 on the other chairs.</summary>
+        static void PlayersEnter()
+        {
+            uint me = DataManager.Instance.UserData.userID;
+            ushort mine = (ushort)DataManager.Instance.GameData.meChairID;
+            uint other = 100101;
+            for (ushort chair = 0; chair < 3; chair++)
+            {
+                if (chair == mine) continue;
+                GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(other, 0, chair, CmdGlobal.US_SIT));
+                GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, GameServer.Server.UserCome(other++));
+            }
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, GameServer.Server.UserCome(me));
+            Assert.True(RunUntil(() => RoomManager.Instance.GetTableChairPlayer(0, 2) != null && RoomManager.Instance.GetTableChairPlayer(0, mine) != null, 5));
+        }
+
+        static byte[] DismissAsked(ushort chair) { return new GameServer.Writer().Word(chair).DWord(120).Byte(chair == 0 ? 1 : 0).Byte(chair == 1 ? 1 : 0).Byte(chair == 2 ? 1 : 0).ToArray(); }
 
         [Fact]
         public void EnteringAsksTheSceneTheFreeSceneOffersReadyAndTheRoundTitlesTheTable()
@@ -281,6 +299,48 @@ namespace Client.Tests
             Do("click GameTable/m_BtnShare");
             Assert.Contains("来这玩花牌 房号110502", Wechat.LastShare);
             Assert.Contains("| 【俱乐部:五精之家】【房号:110502】【五精】", Wechat.LastShare);
+        }
+
+        [Fact]
+        public void TheHostsDismissIsAskedThenTheVoteCountsDownMarksEachAnswerAndCloses()
+        {
+            EnterTable();
+            PlayersEnter();
+            Do("click GameTable/m_BtnDismiss");
+            Assert.True(RunUntil(() => SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_GAME) != null, 5));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION, DismissAsked(0));
+            Assert.True(RunUntil(() => Label("DismissionGame(Clone)/UI_ApplyUser") == "玩家tester申请解散房间", 5));
+            Assert.Equal("玩家100101等待选择", Label("DismissionGame(Clone)/UI_OtherUser0"));
+            Assert.Null(GameObject.Find("DismissionGame(Clone)/UI_BtnAgree"));   // the applicant does not vote
+            Run(1.05);
+            Assert.Equal("1:59", Label("DismissionGame(Clone)/UI_Timer"));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_REPLY, new GameServer.Writer().Word(2).Byte(1).ToArray());
+            Assert.True(RunUntil(() => Label("DismissionGame(Clone)/UI_OtherUser1") == "玩家100102同意解散房间", 5));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_RESULT, new byte[] { 1 });
+            Assert.True(RunUntil(() => GameObject.Find("DismissionGame(Clone)/UI_Exit") != null, 5));
+            Assert.Equal("00:00", Label("DismissionGame(Clone)/UI_Timer"));
+            Run(0.3);
+            Do("click DismissionGame(Clone)/UI_Exit");
+            Assert.True(RunUntil(() => GameObject.Find("DismissionGame(Clone)") == null, 5));
+        }
+
+        [Fact]
+        public void AGuestsDismissInRoundOneStandsUpAndARefusedVoteCloses()
+        {
+            EnterTable(null, 1);
+            PlayersEnter();
+            Do("click GameTable/m_BtnDismiss");
+            Assert.True(RunUntil(() => Count(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STANDUP_REQ) == 1, 5));
+            Assert.Equal(0, Count(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_GAME));
+            // the host asks; I refuse
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION, DismissAsked(0));
+            Assert.True(RunUntil(() => GameObject.Find("DismissionGame(Clone)/UI_Refuse") != null, 5));
+            Run(0.3);
+            Do("click DismissionGame(Clone)/UI_Refuse");
+            Assert.True(RunUntil(() => SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_RESULT) != null, 5));
+            Assert.Equal(new byte[] { 0 }, SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_RESULT));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_RESULT, new byte[] { 0 });
+            Assert.True(RunUntil(() => GameObject.Find("DismissionGame(Clone)") == null, 5));
         }
     }
 }
