@@ -342,5 +342,35 @@ namespace Client.Tests
             GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_RESULT, new byte[] { 0 });
             Assert.True(RunUntil(() => GameObject.Find("DismissionGame(Clone)") == null, 5));
         }
+
+        [Fact]
+        public void TheRoundResultShowsEachScoreShareSendsTheScreenshotAndContinueReadies()
+        {
+            EnterTable();
+            PlayersEnter();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, StartCang(0, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => CardPath(0x25) != null, 5));
+            // seat 1 wins 30 on my 五 (0x05): 12 to him, 6 from each other
+            byte[] counts = { 2, 3, 2 }, cards = new byte[108];
+            cards[0] = 0x02; cards[1] = 0x13; cards[36] = 0x03; cards[37] = 0x03; cards[38] = 0x03; cards[72] = 0x24; cards[73] = 0x25;
+            byte[] kinds = { 0x40, 0x40, 0x40, 0x40, 0x40, 0x40, 0x40, 0x40 }, centers = { 2, 255, 255, 255, 255, 255, 255, 255 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_END, new GameServer.Writer().Byte(0x05).Word(0).Long(-6).Long(12).Long(-6)
+                .Bytes(counts, 3).Bytes(cards, 108).Byte(255).Long(0).Word(1).Byte(0).Word(1).Int(30).Zero(5)
+                .Byte(3).Byte(4).Bytes(kinds, 8).Bytes(centers, 8).Zero(8).Byte(30).Byte(3).Byte(255).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("GameEndPanel/Player1/WinTag") != null, 5));
+            Assert.Equal("分数：12", Label("GameEndPanel/Player1/Score"));
+            Assert.Equal("胡数：30", Label("GameEndPanel/Player1/Hu"));
+            Assert.Equal("坡数：3", Label("GameEndPanel/Player1/Po"));
+            Assert.Equal("分数：-6", Label("GameEndPanel/Player0/Score"));
+            Assert.Equal("gameend_pao_tag", GameObject.Find("GameEndPanel/Player0/WinTag").GetComponent<UISprite>().spriteName);
+            Assert.Equal("100101", Label("GameEndPanel/Player1/UserName"));
+            Run(0.3);
+            Do("click GameEndPanel/btn_Share");
+            Assert.True(RunUntil(() => (Wechat.LastShare ?? "").Contains("Screenshot.png"), 5));
+            Do("click GameEndPanel/btn_Start");
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) == 1, 5));
+            Assert.Null(GameObject.Find("GameEndPanel"));
+            Assert.Null(CardPath(0x25));
+        }
     }
 }
