@@ -329,6 +329,9 @@ namespace Client.Tests
         {
             EnterTable(null, 1);
             PlayersEnter();
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_ROUND_DATA, new GameServer.Writer().DWord(110502).Byte(9).Byte(1).DWord(0).Byte(0)
+                .Zero(40).DWord(2).DWord(1).DWord(1).DWord(3).DWord(1).DWord(1).ToArray());
+            Assert.True(RunUntil(() => BaoFangManager.m_CurRound == 1, 5));
             Do("click GameTable/m_BtnDismiss");
             Assert.True(RunUntil(() => Count(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STANDUP_REQ) == 1, 5));
             Assert.Equal(0, Count(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_GAME));
@@ -371,6 +374,29 @@ namespace Client.Tests
             Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) == 1, 5));
             Assert.Null(GameObject.Find("GameEndPanel"));
             Assert.Null(CardPath(0x25));
+        }
+
+        [Fact]
+        public void TheLastRoundsTotalsListEachPlayerAndExitReturnsToMain()
+        {
+            EnterTable();
+            PlayersEnter();
+            // round 9 of 9, then the match's totals (404/206)
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_ROUND_DATA, new GameServer.Writer().DWord(110502).Byte(9).Byte(9).DWord(0).Byte(0)
+                .Zero(40).DWord(2).DWord(1).DWord(1).DWord(3).DWord(1).DWord(1).ToArray());
+            GameServer.Writer totals = new GameServer.Writer().Long(-6).Long(15).Long(-9).Zero(4 * 3 * 4).DWord(2).DWord(100001).DWord(100101).DWord(100102);
+            foreach (string name in new[] { "tester", "好友100101", "100102" }) totals.Str(name, 32);
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_ALL_GAME_ROUNDS_END, totals.ToArray());
+            Assert.True(RunUntil(() => UnityPlayer.Player.Find("AllGameRoundEndPrefabs(Clone)/grid/sdzAllGameEndItem(Clone)[2]") != null, 5));
+            Assert.Equal("-6", Label("grid/sdzAllGameEndItem(Clone)[0]/lb_FScore"));
+            Assert.NotNull(UnityPlayer.Player.Find("grid/sdzAllGameEndItem(Clone)[0]/ui_Host"));
+            Assert.Equal("好友100101", Label("grid/sdzAllGameEndItem(Clone)[1]/lb_Name"));
+            Assert.Equal("+15", Label("grid/sdzAllGameEndItem(Clone)[1]/lb_ZScore"));
+            Assert.NotNull(UnityPlayer.Player.Find("grid/sdzAllGameEndItem(Clone)[1]/ui_WinTag"));   // the big winner
+            Assert.Null(UnityPlayer.Player.Find("grid/sdzAllGameEndItem(Clone)[2]/ui_WinTag"));
+            Run(0.3);
+            Do("click AllGameRoundEndPrefabs(Clone)/btn_Exit");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
         }
     }
 }
