@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -397,6 +398,53 @@ namespace Client.Tests
             Run(0.3);
             Do("click AllGameRoundEndPrefabs(Clone)/btn_Exit");
             Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
+
+        /// <summary>The text of the last chat the client sent (401/200's CMD_GR_UserChat).</summary>
+        string SentChat()
+        {
+            byte[] body = SentBody(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CHAT);
+            return body == null ? null : Utility.GetPlatfromEncodingString(body.Skip(14).ToArray());
+        }
+
+        static byte[] Chat(uint from, string text)
+        {
+            return new GameServer.Writer().Word(text.Length).DWord(0).DWord(from).DWord(0).Str(text, 128).ToArray();
+        }
+
+        [Fact]
+        public void ChatSendsPhrasesTextAndEmotesAndShowsWhatOthersSay()
+        {
+            EnterTable();
+            PlayersEnter();
+            Do("click GameInfoPanel/m_BtnChat");
+            Run(0.3);
+            Do("click GameChatPanel(Clone)/TexPanel/grid/ChatItem(Clone)[1]");
+            Assert.True(RunUntil(() => SentChat() == "{1}", 5));
+            Assert.Null(GameObject.Find("GameChatPanel(Clone)"));
+            Do("click GameInfoPanel/m_BtnChat");
+            Run(0.3);
+            Do("type GameChatPanel(Clone)/TexPanel/input 大家好\n快点");
+            Do("click GameChatPanel(Clone)/TexPanel/btn_Send");
+            Assert.True(RunUntil(() => SentChat() == "大家好 快点", 5));   // a line break goes as a space
+            Do("click GameInfoPanel/m_BtnChat");
+            Run(0.3);
+            Do("click GameChatPanel(Clone)/btn_Spr");
+            Do("click GameChatPanel(Clone)/SprPanel/btn_3");
+            Assert.True(RunUntil(() => SentChat() == "{13}", 5));
+
+            // 100101 (seat 1, the third place from mine) says a phrase, sends an emote, leaves and comes back
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CHAT, Chat(100101, "{2}"));
+            Assert.True(RunUntil(() => Label("AnimPort/UserLoc2/ChatBubble(Clone)/Label") == GameChatPanelManager.easychat_male[2], 5));
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CHAT, Chat(100101, "{15}"));
+            Assert.True(RunUntil(() => GameObject.Find("AnimPort/UserLoc2/Emotion5(Clone)") != null, 5));
+            Assert.Null(GameObject.Find("Players/Player2/m_HeadObject"));
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CHAT, Chat(100101, "{6}"));
+            Assert.True(RunUntil(() => GameObject.Find("Players/Player2/m_HeadObject") != null, 5));
+            GameServer.Server.Send(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_CHAT, Chat(100101, "{7}"));
+            Assert.True(RunUntil(() => GameObject.Find("Players/Player2/m_HeadObject") == null, 5));
+            Run(3.5);
+            Assert.Null(GameObject.Find("AnimPort/UserLoc2/ChatBubble(Clone)"));
         }
     }
 }
