@@ -446,5 +446,37 @@ namespace Client.Tests
             Run(3.5);
             Assert.Null(GameObject.Find("AnimPort/UserLoc2/ChatBubble(Clone)"));
         }
+
+        [Fact]
+        public void AHeadShowsItsPlayerTheSameIpWarnsAndTheFirstRoundShowsTheDistances()
+        {
+            EnterTable();
+            PlayersEnter();
+            Run(0.3);
+            Do("click Players/Player2/m_HeadImg");
+            Assert.True(RunUntil(() => Label("AnimPort/UserLoc2/UserInfoPanel(Clone)/lb_ID") == "ID:100101", 5));
+            Assert.Equal("IP:127.0.0.1", Label("AnimPort/UserLoc2/UserInfoPanel(Clone)/lb_IP"));
+
+            // the two others on one IP (404/209): 继续 closes the warning, 解散 asks to dismiss
+            byte[] ips = new GameServer.Writer().DWord(0x0100007F).DWord(0x0200000A).DWord(0x0200000A).ToArray();
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_SEND_USER_IPS, ips);
+            Assert.True(RunUntil(() => Label("ShowUserIP(Clone)/UI_Content") == "玩家100101、100102在同一IP下，是否继续游戏？", 5));
+            Run(0.3);
+            Do("click ShowUserIP(Clone)/UI_BtnGoon");
+            Assert.True(RunUntil(() => GameObject.Find("ShowUserIP(Clone)") == null, 5));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_SEND_USER_IPS, ips);
+            Assert.True(RunUntil(() => GameObject.Find("ShowUserIP(Clone)") != null, 5));
+            Run(0.3);
+            Do("click ShowUserIP(Clone)/UI_BtnDismiss");
+            Assert.True(RunUntil(() => SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_GAME) != null, 5));
+
+            // the places (404/202) in the first round: me and seat 1 about a kilometre apart, seat 2 unknown
+            GameServer.Writer places = new GameServer.Writer();
+            foreach (float f in new[] { 114.30f, 30.60f, 114.31f, 30.60f, 0f, 0f }) places.Bytes(BitConverter.GetBytes(f), 4);
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_PLAYER_POSITION, places.ToArray());
+            Assert.True(RunUntil(() => (Label("UserLocationView(Clone)/User2To0Length") ?? "").EndsWith("公里"), 5));
+            Assert.StartsWith("0.95", Label("UserLocationView(Clone)/User2To0Length"));
+            Assert.Equal("?", Label("UserLocationView(Clone)/User0To1Length"));
+        }
     }
 }
