@@ -478,5 +478,35 @@ namespace Client.Tests
             Assert.StartsWith("0.95", Label("UserLocationView(Clone)/User2To0Length"));
             Assert.Equal("?", Label("UserLocationView(Clone)/User0To1Length"));
         }
+
+        [Fact]
+        public void FlsTheRoundResultShowsTheWinAndTheScoresAndContinueReadies()
+        {
+            EnterTable("GameList/GameButtonItem(Clone)[1]");
+            PlayersEnter();
+            byte[] hand = { 0x01, 0x02, 0x03, 0x11, 0x12 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_STARTCANG, new GameServer.Writer().Zero(8).Word(0).Byte(0).Word(0).Bytes(hand, 20)
+                .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
+            Assert.True(RunUntil(() => CardPath(0x12) != null, 5));
+            // seat 1 wins 屁胡 on my 三 (0x13): 12 to him, 6 from each other
+            byte[] counts = { 5, 3, 2 }, cards = new byte[78], accounts = new byte[96];
+            Array.Copy(hand, cards, 5); cards[26] = 0x21; cards[27] = 0x22; cards[28] = 0x23; cards[52] = 0x04; cards[53] = 0x05;
+            for (int i = 0; i < 3; i++) Array.Copy(Utility.UTF8ToGBKBytes(new[] { "tester", "100101", "100102" }[i]), 0, accounts, 32 * i, 6);
+            byte[] hu = new GameServer.Writer().Bytes(new byte[] { 0x12, 0, 0, 0, 0, 0 }, 6).Bytes(new byte[] { 0x08, 0, 0, 0, 0, 0 }, 6).Zero(2).Word(24).Byte(3).Byte(0).ToArray();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_END, new GameServer.Writer().Byte(0).Byte(0x13).Word(0).Long(-6).Long(12).Long(-6)
+                .DWord(1).Long(0).Bytes(counts, 3).Bytes(cards, 78).Word(1).Byte(0).Word(1).Bytes(hu, hu.Length).Bytes(accounts, 96).Word(0xFFFF).DWord(0)
+                .Zero(CmdFls.tagHuCardItem.Size + 1 + 24 + 12 + 3 * CmdFls.tagHuCardItem.Size + 3).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("GameEndView/Player1/HuCard") != null, 5));
+            Assert.Equal("分数:12", Label("GameEndView/Player1/ui_Score"));
+            Assert.Equal("分数:-6", Label("GameEndView/Player0/ui_Score"));
+            Assert.Equal("胡数:24", Label("GameEndView/Player1/ui_HuCount"));
+            Assert.Contains("屁胡", Label("GameEndView/Player1/ui_HuKind"));
+            Assert.Equal("diaopao", GameObject.Find("GameEndView/Player0/ui_Tag").GetComponent<UISprite>().spriteName);
+            Assert.Equal("100101", Label("GameEndView/Player1/ui_name"));
+            Run(0.3);
+            Do("click GameEndView/btn_Start");
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) == 1, 5));
+            Assert.Null(GameObject.Find("GameEndView"));
+        }
     }
 }
