@@ -51,5 +51,48 @@ namespace Client.Tests
             Assert.Equal(Path.Combine(Application.persistentDataPath, "333_110502_1.txt").Replace('\\', '/'), PlayBackManager.path.Replace('\\', '/'));
             Assert.StartsWith("1#110502", File.ReadAllText(PlayBackManager.path));
         }
+
+        [Fact]
+        public void AReplayStepsRoundsPlaysLineByLinePausesChangesSpeedAndExitsToMain()
+        {
+            OpenRecords();
+            Do("click " + Rows + "VsLogItem(Clone)[0]/btn_PlayBack");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "BackGame", 5));
+            Assert.True(RunUntil(() => Label("ServerInfo/ServerInfo1") == "1 / 2", 5));
+            Do("click btn_OperatePanel/btn_After");
+            Assert.Equal("2 / 2", Label("ServerInfo/ServerInfo1"));
+            Do("click btn_OperatePanel/btn_After");
+            Assert.Equal("2 / 2", Label("ServerInfo/ServerInfo1"));   // the file's last round
+            Do("click btn_OperatePanel/btn_Before");
+            Do("click btn_OperatePanel/btn_Start");
+            // one line a second: the room, then each seat's deal
+            Assert.True(RunUntil(() => Label("ServerInfo/ServerInfo0") == "房号:110502", 3));
+            Assert.Equal("胡计分", Label("ServerInfo/ServerInfo2"));
+            Assert.True(RunUntil(() => HandCards(0) == 7 && HandCards(1) == 6 && HandCards(2) == 6, 5));
+            Do("click btnLeftRightPanel/btn_Pause");
+            Assert.Equal("继续", Label("btnLeftRightPanel/btn_Pause/Label"));
+            Run(3);
+            Assert.Equal(7, HandCards(0));   // paused: my discard has not come
+            Do("click btnLeftRightPanel/btn_Pause");
+            Do("click btnLeftRightPanel/btn_Right");
+            Assert.Equal("x2", Label("SliderProgressBar/Label"));
+            // my 五 (37) played: out of the hand and into my discards; the round's end and the totals
+            Assert.True(RunUntil(() => HandCards(0) == 6, 5));
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea/UIGrid0").transform.childCount == 1, 5));
+            Assert.True(RunUntil(() => Label("GameEndPanel/GameEndTitle") == "胡数: 30 坡数: 3", 10));
+            Assert.Equal("[BF5B5BFF]tester   12[-]", Label("GameEndPanel/Score0"));
+            Assert.True(RunUntil(() => Label("GameEndPanel/GameEndTitle") == " 黄牌", 10));   // round 2 follows: a draw
+            Assert.True(RunUntil(() => GameObject.Find("btn_OperatePanel/btn_Start") != null, 10));
+            Do("click btn_Exit");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
+
+        /// <summary>The cards in a seat's hand columns of the replay.</summary>
+        static int HandCards(int seat)
+        {
+            int n = 0;
+            for (int j = 1; j <= 10; j++) n += GameObject.Find("CardGroups" + seat + "/CardGroup_" + j + "/UIGrid").transform.childCount;
+            return n;
+        }
     }
 }
