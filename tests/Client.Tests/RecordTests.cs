@@ -94,5 +94,37 @@ namespace Client.Tests
             for (int j = 1; j <= 10; j++) n += GameObject.Find("CardGroups" + seat + "/CardGroup_" + j + "/UIGrid").transform.childCount;
             return n;
         }
+
+        [Fact]
+        public void AnFlsReplayLoadsItsOwnSceneAndPlaysTheRoundToItsEnd()
+        {
+            OpenRecords();
+            Do("click VsLogManager(Clone)/btn_HuaPai");
+            Do("click VsLogManager(Clone)/btn_Grid/btn2");
+            Assert.True(RunUntil(() => GameObject.Find("VsLogManager(Clone)/Panel2/grid/VsLogItem(Clone)") != null, 5));
+            Run(0.2);
+            Do("click VsLogManager(Clone)/Panel2/grid/VsLogItem(Clone)/btn_PlayBack");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "FLSBackGame", 5));
+            Assert.True(RunUntil(() => GameObject.Find("ChooseRoundPanel/btn_StartPlay") != null, 5));
+            Assert.Equal("1 / 1", Label("ChooseRoundPanel/ui_Round"));
+            Do("click ChooseRoundPanel/btn_StartPlay");
+            Assert.True(RunUntil(() => Label("Title/TitleInfo0") == "110500" && GameObject.Find("TableLogo") != null, 3));
+            Assert.True(RunUntil(() => FlsHandCards(0) == 7 && FlsHandCards(2) == 6, 5));
+            Do("click ControlSpeedPanel/btn_addSpeed");
+            Assert.Equal("x2", Label("SliderObject/Label"));
+            Assert.True(RunUntil(() => GameObject.Find("OutCards/Grid0").transform.childCount == 1 && FlsHandCards(0) == 6, 10));
+            Assert.True(RunUntil(() => Label("GameEndPanel/GameEndTitle") == "胡数：24", 10));
+            Assert.Equal("[BF5B5BFF]玩家：tester 分数：6[-]", Label("GameEndPanel/User0Score"));
+            Assert.True(RunUntil(() => GameObject.Find("ChooseRoundPanel/btn_StartPlay") != null, 5));   // the round's end: choose again
+            Do("click Table/btn_exit");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
+
+        static int FlsHandCards(int seat)
+        {
+            int n = 0;
+            for (int j = 1; j <= 10; j++) n += GameObject.Find("FLSBackGame/CardGroups" + seat + "/CardGroup_" + j + "/UIGrid").transform.childCount;
+            return n;
+        }
     }
 }
