@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,56 @@ namespace Client.Tests
             Assert.True(RunUntil(() => GameObject.Find("m_TableBtnGroup/m_BtnStart") != null, 5));
             Do("click m_TableBtnGroup/m_BtnStart");
             Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_HOST_START_GAME) == 1, 5));
+        }
+
+        /// <summary>耍刁子's deal (400/98): five cards, the seats in play (1 a seat) and those that have played.</summary>
+        static byte[] Deal(int seats, params byte[] hand)
+        {
+            byte[] status = new byte[8];
+            for (int i = 0; i < seats; i++) status[i] = 1;
+            return new GameServer.Writer().Long(0).Word(0).Byte(0).Word(0).Bytes(hand, 5).Zero(CmdHuapai.CMD_HuCardItem.Size)
+                .Bytes(status, 8).DWord(7).Zero(8).ToArray();
+        }
+
+        static int HandCards()
+        {
+            int n = 0;
+            for (int i = 1; i <= 10; i++) n += GameObject.Find("CardGroup_" + i).transform.childCount;
+            return n;
+        }
+
+        [Fact]
+        public void TheDealIsAnimatedThenDrawnADiscardIsCountedAndMinePlays()
+        {
+            EnterSdz();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, Deal(4, 0x01, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => GameObject.Find("SendCarderView(Clone)") != null, 5));
+            Assert.Equal(4, Global.CurUserCount);
+            Assert.True(RunUntil(() => HandCards() == 5, 10));
+            Assert.True(RunUntil(() => GameObject.Find("SendCarderView(Clone)") == null, 5));   // the deal's animation ends
+            // seat 1 (the seventh place from mine) plays 五 (0x25): at his place and in the 记牌 counter; his next goes down to his discards
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x25).DWord(8).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardPlace7/OutCard(Clone)") != null, 5));
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x26).DWord(9).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea7/OutCard(Clone)") != null, 5));
+            Do("click GameTable/m_BtnCardCount");
+            Assert.Equal(new byte[] { 0x25, 0x26 }, GameObject.Find("m_CardCountPanel").GetComponentsInChildren<OutCard>().Select(c => c.Card.Value).OrderBy(v => v));
+            Do("click GameTable/m_CardCountPanel");
+            Assert.Null(GameObject.Find("m_CardCountPanel"));
+            // my draw (400/102) joins the hand; then a card dragged off the hand is played
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_SEND_CARD, new GameServer.Writer().Byte(1).Byte(0x07).Byte(0).Byte(0).Word(0).Byte(0)
+                .Zero(CmdHuapai.CMD_HuCardItem.Size).DWord(10).ToArray());
+            Assert.True(RunUntil(() => HandCards() == 6, 5));
+            string path = null;
+            for (int g = 1; g <= 10 && path == null; g++)
+            {
+                Transform group = GameObject.Find("CardGroup_" + g).transform;
+                for (int i = 0; i < group.childCount; i++)
+                    if (group.GetChild(i).GetComponent<Card>().Value == 0x24) path = "CardGroup_" + g + "/Card(Clone)[" + i + "]";
+            }
+            Do("drag " + path);
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD) != null, 5));
+            Assert.Equal(0x24, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD)[0]);
         }
     }
 }
