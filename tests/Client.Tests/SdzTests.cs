@@ -94,5 +94,31 @@ namespace Client.Tests
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD) != null, 5));
             Assert.Equal(0x24, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD)[0]);
         }
+
+        [Fact]
+        public void AWinMidRoundShowsTheWinnersHandAndScoresWhileTheOthersPlayOnAndTrusteeCanBeCancelled()
+        {
+            EnterSdz();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, Deal(4, 0x01, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => HandCards() == 5, 10));
+            // seat 1 wins on his own draw (400/110): 9 to him, 3 from each other seat in play
+            byte[] counts = new byte[8], cards = new byte[288];
+            counts[1] = 5;
+            Array.Copy(new byte[] { 0x03, 0x03, 0x03, 0x04, 0x05 }, 0, cards, 36, 5);
+            GameServer.Writer hu = new GameServer.Writer().Byte(0x05).Word(1).Long(-3).Long(9).Long(-3).Long(-3).Zero(4 * 8)
+                .Bytes(counts, 8).Bytes(cards, 288).Byte(255).Long(0).Word(1).Byte(0).Word(1).Int(20).Zero(5).Zero(CmdHuapai.CMD_HuCardItem.Size);
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_HU_RESULT, hu.ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperateAnimLocation7/sdzHuAnim(Clone)") != null, 5));
+            Assert.Equal(5, GameObject.Find("HandCards/HandCard7").transform.childCount);
+            Assert.Equal("+9", Label("OperateAnimLocation7/sdzHuItem(Clone)/lb_Score"));
+            Assert.Equal("-3", Label("OperateAnimLocation0/sdzHuItem(Clone)/lb_Score"));
+            Assert.Equal(5, HandCards());   // my hand stays: the round goes on
+
+            // the server plays for me (400/130): 取消托管 shows and sends 400/11
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_USER_TRUSTEE, new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 });
+            Assert.True(RunUntil(() => GameObject.Find("GameTable/btn_CancelTrustee") != null, 5));
+            Do("click GameTable/btn_CancelTrustee");
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANCEL_TRUSTEE) == 1, 5));
+        }
     }
 }
