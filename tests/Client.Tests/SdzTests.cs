@@ -120,5 +120,89 @@ namespace Client.Tests
             Do("click GameTable/btn_CancelTrustee");
             Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANCEL_TRUSTEE) == 1, 5));
         }
+
+        /// <summary>Me and 100101 at table 5 as the server enters them (202/100), 100101 on the other of chairs 0 and 1.</summary>
+        static void TwoPlayersEnter()
+        {
+            ushort other = (ushort)(DataManager.Instance.GameData.meChairID == 0 ? 1 : 0);
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_STATUS, UserStatus(100101, 5, other, CmdGlobal.US_SIT));
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, GameServer.Server.UserCome(100101));
+            GameServer.Server.Send(CmdGame.MDM_GR_USER, CmdGame.SUB_GR_USER_COME, GameServer.Server.UserCome(DataManager.Instance.UserData.userID));
+            Assert.True(RunUntil(() => RoomManager.Instance.GetTableChairPlayer(5, 1) != null && RoomManager.Instance.GetTableChairPlayer(5, 0) != null, 5));
+        }
+
+        [Fact]
+        public void TheRoundResultListsTheSeatsInPlayAndContinueReadies()
+        {
+            EnterSdz();
+            TwoPlayersEnter();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, Deal(2, 0x01, 0x02, 0x13, 0x24, 0x25));
+            Assert.True(RunUntil(() => HandCards() == 5, 10));
+            byte[] inPlay = { 1, 1, 0, 0, 0, 0, 0, 0 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_END, new GameServer.Writer().Byte(0x05).Word(1).Bytes(inPlay, 8)
+                .Long(-4).Long(4).Zero(6 * 8).Zero(8 + 288).Byte(255).Long(0).Word(1).Byte(0).Word(1).Int(20).Zero(5).Zero(CmdHuapai.CMD_HuCardItem.Size).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("GameEndPanel/Grid") != null && GameObject.Find("GameEndPanel/Grid").transform.childCount == 2, 5));
+            Assert.Equal("-4", Label("GameEndPanel/Grid/SDZGameEndItem(Clone)[0]/lb_FScore"));
+            Assert.Equal("100101", Label("GameEndPanel/Grid/SDZGameEndItem(Clone)[1]/lb_Name"));
+            Assert.Equal("+4", Label("GameEndPanel/Grid/SDZGameEndItem(Clone)[1]/lb_ZScore"));
+            Run(0.3);
+            Do("click GameEndPanel/btn_Start");
+            Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) == 1, 5));
+            Assert.Null(GameObject.Find("GameEndPanel"));
+        }
+
+        [Fact]
+        public void TheDismissVoteCountsAndTheTotalsExitReturnsToMainOnTheLoginServer()
+        {
+            EnterSdz(1);
+            TwoPlayersEnter();
+            // 100101 (chair 0) asks to dismiss; I agree and an agreement is marked; all agree: it closes
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION, new GameServer.Writer().Word(0).DWord(120).Zero(8).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("SDZDisGameView(Clone)/btn_Agree") != null, 5));
+            Assert.Equal("100101申请解散房间", Label("SDZDisGameView(Clone)/lb_DisGameUser"));
+            Run(0.3);
+            Do("click SDZDisGameView(Clone)/btn_Agree");
+            Assert.True(RunUntil(() => SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_RESULT) != null, 5));
+            Assert.Equal(new byte[] { 1 }, SentBody(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_C_APPLY_DISMISSION_RESULT));
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_REPLY, new GameServer.Writer().Word(1).Byte(1).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("SDZDisGameView(Clone)/Users/User1") != null, 5));   // the first agreement after the applicant
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_APPLY_DISMISSION_RESULT, new byte[] { 1 });
+            Assert.True(RunUntil(() => GameObject.Find("SDZDisGameView(Clone)") == null, 5));
+
+            // the match's totals for the seats in play; exit leaves the game server for the login server and Main
+            GameServer.Writer totals = new GameServer.Writer().Long(5).Long(-5).Zero(6 * 8).Zero(4 * 8 * 4).DWord(2)
+                .DWord(100101).DWord(100001).Zero(6 * 4).Str("好友100101", 32).Str("tester", 32).Zero(6 * 32);
+            GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_ALL_GAME_ROUNDS_END, totals.ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("sdzAllGameEndView(Clone)/grid") != null && GameObject.Find("sdzAllGameEndView(Clone)/grid").transform.childCount == 2, 5));
+            Assert.Equal("+5", Label("sdzAllGameEndView(Clone)/grid/sdzAllGameEndItem(Clone)[0]/lb_ZScore"));
+            Run(0.3);
+            Do("click sdzAllGameEndView(Clone)/btn_Share");
+            Assert.True(RunUntil(() => (Wechat.LastShare ?? "").Contains("Screenshot.png"), 5));
+            int asked = Count(CmdPlatform.MDM_GP_USER, CmdBaofang.SUB_GP_USER_OGGLINE_INFO_REQ);
+            Run(0.3);
+            Do("click sdzAllGameEndView(Clone)/btn_Exit");
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+            // back on the login server: Main asks again whether the player is still at a table
+            Assert.True(RunUntil(() => Count(CmdPlatform.MDM_GP_USER, CmdBaofang.SUB_GP_USER_OGGLINE_INFO_REQ) > asked, 10));
+        }
+
+        [Fact]
+        public void AClaimOnADiscardOpensTheOperatePanelAndSendsTheChoice()
+        {
+            EnterSdz();
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG, Deal(3, 0x01, 0x02, 0x24, 0x24, 0x25));
+            Assert.True(RunUntil(() => HandCards() == 5, 10));
+            // nobody 藏 (400/124 with no action left): the play begins
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_CANG_RESULT, new GameServer.Writer().Word(0).Byte(0).Byte(0).Word(1).Byte(0)
+                .Zero(CmdHuapai.CMD_HuCardItem.Size).ToArray());
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x24).DWord(8).ToArray());
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OPERATE_NOTIFY, new GameServer.Writer().Word(1).Byte(GameLogic.WIK_DUI).Byte(0x24)
+                .Zero(CmdHuapai.CMD_HuCardItem.Size).DWord(9).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperatePanel/Grid/OperateCardGroup(Clone)") != null, 5));
+            Run(0.3);
+            Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
+            Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD) != null, 5));
+            Assert.Equal(new byte[] { (byte)GameLogic.WIK_DUI, 0x24, 9, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD));
+        }
     }
 }

@@ -378,6 +378,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                 m_BtnCardCount.SetActive(false);
                 btn_CancelTrustee.SetActive(false);
                 DataManager.Instance.isHaveGameEnd = true;
+                StartCoroutine(OnGameEnd((ArrayList)message.Body));
                 m_GameData.GameStatus = 0;
                 SendCardContain.SetActive(false);
                 m_PlayerStatu = 0;
