@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Client.Tests
@@ -87,6 +88,32 @@ namespace Client.Tests
             Assert.Equal(20, f.cbCardData.Length);
             Assert.Equal(1, f.wBankerUser);
             Assert.Equal(5u, f.dwIdentifier);
+        }
+
+        [Fact]
+        public void TheCardCounterFilesACardUnderItsNumberWithItsHuaCardAndTakesBackTheLast()
+        {
+            Started();
+            Global.CurGameType = GameType.SDRSDZ;
+            GameObject panel = new GameObject("counter");
+            CountCardPanel counter = panel.AddComponent<CountCardPanel>();
+            counter.m_GridGroup = Enumerable.Range(0, 22).Select(i =>
+            {
+                GameObject g = new GameObject("grid" + i);
+                g.transform.parent = panel.transform;
+                return g.AddComponent<UIGrid>();
+            }).ToArray();
+            // 五 (0x05) and 花五 (0x15) are index 4, filed under m_NumMap[4] = 20; 0x25 is index 14, under 2
+            counter.AddChild(0x05);
+            counter.AddChild(0x15);
+            counter.AddChild(0x25);
+            Assert.Equal(2, counter.m_GridGroup[20].transform.childCount);
+            Assert.Equal(1, counter.m_GridGroup[2].transform.childCount);
+            counter.DeleteChild(0x05);   // the last one filed goes, whichever of the number it was
+            Assert.Equal(1, counter.m_GridGroup[20].transform.childCount);
+            // a 对 of 五 laid with one 花: three cards, one of them 花五
+            counter.AddChilds(4, GameLogic.WIK_DUI, 1);
+            Assert.Equal(new byte[] { 0x05, 0x05, 0x05, 0x15 }, counter.m_GridGroup[20].GetComponentsInChildren<OutCard>(true).Select(c => c.Card.Value).OrderBy(v => v));
         }
     }
 }
