@@ -295,6 +295,8 @@ namespace Client.Tests
         {
             EnterTable();
             GameServer.Server.Send(CmdBaofang.MDM_GF_INVITE, CmdBaofang.SUB_S_SHARE_SERVER_ID, new GameServer.Writer().DWord(110502).ToArray());
+            // the room number (404/201) asks which club the table is of (121/8); the answer names it
+            Assert.True(RunUntil(() => SentBody(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_CLUB_TABLE_DETAIL) != null, 5));
             GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_CLUB_TABLE_DETAIL, Club(7, "五精之家", 100001, 1, "", 3));
             Assert.True(RunUntil(() => BaoFangManager.m_RoomID == 110502 && GameInfoPanelManager.Instance.m_ClubID == 7, 5));
             Do("click GameTable/m_BtnShare");
