@@ -129,6 +129,7 @@ namespace Client.Tests
         {
             PlayAfterCang();
             Assert.Equal("CardGroup_9", CardPath(0x06).Split('/')[0]);
+            Assert.NotNull(GameObject.Find("TimeFlash/Flash0"));   // my turn shows at my place
             Do("drag " + CardPath(0x01));
             Assert.True(RunUntil(() => Label("GameTable/ui_Tooltip") == "藏过的牌不能打出", 5));
             Assert.Equal(0, Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD));
