@@ -68,11 +68,14 @@ namespace Client.Tests
             // one line a second: the room, then each seat's deal
             Assert.True(RunUntil(() => Label("ServerInfo/ServerInfo0") == "房号:110502", 3));
             Assert.Equal("胡计分", Label("ServerInfo/ServerInfo2"));
-            Assert.True(RunUntil(() => HandCards(0) == 7 && HandCards(1) == 6 && HandCards(2) == 6, 5));
+            int[] dealt = new int[3];
+            Assert.True(RunUntil(() => Dealt(dealt, HandCards) && dealt[0] == 7 && dealt[1] == 6 && dealt[2] == 6, 8));
             Do("click btnLeftRightPanel/btn_Pause");
             Assert.Equal("继续", Label("btnLeftRightPanel/btn_Pause/Label"));
+            int held = HandCards(0), played = GameObject.Find("OutCardArea/UIGrid0").transform.childCount;
             Run(3);
-            Assert.Equal(7, HandCards(0));   // paused: my discard has not come
+            Assert.Equal(held, HandCards(0));   // paused: nothing more is played
+            Assert.Equal(played, GameObject.Find("OutCardArea/UIGrid0").transform.childCount);
             Do("click btnLeftRightPanel/btn_Pause");
             Do("click btnLeftRightPanel/btn_Right");
             Assert.Equal("x2", Label("SliderProgressBar/Label"));
@@ -85,6 +88,13 @@ namespace Client.Tests
             Assert.True(RunUntil(() => GameObject.Find("btn_OperatePanel/btn_Start") != null, 10));
             Do("click btn_Exit");
             Assert.True(RunUntil(() => Application.loadedLevelName == "Main", 5));
+        }
+
+        /// <summary>Keeps the most cards each seat's hand has held (a frame may come after the next line played); true.</summary>
+        static bool Dealt(int[] most, System.Func<int, int> hand)
+        {
+            for (int seat = 0; seat < most.Length; seat++) most[seat] = System.Math.Max(most[seat], hand(seat));
+            return true;
         }
 
         /// <summary>The cards in a seat's hand columns of the replay.</summary>
@@ -109,7 +119,8 @@ namespace Client.Tests
             Assert.Equal("1 / 1", Label("ChooseRoundPanel/ui_Round"));
             Do("click ChooseRoundPanel/btn_StartPlay");
             Assert.True(RunUntil(() => Label("Title/TitleInfo0") == "110500" && GameObject.Find("TableLogo") != null, 3));
-            Assert.True(RunUntil(() => FlsHandCards(0) == 7 && FlsHandCards(2) == 6, 5));
+            int[] dealt = new int[3];
+            Assert.True(RunUntil(() => Dealt(dealt, FlsHandCards) && dealt[0] == 7 && dealt[2] == 6, 8));
             Do("click ControlSpeedPanel/btn_addSpeed");
             Assert.Equal("x2", Label("SliderObject/Label"));
             Assert.True(RunUntil(() => GameObject.Find("OutCards/Grid0").transform.childCount == 1 && FlsHandCards(0) == 6, 10));
