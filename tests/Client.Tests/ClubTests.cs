@@ -125,13 +125,8 @@ namespace Client.Tests
         {
             OpenMembers();
             Run(0.2);
-            // a list rebuilt by a late answer can take a click before its row is wired: the player clicks again
-            Assert.True(RunUntil(() =>
-            {
-                if (Label("MessageBox(Clone)/Msg") == null) Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
-                return Label("MessageBox(Clone)/Msg") != null;
-            }, 5));
-            Assert.Contains("你确定要移除该玩家吗", Label("MessageBox(Clone)/Msg"));
+            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
+            Assert.True(RunUntil(() => (Label("MessageBox(Clone)/Msg") ?? "").Contains("你确定要移除该玩家吗"), 5));
             Do("click MessageBox(Clone)/BtnOK");
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "已将该成员移出俱乐部", 5));
             Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100002"));

@@ -21,6 +21,7 @@ namespace Client.Tests
         {
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + GameServer.Server.HttpPort);
             GameServer.Server.Start();
+            GameServer.Server.UserID("tester");   // 100001, as the web answers under www/ name the player, whatever class runs first
         }
 
         readonly List<(ushort main, ushort sub, byte[] body)> m_Sent = new List<(ushort, ushort, byte[])>();
