@@ -106,6 +106,26 @@ namespace Client.Tests
                 .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
         }
 
+        /// <summary>The cards in the hand's ten columns (CardGroup_1 to CardGroup_10).</summary>
+        protected static int HandCards()
+        {
+            int n = 0;
+            for (int i = 1; i <= 10; i++) n += GameObject.Find("CardGroup_" + i).transform.childCount;
+            return n;
+        }
+
+        /// <summary>The hand's card of that value, as a path the player takes (CardGroup_N/Card(Clone)[i]).</summary>
+        protected static string CardPath(byte value)
+        {
+            for (int g = 1; g <= 10; g++)
+            {
+                Transform group = GameObject.Find("CardGroup_" + g).transform;
+                for (int i = 0; i < group.childCount; i++)
+                    if (group.GetChild(i).GetComponent<Card>().Value == value) return "CardGroup_" + g + "/Card(Clone)[" + i + "]";
+            }
+            return null;
+        }
+
         /// <summary>A CMD_GR_UserStatus of 202/111.</summary>
         protected static byte[] UserStatus(uint user, ushort table, ushort chair, byte status)
         {

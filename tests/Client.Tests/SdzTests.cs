@@ -54,13 +54,6 @@ namespace Client.Tests
                 .Bytes(status, 8).DWord(7).Zero(8).ToArray();
         }
 
-        static int HandCards()
-        {
-            int n = 0;
-            for (int i = 1; i <= 10; i++) n += GameObject.Find("CardGroup_" + i).transform.childCount;
-            return n;
-        }
-
         [Fact]
         public void TheDealIsAnimatedThenDrawnADiscardIsCountedAndMinePlays()
         {
@@ -83,14 +76,7 @@ namespace Client.Tests
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_SEND_CARD, new GameServer.Writer().Byte(1).Byte(0x07).Byte(0).Byte(0).Word(0).Byte(0)
                 .Zero(CmdHuapai.CMD_HuCardItem.Size).DWord(10).ToArray());
             Assert.True(RunUntil(() => HandCards() == 6, 5));
-            string path = null;
-            for (int g = 1; g <= 10 && path == null; g++)
-            {
-                Transform group = GameObject.Find("CardGroup_" + g).transform;
-                for (int i = 0; i < group.childCount; i++)
-                    if (group.GetChild(i).GetComponent<Card>().Value == 0x24) path = "CardGroup_" + g + "/Card(Clone)[" + i + "]";
-            }
-            Do("drag " + path);
+            Do("drag " + CardPath(0x24));
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD) != null, 5));
             Assert.Equal(0x24, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD)[0]);
         }

@@ -85,9 +85,7 @@ namespace Client.Tests
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_GAME_STARTCANG,
                 StartCang((byte)GameLogic.WIK_SI_CANG, 0x01, 0x01, 0x01, 0x01, 0x02, 0x13, 0x24, 0x25));
             Assert.True(RunUntil(() => GameObject.Find("OperatePanel/Grid/OperateCardGroup(Clone)") != null, 5));
-            int hand = 0;
-            for (int i = 1; i <= 10; i++) hand += GameObject.Find("CardGroup_" + i).transform.childCount;
-            Assert.Equal(8, hand);
+            Assert.Equal(8, HandCards());
             Assert.Equal("op_icon_sicang", GameObject.Find("OperateCardGroup(Clone)/OperateIcon").GetComponent<UISprite>().spriteName);
             Run(0.3);
             Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
@@ -95,18 +93,6 @@ namespace Client.Tests
             byte[] sent = SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANG_CARD);
             Assert.Equal(new byte[] { (byte)GameLogic.WIK_SI_CANG, 0x01, 7, 0, 0, 0 }, sent);
             Assert.Null(GameObject.Find("OperatePanel"));
-        }
-
-        /// <summary>The hand's card of that value, as a path the player takes (CardGroup_N/Card(Clone)[i]).</summary>
-        static string CardPath(byte value)
-        {
-            for (int g = 1; g <= 10; g++)
-            {
-                Transform group = GameObject.Find("CardGroup_" + g).transform;
-                for (int i = 0; i < group.childCount; i++)
-                    if (group.GetChild(i).GetComponent<Card>().Value == value) return "CardGroup_" + g + "/Card(Clone)[" + i + "]";
-            }
-            return null;
         }
 
         /// <summary>Dealt four 一 and 藏 them (the choice, then the server's 400/124), then the 藏's card drawn (400/112): my turn to play.</summary>
@@ -248,9 +234,7 @@ namespace Client.Tests
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_GAME_STARTCANG, new GameServer.Writer().Zero(8).Word(0).Byte(0).Word(0).Bytes(hand, 20)
                 .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
             Assert.True(RunUntil(() => CardPath(0x23) != null, 5));
-            int cards = 0;
-            for (int i = 1; i <= 10; i++) cards += GameObject.Find("CardGroup_" + i).transform.childCount;
-            Assert.Equal(10, cards);
+            Assert.Equal(10, HandCards());
             // the 藏 notice (400/108): the four 空 can be 藏 (开卯), and the choice sends the 藏
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdFls.SUB_S_CANG_NOTIFY, new GameServer.Writer().Word(0).Byte(GameLogic.FWIK_CANG)
                 .Zero(CmdFls.tagHuCardItem.Size).DWord(7).ToArray());
