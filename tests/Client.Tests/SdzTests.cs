@@ -79,6 +79,15 @@ namespace Client.Tests
             Do("drag " + CardPath(0x24));
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD) != null, 5));
             Assert.Equal(0x24, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OUT_CARD)[0]);
+            // the server's confirmation takes it out of the hand, so its hand (400/105) agrees and the game connection stays
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(0).Byte(0x24).DWord(11).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardPlace0/OutCard(Clone)") != null, 5));
+            Assert.Null(CardPath(0x24));
+            Assert.Equal(5, HandCards());
+            byte[] held = { 0x01, 0x02, 0x13, 0x25, 0x07 };
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_USER_CARD, new GameServer.Writer().Byte(5).Bytes(held, 36).ToArray());
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(1).Byte(0x05).DWord(12).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OutCardArea0/OutCard(Clone)") != null, 5));   // his play moves mine down: still connected
         }
 
         [Fact]
@@ -189,6 +198,13 @@ namespace Client.Tests
             Do("click OperatePanel/Grid/OperateCardGroup(Clone)");
             Assert.True(RunUntil(() => SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD) != null, 5));
             Assert.Equal(new byte[] { (byte)GameLogic.WIK_DUI, 0x24, 9, 0, 0, 0 }, SentBody(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_OPERATE_CARD));
+            // granted (400/104): the 对 is laid in my operate area and my two 四 leave the hand
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OPERATE_RESULT, new GameServer.Writer().Word(0).Word(1).Byte(GameLogic.WIK_DUI).Byte(0x24)
+                .Byte(0).Word(0).Byte(0).ToArray());
+            Assert.True(RunUntil(() => GameObject.Find("OperateArea0/SDZOperateAreaCards(Clone)") != null, 5));
+            Assert.Equal(0x24, GameObject.Find("OperateArea0/SDZOperateAreaCards(Clone)").GetComponent<OperateAreaCardsView>().Value);
+            Assert.True(RunUntil(() => HandCards() == 3, 5));
+            Assert.Null(CardPath(0x24));
         }
     }
 }

@@ -1195,7 +1195,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                 {
                     Debug.LogWarning("牌值相同 直接删除");
                     Transform parent = m_GameData.CurrentOutCard.transform.parent;
-                    parent.GetComponent<CardGroupView>().RemoveCard(m_GameData.CurrentOutCard);
+                    parent.GetComponent<CardGroupView>().RemoveCard(m_GameData.CurrentOutCard, true, true);
                 }
                 else
                 {
@@ -1689,7 +1689,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
 
                 foreach (KeyValuePair<CardGroupView, GameObject> kv in removeList)
                 {
-                    kv.Key.RemoveCard(kv.Value);
+                    kv.Key.RemoveCard(kv.Value, true, true);
                 }
                 removeList = null;
             }
