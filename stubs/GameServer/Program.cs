@@ -208,7 +208,7 @@ namespace GameServer
 
         static readonly (GameType kind, string name)[] s_Kinds =
         {
-            (GameType.SDR5A, "五精"), (GameType.SDR3A, "三精"), (GameType.FLS, "福禄寿"), (GameType.SDRSDZ, "耍刁子"), (GameType.SDRSBG, "上大人"),
+            (GameType.SDR5A, "五精"), (GameType.SDR3A, "三精"), (GameType.FLS, "上大人"), (GameType.SDRSDZ, "耍刁子"), (GameType.SDRSBG, "双别杠"),
         };
 
         static void Login(Connection c, ushort main, ushort sub, byte[] body)

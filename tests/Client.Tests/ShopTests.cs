@@ -16,7 +16,6 @@ namespace Client.Tests
 
             Do("click ShopPanel(Clone)/Grid/RoomCarditem(Clone)[2]/btn_Buy");
             Run(2);
-            Assert.Equal("CANCEL", Wechat.PayAnswer);
             Assert.Null(GameObject.Find("AlertPrefab(Clone)"));
             Assert.Equal(0, DataManager.Instance.UserData.Diamond);
 

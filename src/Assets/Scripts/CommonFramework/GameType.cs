@@ -4,10 +4,10 @@
 public enum GameType
 {
     LordLand = 200,     //斗地主
-    FLS = 300,          //福禄寿
+    FLS = 300,          //上大人
     SDR3A = 301,        //三精
     XueLiu = 302,       //血流
-    SDRSBG = 303,       //上大人
+    SDRSBG = 303,       //双别杠
     SDR5A = 333,        //五精
     SDRSDZ = 334,       //耍刁子
 }

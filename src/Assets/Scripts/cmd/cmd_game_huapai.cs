@@ -64,7 +64,7 @@ public class CmdHuapai {
         }
     }
     public class CMD_HuCardItem : StructBase {
-        public byte[] cbLZReplace = new byte[8];		//癞子替换的牌(上大人)
+        public byte[] cbLZReplace = new byte[8];		//癞子替换的牌(双别杠)
         public byte[] cbYaKou;					//压口扑克
         public byte[] cbWeaveKind;				//组合类型
         public byte[] cbCenterCard;				//中心扑克
@@ -226,7 +226,7 @@ public class CmdHuapai {
         }
     }
     public class CMD_S_OperateResult : StructBase {
-        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(上大人)
+        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(双别杠)
         public ushort wOperateUser;				            //操作用户
         public ushort wProvideUser;					        //供应用户
         public byte cbOperateCode;					        //操作代码
@@ -258,7 +258,7 @@ public class CmdHuapai {
         }
     }
     public class CMD_S_CangResult : StructBase {
-        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(上大人)
+        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(双别杠)
         public ushort wOperateUser;				            //操作用户
         public byte cbOperateCode;					        //操作代码
         public byte cbOperateCard;					        //操作扑克
@@ -313,7 +313,7 @@ public class CmdHuapai {
         }
     }
     public class CMD_S_StatusCang : StructBase {
-        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(上大人)
+        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(双别杠)
         public long lCellScore;	//单位积分
         public ushort wBankerUser;//庄家用户
         public ushort wCurrentUser; //当前用户
@@ -377,7 +377,7 @@ public class CmdHuapai {
         }
     }
     public class CMD_S_StatusPlay : StructBase {
-        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(上大人)
+        public byte[] cbLReplace = new byte[8];		//癞子替换的牌(双别杠)
         public long lCellScore;					//单元积分
         public ushort wBankerUser;					//庄家用户
         public ushort wCurrentUser;					//当前用户
@@ -717,9 +717,9 @@ public class CmdHuapai {
     }
 
     public class CMD_C_CangCard : StructBase {
-        public byte bFourToFive;		//上大人: 四变五
-        public byte cbLaiZiCount;		//上大人: 癞子数目
-        public byte cbLZReplace;		//上大人: 癞子替换的牌
+        public byte bFourToFive;		//双别杠: 四变五
+        public byte cbLaiZiCount;		//双别杠: 癞子数目
+        public byte cbLZReplace;		//双别杠: 癞子替换的牌
         public byte cbOperateCode;					//操作代码
         public byte cbOperateCard;					//操作扑克
         public uint dwIdentifier;          //协调id
@@ -738,9 +738,9 @@ public class CmdHuapai {
         }
     }
     public class CMD_C_OperateCard : StructBase {
-        public byte bFourToFive;		//上大人: 四变五
-        public byte cbLaiZiCount;		//上大人: 癞子数目
-        public byte cbLZReplace;		//上大人: 癞子替换的牌
+        public byte bFourToFive;		//双别杠: 四变五
+        public byte cbLaiZiCount;		//双别杠: 癞子数目
+        public byte cbLZReplace;		//双别杠: 癞子替换的牌
         public byte cbOperateCode;					//操作代码
         public byte cbOperateCard;					//操作扑克
         public uint dwIdentifier;          //协调id
