@@ -95,7 +95,7 @@ namespace Client.Tests
 
         void OpenMembers()
         {
-            PickWuJing(Club(7001, "五精之家", GameServer.Server.UserID("tester"), 1, "欢迎"));
+            PickWuJing(Club(7001, "五精之家", GameServer.Server.UserID("tester"), 1, "欢迎", ganTaHu: 2, diHua: 3));
             Do("click btnClub");
             Run(0.3);
             Do("click MyClubListPanel(Clone)/Grid/MyClubListItem(Clone)/btnEnter");
@@ -170,6 +170,10 @@ namespace Client.Tests
             Do("click ClubNumberPanel(Clone)/RulePanel/btn_ChangeRule");
             Run(0.3);
             Assert.Equal("五精之家", GameObject.Find("CreateFiveGoldClub(Clone)/ui_ClubName").GetComponent<UIInput>().value);
+            // the club's 玩法 restored: 加二底花 (3) and 赶踏胡 (2)
+            Assert.True(GameObject.Find("DiHua/Jia2DiHuaCheckBox").GetComponent<UIToggle>().value);
+            Assert.False(GameObject.Find("DiHua/NoDiHuaCheckBox").GetComponent<UIToggle>().value);
+            Assert.Equal("choose_btn_1", GameObject.Find("PlayMethod/btn_GanTaHu").GetComponent<UISprite>().spriteName);
             Do("click CreateFiveGoldClub(Clone)/btn_CreateClub");
             Assert.True(RunUntil(() => AskedWith("CreateClubInfof.aspx", "type=2&"), 5));
         }

@@ -98,11 +98,11 @@ namespace Client.Tests
 
         /// <summary>A 五精 tagGameClub as the login server sends it in 121/1 (255: the owner left it free).</summary>
         protected static byte[] Club(uint id, string name, uint owner, uint status, string describe,
-            ushort tables = 6, byte rounds = 255, uint baseScore = 255)
+            ushort tables = 6, byte rounds = 255, uint baseScore = 255, uint ganTaHu = 1, uint diHua = 1)
         {
             byte[] n = Encoding.GetEncoding(936).GetBytes(name), d = Encoding.GetEncoding(936).GetBytes(describe);
             return new GameServer.Writer().DWord(id).Bytes(n, 64).DWord(owner).Word(333).DWord(status).Zero(128).Zero(152).Long(0)
-                .Bytes(d, 64).Word(tables).Byte(rounds).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(1).DWord(1).DWord(baseScore).DWord(1).DWord(1)
+                .Bytes(d, 64).Word(tables).Byte(rounds).Byte(0).Byte(0).Zero(40).Int(14).DWord(2).DWord(ganTaHu).DWord(1).DWord(baseScore).DWord(1).DWord(diHua)
                 .DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).DWord(1).ToArray();
         }
 

@@ -95,6 +95,16 @@ namespace Client.Tests
             Assert.True(RunUntil(() => Application.loadedLevelName == "Main"));
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "请选择五精游戏进入", 3));
             Assert.Equal(0u, Global.TarRoomid);
+            Do("click AlertPrefab(Clone)/BtnOK");
+
+            // a link that arrives while the lobby is open joins at once
+            Run(0.3);
+            Do("click WuJingGameButtonItem(Clone)");
+            GameServer.Server.Send(CmdClub.MDM_GP_CLUB, CmdClub.SUB_GP_LIST_CLUB, new byte[0]);
+            Assert.True(RunUntil(() => GameObject.Find("ClubMain/ChooseType") != null, 5));
+            Do("message AndroidBridge AndroidCallback 110502");
+            Assert.True(RunUntil(() => SentBody(202, 101) != null, 20));
+            Assert.Equal(110502u, BitConverter.ToUInt32(SentBody(202, 101), 4));
         }
 
         [Fact]
@@ -121,6 +131,7 @@ namespace Client.Tests
             Do("click CreateRoomView/btn_FLS");
             Run(0.2);
             Assert.Contains("计分规则", Label("CreateRoomView/FLSPanel/RuleHelp/Text/Label"));
+            Assert.StartsWith("上大人纸牌又称楚牌", Label("CreateRoomView/FLSPanel/RuleHelp/Text/Label"));   // the whole help, from its introduction
             Do("click iconBtnLandLord");
             Assert.Equal("http://downloads.example/download/landlord.html", Application.openedURL);
         }
@@ -139,11 +150,14 @@ namespace Client.Tests
             Do("click ui_BtnGrid/BtnRule(Clone)[3]/ui_UnValueBtn");   // 当阳翻精
             Run(0.2);
             Assert.Equal("翻出的精为主精,上为副精", Label("CreateRoomView/FLSPanel/lb_Describe"));
+            Do("click ui_BtnGrid/BtnRule(Clone)[1]/ui_UnValueBtn");   // 秭归老精
+            Run(0.2);
             Do("click CreateRoomView/FLSPanel/RoundPanel/Round8/Checkbox");
             Do("click CreateRoomView/btn_Create");
             Assert.True(RunUntil(() => SentBody(404, 1) != null, 20));
             byte[] req = SentBody(404, 1);
             Assert.Equal(8, req[9]);
+            Assert.Equal((uint)CmdBaofang.FLSGameType.ZiGuiOldGold, BitConverter.ToUInt32(req, 64));   // dwGameInfoArray[2], the game type
             Assert.Equal(GameType.FLS, Global.CurGameType);
         }
     }

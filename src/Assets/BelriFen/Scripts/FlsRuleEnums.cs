@@ -14,7 +14,7 @@ public enum enCheAnMao { FZ_VALUE_TYPE_NO_CHEANMAO = 1 }
 public enum enBaoChong { FZ_VALUE_TYPE_BAOCHONG = 1 }
 public enum enPoScore { PoScore0 = 0 }
 public enum enPiaoKind { NoPiao = 0 }
-public enum enGameType { HaMiLocalStyle = 1 }
+public enum enGameType { HaMiLocalStyle = 5 }                                          //秭归老精, 同 FLSGameType.ZiGuiOldGold
 
 /// 俱乐部规则 dwRules 中各项的下标
 public enum enClubDifeng { eType = 0 }

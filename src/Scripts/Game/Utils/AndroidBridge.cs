@@ -125,10 +125,10 @@ public class AndroidBridge : MonoBehaviour
  
         Global.TarRoomid = Convert.ToUInt32(str);
         Debug.Log("c_join Global.TarRoomid = " + Global.TarRoomid);
-        if (GameGroupView.Instance != null)
+        if (RoomOperateManager.Instance != null)
         {
              Debug.Log("c_join 直接进入房间");
-            GameGroupView.Instance.CheckJoinRoom();
+            RoomOperateManager.Instance.CheckJoinRoom();
         } 
     }
 
