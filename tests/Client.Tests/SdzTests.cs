@@ -112,6 +112,10 @@ namespace Client.Tests
             // the server plays for me (400/130): 取消托管 shows and sends 400/11
             GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_USER_TRUSTEE, new byte[] { 1, 0, 0, 0, 0, 0, 0, 0 });
             Assert.True(RunUntil(() => GameObject.Find("GameTable/btn_CancelTrustee") != null, 5));
+            // it plays 二 from my hand (400/101 from my seat, no drag of mine): the card leaves the hand
+            GameServer.Server.Send(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_S_OUT_CARD, new GameServer.Writer().Word(0).Byte(0x02).DWord(11).ToArray());
+            Assert.True(RunUntil(() => HandCards() == 4, 5));
+            Assert.Null(CardPath(0x02));
             Do("click GameTable/btn_CancelTrustee");
             Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_GAME, CmdHuapai.SUB_C_CANCEL_TRUSTEE) == 1, 5));
         }

@@ -1208,7 +1208,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                             Transform tran = groupGo.transform.GetChild(i);
                             if (tran != null && tran.GetComponent<Card>().Value == cmd.cbOutCardData)
                             {
-                                groupGo.GetComponent<CardGroupView>().RemoveCard(tran.gameObject);
+                                groupGo.GetComponent<CardGroupView>().RemoveCard(tran.gameObject, true, true);
                                 tagFind = true;
                                 break;
                             }
@@ -1231,7 +1231,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
                         Transform tran = groupGo.transform.GetChild(i);
                         if (tran != null && tran.GetComponent<Card>().Value == cmd.cbOutCardData)
                         {
-                            groupGo.GetComponent<CardGroupView>().RemoveCard(tran.gameObject);
+                            groupGo.GetComponent<CardGroupView>().RemoveCard(tran.gameObject, true, true);
                             tagFind = true;
                             break;
                         }
