@@ -392,6 +392,9 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 	void OnGameReady()
 	{
 		m_CangNumber.text = "0";
+		User0TianMaoCard.Clear();
+		User1TianMaoCard.Clear();
+		User2TianMaoCard.Clear();
 		if(ui_HuCard !=null)
 			ui_HuCard.SetActive(false);
 		
@@ -715,7 +718,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			{
 				cardvalue = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Value;
 				OperateCard = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Kind;
-				if(tianmao==1)
+				if(tianmao==1 && cardvalue==btCurCardValue && !this.User0TianMaoCard.Contains(cardvalue))
 				{
 					this.User0TianMaoCard.Add(cardvalue);
 				}
@@ -731,7 +734,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			{
 				cardvalue = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Value;
 				OperateCard = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Kind;
-				if(tianmao==1)
+				if(tianmao==1 && cardvalue==btCurCardValue && !this.User1TianMaoCard.Contains(cardvalue))
 				{
 					this.User1TianMaoCard.Add(cardvalue);
 				}
@@ -747,7 +750,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 			{
 				cardvalue = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Value;
 				OperateCard = cardChair.transform.GetChild(i).GetComponent<OperateAreaCardsView>().Kind;
-				if(tianmao==1)
+				if(tianmao==1 && cardvalue==btCurCardValue && !this.User2TianMaoCard.Contains(cardvalue))
 				{
 					this.User2TianMaoCard.Add(cardvalue);
 				}
@@ -1029,7 +1032,7 @@ public class GamePlayerView : MonoBehaviour,DFICommand
 	float GetYuanAnStatusHuCount(int OperateCode,int OperateCard,int TiaoMaoCount,int[] cbTianMaoCard)
 	{
 		float hu = 0;
-		if(OperateCode ==  GameLogic.FWIK_CANG || OperateCode == GameLogic.FWIK_KAIMAO)
+		if(OperateCode ==  GameLogic.FWIK_CANG || OperateCode == GameLogic.FWIK_KAIMAO || OperateCode == GameLogic.FWIK_SUNMAO)
 		{
 			if(OperateCard==PlayerPrefs.GetInt("GoldCard") && OperateCard == 2)
 			{
