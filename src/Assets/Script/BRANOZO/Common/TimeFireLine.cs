@@ -58,6 +58,8 @@ public class TimeFireLine : MonoBehaviour
         this._warnSound = warnSound;
         this.timerEndEventHandler = func;
         this.gameObject.SetActive(true);
+        CancelInvoke("TimeUpdate");
+        CancelInvoke("SoundUpdate");
         this.InvokeRepeating("TimeUpdate", 0.0f, 0.05f);
     }
 
