@@ -149,6 +149,11 @@ public class ClubNumberManager : MonoBehaviour {
     void ExitClubHttpFinish(bool success,string content)
     {
         Debug.LogWarning("content:"+content);
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "由于网络原因，退出俱乐部失败，请稍候再试！www download fail," + content, true, "确定", null);
+            return;
+        }
         JsonData json = JsonMapper.ToObject(content);
         if((int)json["code"] == 0)
         {
