@@ -145,6 +145,11 @@ public class ClubZhuXiOperate : MonoBehaviour
 
     void NameHttpFinish(bool success, string content)
     {
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "查询失败，请稍候再试！" + content, true, "确定", null);
+            return;
+        }
         JsonData node = LitJson.JsonMapper.ToObject(content);
         if ((int)node["code"] == 0)
         {
