@@ -641,6 +641,7 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
         UIManage.Instance.ShowLoading(20);
         SocketManage.Instance.CloseSoket(SocketCode.GameServer);
         Global.GameRoomIP = Utility.Int2IP((int)m_GameServer.dwServerAddr).ToString();
+        m_TryIP = Global.GameRoomIP;
         Invoke("ConnectOSSServer", 5);
         m_TryNum = m_GameServer.wServerID % 100;
         SocketManage.Instance.ConnectGameServer();
@@ -666,6 +667,7 @@ public class RoomOperateManager : MonoBehaviour , DFICommand
         if (dectyip.Contains("|"))
         {
             var ips = dectyip.Split('|');
+            if (m_TryCount >= ips.Length) m_TryCount = 0;
             ip = ips[m_TryCount++];
             if(m_TryCount<ips.Length)
             {
