@@ -14,7 +14,7 @@ public class ZhuanOutDiamondManager : MonoBehaviour {
 	void Start () {
 		UIEventListener.Get(btn_Left).onClick = btn_leftOnClick;
 		UIEventListener.Get(btn_Right).onClick = btn_rightOnClick;
-		SendReq(0);
+		SendReq(curNum);
 	}
 	
 	// Update is called once per frame
