@@ -282,6 +282,8 @@ public class HuaPaiGameEndView : MonoBehaviour,DFICommand
             HuCard[Winner].transform.FindChild("Tip").GetComponent<UILabel>().text = "胡牌";
         }
 
+        if (Winner == 65535) return;
+
         if (lGoldCard == 255)
         {
             GoldCard[Winner].SetActive(true);
