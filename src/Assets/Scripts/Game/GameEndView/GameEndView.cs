@@ -118,7 +118,7 @@ public class GameEndView : MonoBehaviour, DFICommand {
         }
     }
 	
-    void OnDestory()
+    void OnDestroy()
     {
         MessageEvent.Instance.RemoveMultiCmd(this, m_Events);
     }
@@ -352,7 +352,7 @@ public class GameEndView : MonoBehaviour, DFICommand {
         int num2 = 0;
         for (int x = 0; x < 3; x++)
         {
-            int num = GameLogic.GetPlayerNum((ushort)meChair);
+            int num = GameLogic.GetPlayerNum((ushort)x);
             if (num == 1)
             {
                 for (int i = 0; i < cbCardCount[x]; i++)
