@@ -42,6 +42,13 @@ public class JoinClubPanel : MonoBehaviour {
 	{
 		Debug.LogWarning ("content:" + content);
 
+		if ( success == false )
+		{
+			UIManage.Instance.ShowAlert( string.Empty,"网络异常，请稍后重试",true,"确定",null );
+			NGUITools.Destroy( this.gameObject );
+			return ;
+		}
+
 		JsonData data = JsonMapper.ToObject( content );
 
 		int code = (int)data["code"];
