@@ -233,7 +233,7 @@ public class GameLogic
 
     public static System.Collections.Generic.List<System.Collections.Generic.Dictionary<int, int>> AnalyzeCang(int action, Dictionary<int, int> CardsIndex, List<byte> WuCangIndex, List<byte> SiCangIndex)
 	{
-        Dictionary<int, int> cards = CardsIndex;
+        Dictionary<int, int> cards = new Dictionary<int, int>(CardsIndex);
         foreach (int wucangcard in WuCangIndex)
         {
             if (cards.ContainsKey(wucangcard))
