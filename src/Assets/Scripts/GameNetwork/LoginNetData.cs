@@ -1083,7 +1083,7 @@ public class CMD_Global_Message : StructBase
     }
     public override byte[] ToArray()
     {
-        WriteDWord(msgSize);
+        WriteByte(msgSize);
         WriteBytes(strMsg, 256);
         return base.ToArray();
     }
