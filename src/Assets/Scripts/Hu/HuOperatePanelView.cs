@@ -173,7 +173,7 @@ public class HuOperatePanelView : MonoBehaviour, DFICommand {
 				tempList.Add (i);
 			}
 		}
-		for (int i = userOpCount; i < (Global.CurGameType == GameType.SDRSDZ ? 1 : cmd.cbWeaveKind.Length); i++) {
+		for (int i = userOpCount; i < (Global.CurGameType == GameType.SDRSDZ ? 1 : cmd.cbWeaveKind.Length) && (i - userOpCount) < tempList.Count; i++) {
 			if (cmd.cbCenterCard [tempList [(i - userOpCount)]] != 255) {
 				GameObject huandArea = Resources.Load<GameObject> ("Prefabs/UI/Game/HuWareaItem");
 				huandArea = NGUITools.AddChild (UI_Grid.gameObject, huandArea);
