@@ -251,7 +251,12 @@ public class InviteNumberItem : MonoBehaviour
         int TempLen = str.Length;
         for (int i = TempLen; i > 0; i--)
         {
-            sum += X34.IndexOf(str[i - 1]) * Convert.ToInt32(Math.Pow(34, TempLen - i));
+            int idx = X34.IndexOf(str[i - 1]);
+            if (idx < 0)
+            {
+                return -1;
+            }
+            sum += idx * Convert.ToInt32(Math.Pow(34, TempLen - i));
         }
         return sum;
     }
