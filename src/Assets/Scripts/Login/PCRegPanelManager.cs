@@ -88,6 +88,12 @@ public class PCRegPanelManager : MonoBehaviour
     {
         UIManage.Instance.HideLoading();
 
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "网络请求失败", true, "确定");
+            return;
+        }
+
 
         JsonData json = JsonMapper.ToObject(content);
 
