@@ -106,6 +106,12 @@ public class RegPanelManager : MonoBehaviour
     {
         UIManage.Instance.HideLoading();
 
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "注册失败，请检查网络", true, "确定");
+            return;
+        }
+
 
         JsonData json = JsonMapper.ToObject(content);
 
