@@ -281,6 +281,11 @@ public class RoomManager : MonoBehaviour, DFICommand
 
     private void UserStatusBySit(CMD_GR_UserStatus status)
     {
+        GamePlayer player = GetPlayer(status.dwUserID);
+        if (player != null)
+        {
+            ChangePlayerTableChair(player, status.wTableID, status.wChairID);
+        }
         if (status.dwUserID == DataManager.Instance.UserData.userID)
         {
             //是自己才修改游戏状态
