@@ -136,6 +136,7 @@ public class PlayBackManager : MonoBehaviour
     {
         if (istrue)
         {
+            CancelInvoke("Dispatch");
             this.InvokeRepeating("Dispatch", 1f, speed);
         }
         else
