@@ -2134,6 +2134,7 @@ public class BackGameManager : MonoBehaviour, DFICommand
 					}
 					Debug.LogWarning("双别五藏牌值：" + WuCangCardAndBool[i] + ",cbLZCount:" + deltaLZ);
 					int HuaCardCount = DataManager.Instance.GameData.GetHuaCardCount((byte)(WuCangCardAndBool[i]));
+					temp = GameLogic.Switch2HuaCard(tempdata);
 					AddOperateNotify(OperateNotifyAnimLoc[deltaUser], GameLogic.WIK_WU_CANG, (byte)WuCangCardAndBool[i], HuaCardCount, (byte)deltaLZ, temp);
 				}
 			}
