@@ -322,10 +322,12 @@ public class BaoFangManager : MonoBehaviour, DFICommand
             num++;
         }
 
-        if (userIP[0] == userIP[1])
+        if (num == 2 && userIP[0] != 0 && userIP[0] == userIP[1])
         {
             GamePlayer _otherPlayer1 = RoomManager.Instance.GetTableChairPlayer(DataManager.Instance.GameData.meTableID, userIndex[0]);
             GamePlayer _otherPlayer2 = RoomManager.Instance.GetTableChairPlayer(DataManager.Instance.GameData.meTableID, userIndex[1]);
+            if (_otherPlayer1 == null || _otherPlayer2 == null)
+                return;
 
             string context = "玩家" + Utility.GetPlatfromEncodingString(_otherPlayer1.szName) + "、"
                              + Utility.GetPlatfromEncodingString(_otherPlayer2.szName) + "在同一IP下，是否继续游戏？";
