@@ -105,7 +105,7 @@ public class DismissionGameView : MonoBehaviour, DFICommand
         GamePlayer _otherPlayer = RoomManager.Instance.GetTableChairPlayer(DataManager.Instance.GameData.meTableID, cmd.wChairID);
 
 
-        string test = Utility.GetPlatfromEncodingString(_otherPlayer.szName);
+        string test = _otherPlayer != null ? Utility.GetPlatfromEncodingString(_otherPlayer.szName) : string.Empty;
         Debug.LogWarning("-----------name:" + test);
         if (_otherPlayer != null)
         {
