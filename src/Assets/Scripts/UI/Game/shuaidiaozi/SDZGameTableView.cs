@@ -1762,7 +1762,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
             OutCardAreaRemoceCard(result.wProvideUser, result.cbChiHuCard);
         }
 
-        byte[] cbCardData = new byte[result.cbCardCount[result.wWinner]];
+        byte[] cbCardData = new byte[result.wWinner != 65535 ? result.cbCardCount[result.wWinner] : 0];
         for (int i = 0; i < cbCardData.Length; i++)
         {
             cbCardData[i] = result.cbCardData[result.wWinner * 36 + i];
@@ -3460,7 +3460,7 @@ public class SDZGameTableView : MonoBehaviour, DFICommand
             {
                 m_GameData.ActionMask = (byte)(cbFirstCurrentAction & 0x7F);
                 GameObject panel = ShowOperatePanel();
-                int cardHuaCount = m_GameData.GetHuaCardCount(HandCard[0]);
+                int cardHuaCount = m_GameData.GetHuaCardCount(cbChiHuCard);
                 panel.GetComponent<OperatePanelView>().SetOperateCardGroup(GameLogic.WIK_CHI_HU, cbChiHuCard, cardHuaCount);
             }
         }
