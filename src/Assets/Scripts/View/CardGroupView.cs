@@ -232,7 +232,9 @@ public class CardGroupView : MonoBehaviour,DFICommand {
 		{
 			if(card.GetComponent<Card>().Value == value)
 			{
+				cardsGameObject.Remove(card);
 				NGUITools.Destroy(card);
+				break;
 			}
 		}
 		if(arrange)
@@ -300,10 +302,6 @@ public class CardGroupView : MonoBehaviour,DFICommand {
 	}
 	private void OnDropCardRelease(Dictionary<string,Transform> data)
 	{
-		if(data["source"] == transform || data["target"] == transform)
-		{
-			Arrange();
-		}
 		if(data["source"] == transform)
 		{
 			RemoveCard(data["card"].gameObject);
@@ -311,6 +309,10 @@ public class CardGroupView : MonoBehaviour,DFICommand {
 		if(data["target"] == transform)
 		{
 			AddCard(data["card"].gameObject);
+		}
+		if(data["source"] == transform || data["target"] == transform)
+		{
+			Arrange();
 		}
 	}
 	private void OnUserOutCard(ArrayList data)
@@ -390,6 +392,11 @@ public class CardGroupView : MonoBehaviour,DFICommand {
 		foreach (GameObject card in cards)
 		{
 			NGUITools.Destroy(card);
+		}
+		cardsGameObject.Clear();
+		if(Global.CurGameType != GameType.FLS)
+		{
+			m_SelectedCard = null;
 		}
 	}
 
