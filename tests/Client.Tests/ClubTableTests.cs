@@ -42,6 +42,7 @@ namespace Client.Tests
         {
             EnterTables();
             Assert.Equal(3, GameObject.Find("ClubTablePlzza(Clone)/Tables/Grid").transform.childCount);
+            GameServer.Server.Send(121, 2, Table(0, 0, 1));   // a table without a room yet: skipped, the others keep their places
             SendTables();
             Assert.True(RunUntil(() => Label(Grid + "ClubTableItem333(Clone)[0]/lb_TableID") == "房号:[FFF2A8FF]110602[-]", 5));
             Assert.Equal("2 / 9", Label(Grid + "ClubTableItem333(Clone)[0]/lb_RoundDes"));

@@ -135,18 +135,18 @@ public class ClubTablePanel : MonoBehaviour, DFICommand
             {
                 UnityEngine.Debug.LogWarning("--------ClubID:" + ClubMainManager.m_GameClub.dwClubID);
 
-                GameObject item = Grid.transform.GetChild(i).gameObject;
+                GameObject item = Grid.transform.GetChild(count).gameObject;
                 if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR3A)
                 {
-                    item.GetComponent<SanJingClubTable>().SetInfo(m_TableList[i], i);
+                    item.GetComponent<SanJingClubTable>().SetInfo(m_TableList[i], count);
                 }
                 if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDR5A)
                 {
-                    item.GetComponent<WuJingClubTable>().SetInfo(m_TableList[i], i);
+                    item.GetComponent<WuJingClubTable>().SetInfo(m_TableList[i], count);
                 }
                 if (ClubMainManager.m_GameClub.wKindID == (int)GameType.SDRSBG)
                 {
-                    item.GetComponent<SDRClubTable>().SetInfo(m_TableList[i], i);
+                    item.GetComponent<SDRClubTable>().SetInfo(m_TableList[i], count);
                 }
 
                 count++;
