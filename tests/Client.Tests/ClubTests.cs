@@ -174,6 +174,10 @@ namespace Client.Tests
             Assert.True(GameObject.Find("DiHua/Jia2DiHuaCheckBox").GetComponent<UIToggle>().value);
             Assert.False(GameObject.Find("DiHua/NoDiHuaCheckBox").GetComponent<UIToggle>().value);
             Assert.Equal("choose_btn_1", GameObject.Find("PlayMethod/btn_GanTaHu").GetComponent<UISprite>().spriteName);
+            // and its base score (不设置, 255), which a resave would otherwise reset to 1
+            GameObject[] baseScore = GameObject.Find("CreateFiveGoldClub(Clone)").GetComponent<CreateFiveGoldClub>().BaseScore;
+            Assert.True(baseScore[4].GetComponent<UIToggle>().value);
+            Assert.False(baseScore[0].GetComponent<UIToggle>().value);
             Do("click CreateFiveGoldClub(Clone)/btn_CreateClub");
             Assert.True(RunUntil(() => AskedWith("CreateClubInfof.aspx", "type=2&"), 5));
         }

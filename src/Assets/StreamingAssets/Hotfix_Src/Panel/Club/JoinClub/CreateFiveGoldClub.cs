@@ -402,6 +402,32 @@ public class CreateFiveGoldClub : MonoBehaviour
                 DiHuaGroup[i].GetComponent<UIToggle>().value = false;
             }
         }
+        //底分
+        for (int i = 0; i < BaseScore.Length; i++)
+        {
+            int ScoreValue = 0;
+            switch (BaseScore[i].transform.name)
+            {
+                case "oneScoreCheckBox":
+                    ScoreValue = 1;
+                    break;
+                case "twoScoreCheckBox":
+                    ScoreValue = 2;
+                    break;
+                case "threeScoreCheckBox":
+                    ScoreValue = 3;
+                    break;
+                case "fivScoreCheckBox":
+                    ScoreValue = 5;
+                    break;
+                case "nosettingCheckBox":
+                    ScoreValue = 255;
+                    break;
+                default:
+                    break;
+            }
+            BaseScore[i].GetComponent<UIToggle>().value = (ScoreValue == ExGameRule5);
+        }
         //玩法
         if (ExGameRule2 == 2)
         {
