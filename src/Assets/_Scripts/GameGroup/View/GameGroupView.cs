@@ -307,6 +307,7 @@ public class GameGroupView : MonoBehaviour, DFICommand {
     }
     void OnCreateGame(int KindID) {
         List<tagGameServer> list = RoomManager.Instance.GetServers(GameServerType.PrivateRoom, KindID);
+        m_CurrentEvnet = null;
 
         if (list.Count == 0) {
             UIManage.Instance.ShowAlert("提示", "未开启该类别房间", true, "确定", null);
@@ -391,6 +392,9 @@ public class GameGroupView : MonoBehaviour, DFICommand {
             ip = ips[m_TryCount++];
             if (m_TryCount < ips.Length) {
                 this.Invoke("ConnectOSSServer", 5);
+            }
+            else {
+                m_TryCount = 0;
             }
         }
         else {
