@@ -60,6 +60,11 @@ public class ClubGiveDiamond : MonoBehaviour
 
     private void NameHttpFinish(bool success, string content)
     {
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "查询失败，请稍候再试！" + content, true, "确定");
+            return;
+        }
         JsonData realdata = JsonMapper.ToObject(content);
         if ((int)realdata["code"] == 0)
         {
@@ -89,6 +94,11 @@ public class ClubGiveDiamond : MonoBehaviour
     private void HttpFinish(bool success, string content)
     {
         UIManage.Instance.HideLoading();
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "网络错误，请稍后重试", true, "确定");
+            return;
+        }
         JsonData data = JsonMapper.ToObject(content);
         if ((int)data["code"] == 0)
         {
