@@ -1649,7 +1649,7 @@ a.wOutCardUser, a.cbActionMask, a.cbActionCard, a.HuCardItem, bisShowGiveUp: tru
                         ChiList.Add(wOperateUser, new ArrayList() { cbOperateCard });
                     }
                 }
-                if (cbOperateCode == GameLogic.FWIK_KAIMAO || cbOperateCard == GameLogic.FWIK_CANG)
+                if (cbOperateCode == GameLogic.FWIK_KAIMAO || cbOperateCode == GameLogic.FWIK_CANG)
                 {
                     if (CangList.ContainsKey(wOperateUser))
                     {
