@@ -37,14 +37,14 @@ class Utils
             while (true)
             {
                 while (numbers[++i] < middle && i < right) ;
-                while (numbers[--j] < middle && j > 0) ;
+                while (numbers[--j] > middle && j > left) ;
                 if (i >= j)
                     break;
 
                 Swap(numbers, i, j);
             }
 
-            UnitsDigitQuickSort(numbers, left, i - 1);
+            UnitsDigitQuickSort(numbers, left, j);
             UnitsDigitQuickSort(numbers, j + 1, right);
         }
 
