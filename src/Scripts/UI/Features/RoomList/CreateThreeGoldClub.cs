@@ -386,7 +386,7 @@ public class CreateThreeGoldClub : MonoBehaviour
 
         if (PiaoCount == 2)
         {
-            PlayMethod[1].GetComponent<UISprite>().spriteName = "choose_btn_1";
+            PlayMethod[0].GetComponent<UISprite>().spriteName = "choose_btn_1";
         }
 
     }
