@@ -865,7 +865,7 @@ public class FLSGameEndView : MonoBehaviour, DFICommand
                 if (card[j].Value == tinghucard)
                 {
                     Debug.LogWarning("----找到听的牌：" + j+"，牌值："+tinghucard);
-                    card[j].gameObject.SetActive(false);
+                    card[j].gameObject.SetActive((card.Length == 3 && j == 1) || (card.Length == 4 && (j == 1 || j == 2)));
                     tag = true;
                     if (card.Length == 2)
                     {
