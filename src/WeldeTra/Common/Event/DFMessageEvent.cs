@@ -13,7 +13,7 @@ public class DFMessageEvent
 	private System.Timers.Timer m_Timer;
 	private object m_RsyncLocker = new object();
 	private static DFMessageEvent m_Instance;
-	private static Queue m_EventQueue = new Queue();
+	private static Queue m_EventQueue = Queue.Synchronized(new Queue());
 	private Dictionary<string,List<DFICommand>> m_Receivers = new Dictionary<string, List<DFICommand>> ();
 
 	public DFMessageEvent()
