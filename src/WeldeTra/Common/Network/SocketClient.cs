@@ -85,7 +85,7 @@ namespace ELTEVIK.NET
 			//异步连接服务器
 			try {
 				this.BeginConnect (this.strIpDomain, this.nPort, new AsyncCallback(OnConnect), this);
-				bool bIsTimeOut = m_mreConnectDone.WaitOne (3000);
+				bool bIsTimeOut = !m_mreConnectDone.WaitOne (3000);
 				//检测是否连接超时
 				if (bIsTimeOut && m_bIsConnectsuccessful == false) 
 				{
@@ -210,6 +210,12 @@ namespace ELTEVIK.NET
 						EventSocketReceive(arrbTempData, totalBytesRead);
 						//继续接收剩余数据
 						ns.BeginRead(so.arrbBuffer, 0, StateObject.BUFFER_SIZE, new AsyncCallback(OnReceive), so);	
+					}
+					else
+					{
+						//服务器关闭连接
+						EventSocketClose();
+						DisConnet();
 					}
 				}
 				catch (SocketException expression)
