@@ -205,7 +205,7 @@ public class SettingPanelManager : MonoBehaviour
 
         btn_LiuYeZiCard.GetComponent<UISprite>().spriteName = "btn_common_01";
         btn_CommonCard.GetComponent<UISprite>().spriteName = "btn_common_03";
-        Global.playerCardPatternType = CardPatternType.Normal;
+        Global.playerCardPatternType = CardPatternType.Salix;
         PlayerPrefs.SetString("playerCardPatternType", "Salix");
     }
 

@@ -4,4 +4,5 @@
 public enum CardPatternType
 {
     Normal = 0,
+    Salix = 1,
 }
