@@ -72,6 +72,11 @@ public class ShopItem : MonoBehaviour
     private void HttpFinish(bool success, string content)
     {
         Log.Debug(content);
+        if (!success)
+        {
+            UIManage.Instance.ShowAlert(string.Empty, "网络错误", true, "确定", null);
+            return;
+        }
         JsonData jd = JsonMapper.ToObject(content);
         if ((int)jd["code"] != 0)
         {
