@@ -90,8 +90,8 @@ public class Card : UIDragDropItem {
 			if(PlayerPrefs.GetString("FLSGameType").Equals("当阳翻精") || PlayerPrefs.GetString("FLSGameType").Equals("远安翻精")){
 				Checkflag = true;
 			}
-			if(Global.CurGameType == GameType.FLS && Checkflag && fanJinCard == _value && m_JingTag != null){
-				m_JingTag.SetActive(true);
+			if(m_JingTag != null){
+				m_JingTag.SetActive(Global.CurGameType == GameType.FLS && Checkflag && fanJinCard == _value);
 			}
 			#endregion
 
