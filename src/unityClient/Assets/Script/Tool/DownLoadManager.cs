@@ -101,7 +101,7 @@ public class DownLoadManager : MonoBehaviour {
 		
 		byte[] tex = PackageWWW.bytes;
 		
-		if (tex == null || tex.Length == 0 || PackageWWW == null) {
+		if (!string.IsNullOrEmpty(PackageWWW.error) || tex == null || tex.Length == 0 || PackageWWW == null) {
 			if(GameObject.Find("LoadBar(Clone)") != null){
 				NGUITools.Destroy(GameObject.Find("LoadBar(Clone)"));
 			}
