@@ -366,6 +366,7 @@ public class LoginManager : MonoBehaviour, DFICommand
         {
             Debug.Log("尝试oss第" + m_TryCount + "个ip");
             string[] ips = dectyip.Split('|');
+            if (m_TryCount >= ips.Length) m_TryCount = 0;
             ip = ips[m_TryCount++];
             
             if (m_TryCount < ips.Length)
