@@ -325,12 +325,12 @@ public class CreateThreeGoldClub : MonoBehaviour
         string ClubIntroduce = (string)RuleList[4];
 
         int ScoreType = (int)RuleList[5];
-        int playMethod = (int)RuleList[6]; //玩法 
+        int exGameRule2 = (int)RuleList[6];
 
-        int Johkay = (int)RuleList[7];
-        int DiHua = (int)RuleList[8];
-        int PiaoCount = (int)RuleList[9];
-        int showPiao = (int)RuleList[10];
+        int exGameRule3 = (int)RuleList[7];
+        int baseStore = (int)RuleList[8];
+        int playMethod = (int)RuleList[9]; //玩法 
+        int diHua = (int)RuleList[10];
 
         if (PayType == 0)
         {
@@ -374,7 +374,7 @@ public class CreateThreeGoldClub : MonoBehaviour
         int[] diHuaCountList = { 1, 3, 2, 255 };
         for (int i = 0; i < diHuaCountList.Length; i++)
         {
-            if (diHuaCountList[i] == showPiao)
+            if (diHuaCountList[i] == diHua)
             {
                 DiHuaChoose[i].GetComponent<UIToggle>().value = true;
             }
@@ -384,7 +384,7 @@ public class CreateThreeGoldClub : MonoBehaviour
             }
         }
 
-        if (PiaoCount == 2)
+        if (playMethod == 2)
         {
             PlayMethod[0].GetComponent<UISprite>().spriteName = "choose_btn_1";
         }

@@ -347,8 +347,8 @@ public class CreateFiveGoldClub : MonoBehaviour
         int ScoreType = (int)RuleList[5];
         int ExGameRule2 = (int)RuleList[6];
         int ExGameRule3 = (int)RuleList[7];
-        int ExGameRule5 = (int)RuleList[8];
-        int ExGameRule4 = (int)RuleList[9];
+        int ExGameRule4 = (int)RuleList[8];
+        int ExGameRule5 = (int)RuleList[9];
         int ExGameRule6 = (int)RuleList[10];//底花
         if (ExpenseType == 0)
         {
@@ -426,7 +426,7 @@ public class CreateFiveGoldClub : MonoBehaviour
                 default:
                     break;
             }
-            BaseScore[i].GetComponent<UIToggle>().value = (ScoreValue == ExGameRule5);
+            BaseScore[i].GetComponent<UIToggle>().value = (ScoreValue == ExGameRule4);
         }
         //玩法
         if (ExGameRule2 == 2)
@@ -439,7 +439,7 @@ public class CreateFiveGoldClub : MonoBehaviour
             PlayMethod[2].GetComponent<UISprite>().spriteName = "choose_btn_1";
         }
 
-        if (ExGameRule4 == 2)
+        if (ExGameRule5 == 2)
         {
             PlayMethod[1].GetComponent<UISprite>().spriteName = "choose_btn_1";
         }
