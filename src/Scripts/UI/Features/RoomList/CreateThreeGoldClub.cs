@@ -371,6 +371,12 @@ public class CreateThreeGoldClub : MonoBehaviour
             }
         }
 
+        int[] baseScoreList = { 1, 2, 3, 5, 255 };
+        for (int i = 0; i < baseScoreList.Length; i++)
+        {
+            BaseScore[i].GetComponent<UIToggle>().value = (baseScoreList[i] == baseStore);
+        }
+
         int[] diHuaCountList = { 1, 3, 2, 255 };
         for (int i = 0; i < diHuaCountList.Length; i++)
         {
