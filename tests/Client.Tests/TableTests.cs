@@ -203,6 +203,10 @@ namespace Client.Tests
             Assert.True(Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_DETECT_SOCKET) >= 3);
             Assert.Equal(1, Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_USERID));
             Assert.Null(GameObject.Find("UI Root/GameMask"));
+            // a failed connect to the login server leaves the game's heartbeat going
+            int beats = Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_DETECT_SOCKET);
+            DFMessageEvent.Instance.SendMessage("Socket_Event_OnConnect_Fail", SocketCode.LoginSever);
+            Assert.True(RunUntil(() => Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_DETECT_SOCKET) > beats, 8));
 
             GameServer.Server.Close();
             Assert.True(RunUntil(() => Count(CmdGame.MDM_GR_LOGON, CmdGame.SUB_GR_LOGON_USERID) == 2, 15));

@@ -79,9 +79,9 @@ public class GameSceneManager : MonoBehaviour, DFICommand
                 break;
             case "Socket_Event_OnConnect_Fail":
                 int fail = (int)message.Body;
-                m_Statu = ConnectStatu.NONE;
                 if (fail == SocketCode.GameServer)
                 {
+                    m_Statu = ConnectStatu.NONE;
                     UIManage.Instance.ShowMessageBox(string.Empty, "连接失败，请重新进入游戏。", ExitGame, ExitGame);
                 }
                 break;
