@@ -494,6 +494,9 @@ namespace Client.Tests
             Assert.Contains("屁胡", Label("GameEndView/Player1/ui_HuKind"));
             Assert.Equal("diaopao", GameObject.Find("GameEndView/Player0/ui_Tag").GetComponent<UISprite>().spriteName);
             Assert.Equal("100101", Label("GameEndView/Player1/ui_name"));
+            // his 句 labelled on each of its three cards
+            for (int i = 0; i < 3; i++)
+                Assert.Equal("句", Label("GameEndView/Player1/OperateCardGrid/HuWareaItem(Clone)[0]/Card" + i + "/Sprite/Label"));
             Run(0.3);
             Do("click GameEndView/btn_Start");
             Assert.True(RunUntil(() => Count(CmdFrame.MDM_GF_FRAME, CmdFrame.SUB_GF_USER_READY) == 1, 5));

@@ -229,7 +229,6 @@ public class HuWareaItemView : MonoBehaviour {
 			if (cbWeave > 0) {
 				Cards [drawCount].Value = (byte)cbWeave;
 				Cards [drawCount].EnableTouch (false);
-				drawCount++;
 				Cards [drawCount].transform.FindChild ("Sprite").gameObject.SetActive (true);
 				if (WeaveKind == GameLogic.FWEAVE_CHI || WeaveKind == GameLogic.FWEAVE_JU) {
 					Cards [drawCount].transform.FindChild ("Sprite").transform.FindChild ("Label").GetComponent<UILabel> ().text =
@@ -247,6 +246,7 @@ public class HuWareaItemView : MonoBehaviour {
 					Cards [drawCount].transform.FindChild ("Sprite").transform.FindChild ("Label").GetComponent<UILabel> ().text =
 						"口";
 				}
+				drawCount++;
 			}
 		}
 		for (int i = Cards.Length; i > drawCount; i--) {
