@@ -111,7 +111,7 @@ namespace Client.Tests
             Assert.Equal("100001", grid.GetChild(0).Find("lb_UserID").GetComponent<UILabel>().text);   // the chairman the server names
             Do("click ClubNumberPanel(Clone)/ClubContent/btn_After");
             Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "2 / 2", 5));
-            Assert.Equal(2, grid.childCount);
+            Assert.Equal(1, grid.childCount);                        // the second page's applicant left out too
 
             Do("click ClubNumberPanel(Clone)/ClubContent/btn_ExitClub");
             Run(0.2);
@@ -124,20 +124,29 @@ namespace Client.Tests
         public void ChairmanApprovesAnApplicantAndRemovesAMemberAfterTheConfirm()
         {
             OpenMembers();
+            // both on the second page: after each the first page comes back, labelled as such
+            Do("click ClubNumberPanel(Clone)/ClubContent/btn_After");
+            Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "2 / 2", 5));
             Run(0.2);
-            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[1]/btn_DeleteFromClub");
+            Do("click ClubContent/Scroll View/Grid/ClubNumberItem(Clone)[0]/btn_DeleteFromClub");
             Assert.True(RunUntil(() => (Label("MessageBox(Clone)/Msg") ?? "").Contains("你确定要移除该玩家吗"), 5));
             Do("click MessageBox(Clone)/BtnOK");
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "已将该成员移出俱乐部", 5));
-            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100002"));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=2&userid=100011"));
             Do("click AlertPrefab(Clone)/BtnOK");
+            Assert.True(RunUntil(() => Label("ClubNumberPanel(Clone)/ClubContent/lb_Page") == "1 / 2", 5));
+            Assert.Equal(10, GameObject.Find("ClubContent/Scroll View/Grid").transform.childCount);
 
             Do("click ClubNumberPanel(Clone)/Tabs/btn1");
             Assert.True(RunUntil(() => GameObject.Find("ShenHeClubMember/Grid/ShenHeItem(Clone)") != null, 5));
+            Do("click ShenHeClubMember/btn_After");
+            Assert.True(RunUntil(() => Label("ShenHeClubMember/Grid/ShenHeItem(Clone)/lb_UserID") == "100012", 5));
             Run(0.2);
             Do("click ShenHeClubMember/Grid/ShenHeItem(Clone)/btn_Agree");
             Assert.True(RunUntil(() => Label("AlertPrefab(Clone)/Msg") == "审核通过", 5));
-            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=1&userid=100020"));
+            Assert.True(AskedWith("mingxiaClubUserid.aspx", "ShenHeAndTuichu=1&userid=100012"));
+            Assert.True(RunUntil(() => Label("ShenHeClubMember/Grid/ShenHeItem(Clone)/lb_UserID") == "100020", 5));
+            Assert.Equal("1 / 2", Label("ShenHeClubMember/lb_Page"));
         }
 
         [Fact]

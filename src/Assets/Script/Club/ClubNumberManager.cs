@@ -41,6 +41,7 @@ public class ClubNumberManager : MonoBehaviour {
         }
 
         Debug.LogWarning("ClubMainManager.m_GameClub.dwClubID:"+ClubMainManager.m_GameClub.dwClubID);
+        curPage = Page;
         string url = Define.Web_server + "/webservice/mingxiaClubUserid.aspx";
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("page", Page.ToString());

@@ -33,6 +33,7 @@ public class ShenHeClubMemberManager : MonoBehaviour {
 			return;
 		}
 
+		curPage = Page;
 		var url = Define.Web_server + "/webservice/mingxiaClubUserid.aspx";
 		Dictionary<string, string> prame = new Dictionary<string, string>();
 		prame.Add("page",Page.ToString());
