@@ -9,13 +9,12 @@ public class HuangZhuanAnim : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        
+        StartCoroutine(Anim());
     }
 
     // Update is called once per frame
     void Update()
     {
-        StartCoroutine(Anim());
     }
 
     IEnumerator Anim()
